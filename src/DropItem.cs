@@ -1,0 +1,18 @@
+using UnityEngine;
+
+/// <summary>
+/// Marker component with no behaviour of its own.
+/// </summary>
+public class DropItem : Master 
+{
+
+	void Start () 
+	{
+	
+	}
+	
+	void Update () 
+	{
+
+	}
+}

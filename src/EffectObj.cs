@@ -1,0 +1,17 @@
+using UnityEngine;
+
+/// <summary>
+/// Marker component with no behaviour of its own.
+/// </summary>
+public class EffectObj : Master 
+{
+    void Start () 
+    {
+
+    }
+
+    void Update () 
+    {
+
+    }
+}

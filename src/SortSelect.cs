@@ -1,0 +1,11 @@
+using UnityEngine;
+
+
+using Fenvovia;
+using Extensions;
+using PT_INT;
+
+/// <summary>
+/// Receives the chosen CARD_SORT value; returns void, so handlers can be combined.
+/// </summary>
+public delegate void SortSelect( CARD_SORT sort );

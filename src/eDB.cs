@@ -1,0 +1,50 @@
+using System;
+
+public enum eDB
+{
+	/// <summary>
+	/// None is -1, so the real tables count from AI = 0 through Mugen = 39, forty entries in total.
+	/// </summary>
+	None = -1,
+
+	AI,
+	AIDecks,
+	Bannedword,
+	Battles,
+	Buff,
+	CardSpell,
+	CardUnit,
+	CostSign,
+	Cutscene,
+	Dialogue,
+	ErrorCode,
+	EventCode,
+	Exp,
+	FirstInDialogue,
+	Gacha,
+	GachaLineUp,
+	Help,
+	Item,
+	LrigScript,
+	MaxLevel,
+	Mission,
+	QA,
+	Quest,
+	Reward,
+	Skill,
+	Stages,
+	Store,
+	Story,
+	Strengthen,
+	String,
+	TAC_drop,
+	TAC_Stages,
+	Tooltip,
+	TutorialFirstIn,
+	Units,
+	Medal,
+	SNS,
+	IOSDevice,
+	Starterpack,
+	Mugen,
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+
+using Fenvovia;
+using Extensions;
+using PT_INT;
+
+/// <summary>
+/// Receives the MSG_BOX_RETURN value; returns void, so handlers can be combined.
+/// </summary>
+public delegate void fnMessageBoxReturn( MSG_BOX_RETURN ret );

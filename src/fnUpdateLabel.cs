@@ -1,0 +1,11 @@
+using UnityEngine;
+
+
+using Fenvovia;
+using Extensions;
+using PT_INT;
+
+/// <summary>
+/// Takes no arguments and returns nothing, so any number of handlers can chain.
+/// </summary>
+public delegate void fnUpdateLabel( );
