@@ -26,6 +26,14 @@ public class Exp_Data_Sheet : SheetBase
 [Serializable]
 public class Exp_Data_Param : ParamBase
 {
+	/// <summary>
+	/// Level table categories; a name is used as the sheet name.
+	/// </summary>
+	public enum Categories
+	{
+		USER,
+	}
+
 	public int Level;
 	public int needexp;
 	public int inc_stamina_max;

@@ -1,6 +1,4 @@
 using UnityEngine;
-using p31.persistence;
-using p31.util;
 
 
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using ClientDataControl;
 
 /// <summary>
 /// 룰리구 아이템 UI입니다.

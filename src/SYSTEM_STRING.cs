@@ -1,4 +1,3 @@
-using PT_INT;
 
 /// <summary>
 /// Every member has an explicit value, so moving or regrouping lines never renumbers anything; only

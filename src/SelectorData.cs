@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Master_DEF;
 
 public sealed class SelectorData
 {

@@ -2,9 +2,6 @@ using UnityEngine;
 
 using System.Collections;
 
-using Fenvovia;
-using Extensions;
-using PT_INT;
 
 /// <summary>
 /// Settings arrive in an untyped Hashtable, so a mistyped key only shows up at runtime.

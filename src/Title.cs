@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using Repo;
-using Master_DEF;
 using LitJson;
 using UnityEngine;
 

@@ -104,7 +104,7 @@ public class UICMPSell : UIPopUp
 		{
 			CardBase card = SelectorData.MyData.GetCard(dbIndex);
 			// Unlike SetSellList, this does not check for a null card.
-			if(card.Rarity >= CARD_RARITY.RARE)
+			if(card.Rarity >= RARITY.RARE)
 			{
 				return true;
 			}			

@@ -300,7 +300,7 @@ public class UICMPShiguniUpgrade : UIPopUp
 		foreach(var itemEntry in m_materialList)
 		{			
 			CardBase card = SelectorData.MyData.GetCard (itemEntry.Key);
-			if(card.Rarity >= CARD_RARITY.RARE)
+			if(card.Rarity >= RARITY.RARE)
 			{
 				return true;
 			}			

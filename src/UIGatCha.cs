@@ -84,7 +84,7 @@ public class UIGatCha : UIScene
 		GATCHA_GRADE gradeTex = GATCHA_GRADE.SILVER;
 		
 		// EVOLUTION packs keep the SILVER background whatever the rarity.
-		if(SelectorData.MyData.gatChaType == GATCHA_TYPE.EVOLUTION) {
+		if(SelectorData.MyData.gatChaType == CURRENCY.SP) {
 			cardPackSprites[0].spriteName = "Gacha_package022";
 			cardPackSprites[1].spriteName = "Gacha_package021";
 			cardPackSprites[2].spriteName = "Gacha_package022";

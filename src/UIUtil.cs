@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using System.Text;
 using LitJson;
-using P31RestKit;
 using Repo.FormDeck_CS;
 
 public static class UIUtil

@@ -1,9 +1,6 @@
 using UnityEngine;
 
 
-using Fenvovia;
-using Extensions;
-using PT_INT;
 
 /// <summary>
 /// Receives the MSG_BOX_RETURN value; returns void, so handlers can be combined.

@@ -1,9 +1,6 @@
 using UnityEngine;
 
 
-using Fenvovia;
-using Extensions;
-using PT_INT;
 
 /// <summary>
 /// Takes no arguments and returns nothing, so any number of handlers can chain.

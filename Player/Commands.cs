@@ -1,0 +1,158 @@
+// The commands a person types in place of touches: click, press, release, type, wait, screen, quit.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Text;
+using UnityEngine;
+
+public class Commands
+{
+	public bool Quit;
+
+	// Runs one command line; returns the seconds to wait before the next.
+	public float Run(string line)
+	{
+		line = line.Trim();
+		if (line.Length == 0 || line.StartsWith("#"))
+			return 0;
+		string verb = line.Split(' ')[0];
+		string rest = line.Substring(verb.Length).Trim();
+		switch (verb) {
+		case "click":
+			Send(rest, "OnClick", null);
+			break;
+		case "press":
+			Send(rest, "OnPress", true);
+			break;
+		case "release":
+			Send(rest, "OnPress", false);
+			break;
+		case "type":
+			Type(rest);
+			break;
+		case "wait":
+			return float.Parse(rest, CultureInfo.InvariantCulture);
+		case "screen":
+			Console.Write(Screen());
+			break;
+		case "quit":
+			Quit = true;
+			break;
+		default:
+			Console.WriteLine("? unknown command: " + line);
+			break;
+		}
+		return 0;
+	}
+
+	void Send(string path, string message, object arg)
+	{
+		GameObject go = Find(TakePath(ref path));
+		if (go == null)
+			return;
+		Console.WriteLine("> " + message + " " + PathOf(go));
+		if (arg == null)
+			go.SendMessage(message, SendMessageOptions.DontRequireReceiver);
+		else
+			go.SendMessage(message, arg, SendMessageOptions.DontRequireReceiver);
+	}
+
+	void Type(string rest)
+	{
+		GameObject go = Find(TakePath(ref rest));
+		if (go == null)
+			return;
+		UIInput input = go.GetComponent<UIInput>();
+		if (input == null) {
+			Console.WriteLine("? no input at " + PathOf(go));
+			return;
+		}
+		Console.WriteLine("> type " + PathOf(go) + " \"" + rest + "\"");
+		input.value = rest;
+		input.Submit();
+	}
+
+	// A path is the first word, or a quoted text where names hold spaces.
+	static string TakePath(ref string rest)
+	{
+		string path;
+		if (rest.StartsWith("\"")) {
+			int end = rest.IndexOf('"', 1);
+			path = end < 0 ? rest.Substring(1) : rest.Substring(1, end - 1);
+			rest = end < 0 ? "" : rest.Substring(end + 1).Trim();
+		} else {
+			int sp = rest.IndexOf(' ');
+			path = sp < 0 ? rest : rest.Substring(0, sp);
+			rest = sp < 0 ? "" : rest.Substring(sp + 1);
+		}
+		return path;
+	}
+
+	// The active object at that full path, else the first active one whose path ends with it.
+	public static GameObject Find(string path)
+	{
+		GameObject found = null;
+		foreach (GameObject root in EngineHost.RootObjects)
+			Walk(root.transform, t => {
+				string p = PathOf(t.gameObject);
+				if (found == null && t.gameObject.activeInHierarchy && (p == path || p.EndsWith("/" + path)))
+					found = t.gameObject;
+			});
+		if (found == null)
+			Console.WriteLine("? nothing active at " + path);
+		return found;
+	}
+
+	static void Walk(Transform t, Action<Transform> visit)
+	{
+		visit(t);
+		for (int i = 0; i < t.childCount; i++)
+			Walk(t.GetChild(i), visit);
+	}
+
+	public static string PathOf(GameObject go)
+	{
+		string p = go.name;
+		for (Transform t = go.transform.parent; t != null; t = t.parent)
+			p = t.name + "/" + p;
+		return p;
+	}
+
+	// The active objects that show something: labels, sprites, textures, inputs and buttons.
+	public static string Screen()
+	{
+		StringBuilder sb = new StringBuilder("--- screen ---\n");
+		foreach (GameObject root in EngineHost.RootObjects)
+			Walk(root.transform, t => {
+				GameObject go = t.gameObject;
+				if (!go.activeInHierarchy)
+					return;
+				List<string> parts = new List<string>();
+				UIInput input = go.GetComponent<UIInput>();
+				if (input != null)
+					parts.Add("input=\"" + input.value + "\"");
+				UILabel label = go.GetComponent<UILabel>();
+				if (label != null && (input == null || label != input.label))
+					parts.Add("label=\"" + label.text + "\"");
+				UISprite sprite = go.GetComponent<UISprite>();
+				if (sprite != null && !string.IsNullOrEmpty(sprite.spriteName))
+					parts.Add("sprite=" + sprite.spriteName);
+				UITexture tex = go.GetComponent<UITexture>();
+				if (tex != null && tex.mainTexture != null)
+					parts.Add("texture=" + tex.mainTexture.name);
+				if (IsButton(go))
+					parts.Add("[button]");
+				if (parts.Count > 0)
+					sb.Append(PathOf(go)).Append("  ").Append(string.Join(" ", parts)).Append('\n');
+			});
+		return sb.Append("---\n").ToString();
+	}
+
+	static bool IsButton(GameObject go)
+	{
+		foreach (Component c in go.GetComponents<Component>())
+			if (c != null && c.GetType().GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic) != null)
+				return true;
+		return false;
+	}
+}

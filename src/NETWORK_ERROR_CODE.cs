@@ -1,0 +1,7 @@
+/// <summary>
+/// Server reply code; 0 is success.
+/// </summary>
+public enum NETWORK_ERROR_CODE
+{
+	SUCESS = 0,
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Server reply code; 0 is success.
+/// </summary>
+public enum eResult
+{
+	OK = 0,
+}

@@ -1,0 +1,50 @@
+// Stand-in for NGUI: TweenColor, tweens the colour of the widget on the object.
+using UnityEngine;
+
+public class TweenColor : UITweener
+{
+	public Color from = Color.white;
+	public Color to = Color.white;
+
+	[System.NonSerialized] bool mCached = false;
+	[System.NonSerialized] UIWidget mWidget;
+
+	void Cache ()
+	{
+		mCached = true;
+		mWidget = GetComponent<UIWidget>();
+		if (mWidget == null) mWidget = GetComponentInChildren<UIWidget>();
+	}
+
+	public Color value
+	{
+		get
+		{
+			if (!mCached) Cache();
+			return mWidget != null ? mWidget.color : Color.black;
+		}
+		set
+		{
+			if (!mCached) Cache();
+			if (mWidget != null) mWidget.color = value;
+		}
+	}
+
+	protected override void OnUpdate (float factor, bool isFinished) { value = Color.Lerp(from, to, factor); }
+
+	public static TweenColor Begin (GameObject go, float duration, Color color)
+	{
+		TweenColor comp = UITweener.Begin<TweenColor>(go, duration);
+		comp.from = comp.value;
+		comp.to = color;
+		if (duration <= 0f)
+		{
+			comp.Sample(1f, true);
+			comp.enabled = false;
+		}
+		return comp;
+	}
+
+	public override void SetStartToCurrentValue () { from = value; }
+	public override void SetEndToCurrentValue () { to = value; }
+}

@@ -1,0 +1,62 @@
+// Stand-in for NGUI: UIRect, the base of widgets and panels (alpha, cached transform and object).
+using UnityEngine;
+
+public abstract class UIRect : MonoBehaviour
+{
+	[System.NonSerialized] protected GameObject mGo;
+	[System.NonSerialized] protected Transform mTrans;
+	[System.NonSerialized] protected bool mStarted = false;
+
+	public GameObject cachedGameObject { get { if (mGo == null) mGo = gameObject; return mGo; } }
+
+	public Transform cachedTransform { get { if (mTrans == null) mTrans = transform; return mTrans; } }
+
+	/// <summary>The rectangle's own alpha.</summary>
+	public abstract float alpha { get; set; }
+
+	/// <summary>Alpha including the parents' (widgets and panels above this one).</summary>
+	public virtual float finalAlpha
+	{
+		get
+		{
+			float a = alpha;
+			UIRect p = parent;
+			return p != null ? a * p.finalAlpha : a;
+		}
+	}
+
+	/// <summary>The nearest UIRect above this one.</summary>
+	public UIRect parent
+	{
+		get
+		{
+			Transform t = cachedTransform.parent;
+			while (t != null)
+			{
+				UIRect r = t.GetComponent<UIRect>();
+				if (r != null) return r;
+				t = t.parent;
+			}
+			return null;
+		}
+	}
+
+	public UIRoot root { get { return NGUITools.FindInParents<UIRoot>(cachedGameObject); } }
+
+	public bool isAnchored { get { return false; } }
+
+	public abstract Vector3[] localCorners { get; }
+
+	public abstract Vector3[] worldCorners { get; }
+
+	public virtual void Invalidate (bool includeChildren) { }
+
+	public void UpdateAnchors () { }
+
+	public virtual void ParentHasChanged () { }
+
+	protected virtual void Start ()
+	{
+		mStarted = true;
+	}
+}
