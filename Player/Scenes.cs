@@ -1,7 +1,7 @@
 // The engine scenes that the editor would hold: each registers the root objects the code finds in it.
 using UnityEngine;
 
-static class Scenes
+static partial class Scenes
 {
 	public static void Register()
 	{
@@ -25,9 +25,5 @@ static class Scenes
 		GameObject go = new GameObject("LobbyManager");
 		go.AddComponent("ABLoadAudio");
 		go.AddComponent("LobbyManager");
-	}
-
-	static void BuildInGame()
-	{
 	}
 }
