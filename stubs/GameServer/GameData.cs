@@ -186,6 +186,11 @@ public sealed class GameData
 	static readonly string[] s_rarityNames = { "NORMAL", "MAGIC", "RARE", "UNIQUE", "LEGEND" };
 	static readonly string[] s_elementals = { "WHITE", "RED", "BLUE", "GREEN", "BLACK" };
 
+	/// <summary>
+	/// Signi in a starter deck; the rest of DECK_MAX_CARD are spells.
+	/// </summary>
+	public int DECK_SIGNI_COUNT { get { return Math.Max(0, L.DECK_MAX_CARD - 4); } }
+
 	public GameData(Tables tables, Limits limits, Random rnd)
 	{
 		T = tables;
