@@ -6,7 +6,7 @@ using LitJson;
 public class ReqFormDeck : NetBase
 {
     /// <summary>
-    /// Deck uidx 0 means a new deck; remembered so that Excute picks create or change.
+    /// Deck uidx 0 or below (a new deck is kept as -1) means a new deck; remembered so that Excute picks create or change.
     /// </summary>
     private long m_dbIdx = 0;
 
@@ -44,7 +44,7 @@ public class ReqFormDeck : NetBase
         {
             Repo.FormDeck_SC res = m_resData as Repo.FormDeck_SC;
 
-            if (m_dbIdx == 0)
+            if (m_dbIdx <= 0)
             {
                 SelectorData.MyData.SetNewDeck(res);
                 // The new-deck mission advances only on creation, never on edits.

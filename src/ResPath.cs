@@ -33,7 +33,7 @@ public static class ResPath
 	/// Prefix plus cardimg_id: FULL with cardimg_id 123 gives "deck_123", or "deck_123_2" when
 	/// woken. param must be the matching param type or the cast yields null.
 	/// </summary>
-	public static string GenCardName(CARD_TYPE cardType, ParamBase param, CARD_IMAGE_TYPE imgType, bool isWakeUp)
+	public static string GenCardName(CARD_TYPE cardType, ParamBase param, CARD_IMAGE_TYPE imgType = CARD_IMAGE_TYPE.ILLUST, bool isWakeUp = false)
 	{
 		string resName = GetCardPreStr(imgType);
 		switch (cardType)

@@ -7,7 +7,7 @@ public class RuliguCard : CardUnits
     #region Methods
     // 생성자
     public RuliguCard() { }
-    public RuliguCard(long uidx, int idx, int lv, int exp, int skillIdx, int lockState)
+    public RuliguCard(long uidx, int idx, int lv, int exp, int skillIdx, int lockState = 0)
     {
         // A lockState of 1 means locked, and any other value means unlocked.
         SetInfo(uidx, idx, lv, lockState == 1);

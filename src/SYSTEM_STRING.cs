@@ -256,6 +256,7 @@ public enum SYSTEM_STRING
 	RARITY_RARE                    = 1000191,
 	RARITY_UNIQUE                    = 1000192,
 	RARITY_LEGEND                    = 1000193,
+	CARD_RARITY_C                    = RARITY_NORMAL,
 	DECK_SELECT                    = 1000194,
 	DECK_NEW                    = 1000195,
 	DECK_EMPTY                    = 1000196,
@@ -363,6 +364,7 @@ public enum SYSTEM_STRING
 	CURRENCY_GOLD_TICKET = 1000274,
 	CURRENCY_ENA = 1000275,
 	CURRENCY_STAMINA = 1000276,
+	CURRENCY_SP = CURRENCY_SELECTOR_POINT,
 
 	SKILL_EFFECT = 1000277,
 

@@ -11,7 +11,7 @@ public class ShiguniCard : CardUnits
     // 생성자
 	public ShiguniCard() {}
 
-    public ShiguniCard(long uidx, int idx, int lv, int exp, int skillId, int skillLv, int rebirth, int lockState)
+    public ShiguniCard(long uidx, int idx, int lv, int exp, int skillId, int skillLv, int rebirth = 0, int lockState = 0)
     {
         SetInfo(uidx, idx, lv, lockState == 1);
         _exp = exp;

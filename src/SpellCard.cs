@@ -7,7 +7,7 @@ public class SpellCard : CardBase
     public CardSpell_Data_Param _param; 
 
     public SpellCard() { }
-    public SpellCard( long uidx, int idx, int lv, int lockState ) 
+    public SpellCard( long uidx, int idx, int lv, int lockState = 0 ) 
     {
         SetInfo( uidx, idx, lv, lockState == 1 );
     }

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Repo.BuildUpSign_CS;
+using static Repo.BuildUpSign_CS;
 using System;
 
 public class UICMPShiguniUpgrade : UIPopUp

@@ -190,7 +190,7 @@ public class UICommon : UIBase
 		UIManager.Instance.OpenPopupUI<UIPopUpAgeSelect>();
 	}
 
-	public void StartFade(Color newScreenOverlayColor, bool isFadeIn, float fadeDuration, float fadeDelay, System.Action OnFadeFinish)
+	public void StartFade(Color newScreenOverlayColor, bool isFadeIn, float fadeDuration, float fadeDelay = 0f, System.Action OnFadeFinish = null)
 	{
 		fadeSprite.StartAlphaFade(newScreenOverlayColor, isFadeIn, fadeDuration, fadeDelay, OnFadeFinish);
 	}

@@ -59,7 +59,7 @@ public class UIDeckItem : MonoBehaviour
     /// <summary>
     /// 버튼 이름.
     /// </summary>
-    public void SetBtnName(string btnName, bool isEnable)
+    public void SetBtnName(string btnName, bool isEnable = true)
     {
         labelBtn.text = btnName;
         // m_btn is fetched in Awake, so this must not be called before the item has awoken.

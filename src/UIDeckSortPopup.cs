@@ -94,6 +94,11 @@ public class UIDeckSortPopup : UIPopUp
         btnAccept.transform.localPosition = Y(grid.transform.localPosition.y - gap);
     }
 
+    static Vector3 Y(float y)
+    {
+        return new Vector3(0f, y, 0f);
+    }
+
     public override void UpdateUI()
     {        
         base.UpdateUI();

@@ -25,7 +25,7 @@ public class UIItemStoryBtn : MonoBehaviour
     /// <summary>
     /// noticeParam must not be null, because ToString is called on it.
     /// </summary>
-    public void Set(string label, NOTIFICATION noticeEvent, object noticeParam, bool useToggle,bool isCleared)
+    public void Set(string label, NOTIFICATION noticeEvent, object noticeParam, bool useToggle = false,bool isCleared = false)
     {
         labelName.text = label;
         m_btnNotice.m_EventName = noticeEvent;

@@ -232,7 +232,7 @@ public class UIManager : MonoBehaviour
 	}
 	
 	// change ui scene
-	public void ChangeScene (SCENE_TYPE eType, int subSceneID, bool isRemember)
+	public void ChangeScene (SCENE_TYPE eType, int subSceneID = 0, bool isRemember = true)
 	{
 		if( eType == SCENE_TYPE.UNKNOWN ) {
 			return;

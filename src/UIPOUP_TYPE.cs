@@ -26,7 +26,7 @@ public enum UIPOUP_TYPE
 	UIPopUpMBRank,
 	UIPopupMission,
 	UIPopupMSReward,
-	UIPopupNews,
+	UIPopUpNews,
 	UIPopupLineUp,
 	UIPopUpFirstInScript,
 	UIPopUpSpc1,

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using System.Text;
 using LitJson;
-using Repo.FormDeck_CS;
+using static Repo.FormDeck_CS;
 
 public static class UIUtil
 {

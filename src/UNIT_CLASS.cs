@@ -13,4 +13,5 @@ public enum UNIT_CLASS
     TANK,
     MAGIC,
     HEAL,
+    ASSAULT = MELEE,
 }

@@ -1,5 +1,6 @@
 public enum eGameState
 {
+	None = -1,
 	/// <summary>
 	/// Values follow declaration order, not name; _READYBATTLE is 0 and _INIT is 1.
 	/// </summary>

@@ -7,4 +7,5 @@ public enum eSummonType
 	_SUMMON_L,
 	_MAIN_R,
     _SUMMON_R,
+	_SUMMON_AUTO,
 }
