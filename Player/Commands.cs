@@ -39,7 +39,8 @@ public class Commands
 			Quit = true;
 			break;
 		default:
-			Console.WriteLine("? unknown command: " + line);
+			if (!BattleCommands.Run(verb, rest))
+				Console.WriteLine("? unknown command: " + line);
 			break;
 		}
 		return 0;

@@ -5,8 +5,8 @@ using System.Collections.Generic;
 /// Runs the battle of InGameScene. The state goes _READYBATTLE (clear the field, once the units
 /// are loaded) → _INIT (decks, both main summons, arts cards) → _SETBATTLE (the mains enter, the
 /// first hand is dealt) → _BATTLE → _ENDBATTLE (a short pause on the winner) → _RESULT (the Result
-/// screen starts and sends the result) → _WAITINGEND. Result and TACResultContinue set
-/// _READYBATTLE again for the next time attack round, which starts a new battle in place.
+/// screen starts and sends the result) → _WAITINGEND. Result sets _READYBATTLE again once it has
+/// reloaded the units for the next time attack round, which starts a new battle in place.
 /// During _BATTLE it regenerates mana and arts, moves every unit, deals the hand, lets the enemy
 /// play its AI deck and checks the main summons: the enemy's death wins, the player's loses. A
 /// dungeon loss first offers PopupRetry (continue with medals, then goReTry). Tutorial battles
@@ -98,14 +98,12 @@ public class IngameManager : Master
 			break;
 
 		case eGameState._INIT:
+			// A battle that can't be set up waits for nothing rather than trying again.
+			SelectorData.InGameData._GameState = eGameState._WAITINGEND;
 			if( InitBattle() )
 			{
 				_fStateTime = 0.0f;
 				SelectorData.InGameData._GameState = eGameState._SETBATTLE;
-			}
-			else
-			{
-				SelectorData.InGameData._GameState = eGameState._WAITINGEND;
 			}
 			break;
 

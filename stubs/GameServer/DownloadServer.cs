@@ -18,10 +18,14 @@
 //   bundles/<folder>/<name>.unity3d   served as it is
 //   bundles/blank.txt                 lines "<folder>/<name> [type]" ('#' starts a comment): a
 //                                     bundle holding one blank asset <name> of that type
-//                                     (default Texture2D; AudioClip for folders bgm/sound/audio)
+//                                     (default Texture2D; AudioClip for folders bgm/sound/audio);
+//                                     and lines "@<cards|lrigs|signi|units|spells> <folder>
+//                                     [prefix] [suffix]": one such blank Texture2D bundle named
+//                                     prefix + cardimg_id + suffix for every card of that kind in
+//                                     the client's CardUnit/CardSpell tables
 //   bundles/FirstPatch.txt            optional lines "<folder>/<name>": the first patch list;
 //                                     without it the first patch is every bundle
-// Each gives the bundle android_<folder>_<name> (lower case) in directory <folder>, extension
+// Each gives the bundle android_<folder>_<name> (lower case) in directory <folder> (lower case), extension
 // .unity3d, main asset <name>; MD5 is the lower-case hex MD5 of the bytes served, as
 // FileMD5Helper computes it over the downloaded file. Bundles are served uncompressed, so the
 // patch must run with Decompress false.
@@ -50,14 +54,16 @@ public sealed class DownloadServer
 	public const string BUNDLE_EXTENSION = ".unity3d";
 
 	readonly Settings m_settings;
+	readonly Tables m_tables;
 	HttpListener m_listener;
 	volatile bool m_stopped;
 	Dictionary<string, BundleFile> m_bundles = new Dictionary<string, BundleFile>();
 	List<string> m_firstPatch = new List<string>();
 
-	public DownloadServer(Settings settings)
+	public DownloadServer(Settings settings, Tables tables)
 	{
 		m_settings = settings;
+		m_tables = tables;
 	}
 
 	public int BundleCount { get { return m_bundles.Count; } }
@@ -111,6 +117,15 @@ public sealed class DownloadServer
 			{
 				foreach (string[] parts in _Lines(blank))
 				{
+					if (parts[0].StartsWith("@"))
+					{
+						foreach (BundleFile art in _CardArt(parts))
+						{
+							if (!bundles.ContainsKey(art.bundleName))
+								bundles[art.bundleName] = art;
+						}
+						continue;
+					}
 					int slash = parts[0].IndexOf('/');
 					if (slash <= 0)
 						continue;
@@ -171,6 +186,41 @@ public sealed class DownloadServer
 		if (slash > 0)
 			return ("android_" + entry.Substring(0, slash) + "_" + entry.Substring(slash + 1)).ToLowerInvariant();
 		return entry.ToLowerInvariant();
+	}
+
+	/// <summary>
+	/// The blank card art of one "@kind folder [prefix] [suffix]" line.
+	/// </summary>
+	IEnumerable<BundleFile> _CardArt(string[] parts)
+	{
+		if (parts.Length < 2)
+			yield break;
+		string kind = parts[0].Substring(1).ToLowerInvariant();
+		string folder = parts[1];
+		string prefix = parts.Length > 2 ? parts[2] : string.Empty;
+		string suffix = parts.Length > 3 ? parts[3] : string.Empty;
+		HashSet<string> done = new HashSet<string>();
+		List<JsonData> rows = new List<JsonData>(m_tables.AllRows("CardUnit"));
+		rows.AddRange(m_tables.AllRows("CardSpell"));
+		foreach (JsonData row in rows)
+		{
+			int cardKind = GameData.KindOf(Json.Int(row, "card_id", 0));
+			bool take;
+			switch (kind)
+			{
+			case "lrigs":	take = cardKind == ProtocolValue.KIND_LRIG;		break;
+			case "signi":	take = cardKind == ProtocolValue.KIND_SIGN;		break;
+			case "units":	take = cardKind == ProtocolValue.KIND_LRIG || cardKind == ProtocolValue.KIND_SIGN;	break;
+			case "spells":	take = cardKind == ProtocolValue.KIND_ARTS || cardKind == ProtocolValue.KIND_SPELL;	break;
+			default:		take = GameData.IsCardKind(cardKind);			break;
+			}
+			string img = Json.Str(row, "cardimg_id", string.Empty);
+			if (!take || img.Length == 0)
+				continue;
+			string name = prefix + img + suffix;
+			if (done.Add(name))
+				yield return _Make(folder, name, ".png", _Blank(name, "Texture2D"));
+		}
 	}
 
 	static string _DefaultType(string folder)
@@ -261,7 +311,7 @@ public sealed class DownloadServer
 	static BundleFile _Make(string folder, string name, string fileExtension, byte[] bytes)
 	{
 		BundleFile b = new BundleFile();
-		b.folder = folder;
+		b.folder = folder.ToLowerInvariant();
 		b.name = name;
 		b.bundleName = ("android_" + folder + "_" + name).ToLowerInvariant();
 		b.fileExtension = fileExtension;

@@ -208,7 +208,7 @@ public static class Program
 		state.battleEnd = DateTime.Now.Date.AddDays(7);
 
 		GameServer game = new GameServer(settings, state, data) { LogFull = settings.logFull };
-		DownloadServer download = new DownloadServer(settings);
+		DownloadServer download = new DownloadServer(settings, tables);
 		try
 		{
 			game.Start();

@@ -179,7 +179,7 @@ public static class Json
 
 	public static bool Has(JsonData o, string key)
 	{
-		return o != null && o.IsObject && ((IDictionary<string, JsonData>)o).ContainsKey(key) && o[key] != null;
+		return o != null && o.IsObject && o.ContainsKey(key) && o[key] != null;
 	}
 
 	public static long Long(JsonData o, string key, long def)
