@@ -19,7 +19,6 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
-using System.Threading.Tasks;
 using LitJson;
 
 public sealed class GameServer
@@ -51,8 +50,9 @@ public sealed class GameServer
 
 	public void Start()
 	{
+		// No ReuseAddress: on Linux it also sets SO_REUSEPORT, and a second server on the port would
+		// then share the connections instead of failing to start.
 		m_listener = new TcpListener(m_settings.gameAddress, m_settings.gamePort);
-		m_listener.Server.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
 		m_listener.Start();
 		Thread t = new Thread(_AcceptLoop) { IsBackground = true, Name = "game-accept" };
 		t.Start();
@@ -79,7 +79,8 @@ public sealed class GameServer
 					return;
 				continue;
 			}
-			Task.Run(() => _Serve(socket));
+			// A thread each: a connection may wait seconds for its bytes, which would starve the pool.
+			new Thread(() => _Serve(socket)) { IsBackground = true, Name = "game-conn" }.Start();
 		}
 	}
 

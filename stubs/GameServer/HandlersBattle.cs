@@ -519,15 +519,16 @@ public static partial class Handlers
 	/// <summary>
 	/// A time attack round. With a round started it is scored: a win records the round's time and a
 	/// TAC_drop_Data reward (mailed) and gives the stage's exp, SP and ENA; a win of round 3 clears
-	/// the stage, and any loss ends the run. Without a round started (the client sends the result
-	/// again when leaving) it only reports the run. time lists every round of the run.
+	/// the stage. Without a round started (Result.SendTACEndResult sends the result again when the
+	/// player leaves) it only reports the last run. time lists the won rounds of the run, which the
+	/// next round 1 starts afresh.
 	/// </summary>
 	static JsonData TacResult(Request r)
 	{
 		Account a = r.A;
 		bool scored = a.battle != null && a.battle.kind == "tac";
 		if (!scored && a.tacRound <= 0)
-			throw Fail(ErrorCode.NO_BATTLE, "no time attack started");
+			throw Fail(ErrorCode.NO_BATTLE, "no time attack played");
 		bool win = r.Int("game_result") == 1;
 		int round = scored ? a.battle.round : a.tacRound;
 
@@ -571,8 +572,6 @@ public static partial class Handlers
 			}
 			times.Add(j);
 		}
-		if (!scored || !win || round >= 3)
-			a.tacRound = 0;
 
 		JsonData res = r.Ok();
 		res["time"] = times;
