@@ -13,13 +13,15 @@ public class NetTests
 		if (s_server != null)
 			return;
 		server::Settings settings = server::Settings.Load(new string[0]);
-		server::GameData data = new server::GameData(server::Tables.Load(settings.tablesDir), settings.limits, new System.Random(1));
+		server::Tables tables = server::Tables.Load(settings.tablesDir);
+		server::GameData data = new server::GameData(tables, settings.limits, new System.Random(1));
 		server::State state = new server::State();
 		state.battleKind = settings.battleKind;
 		state.battleEnd = DateTime.Now.Date.AddDays(7);
 		s_server = new server::GameServer(settings, state, data);
 		try {
 			s_server.Start();
+			new server::DownloadServer(settings, tables).Start();
 		} catch (System.Net.Sockets.SocketException) {
 			// A stand-in already runs on this machine: the client talks to that one.
 		}

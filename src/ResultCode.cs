@@ -3,5 +3,5 @@
 /// </summary>
 public enum ResultCode
 {
-	NO_STAMINA = -30,
+	NO_STAMINA = -34,
 }

@@ -22,7 +22,11 @@
 //                                     and lines "@<cards|lrigs|signi|units|spells> <folder>
 //                                     [prefix] [suffix]": one such blank Texture2D bundle named
 //                                     prefix + cardimg_id + suffix for every card of that kind in
-//                                     the client's CardUnit/CardSpell tables
+//                                     the client's CardUnit/CardSpell tables; type UnitObj
+//                                     or CommonEffect gives instead a GameObject view <name>:
+//                                     a unit (UnitObj with child Skeleton: SkeletonAnimation on
+//                                     the shared skeleton JSON Resources/Spine/unit, and a
+//                                     BoxCollider2D) or an effect (CommonEffect) with that code
 //   bundles/FirstPatch.txt            optional lines "<folder>/<name>": the first patch list;
 //                                     without it the first patch is every bundle
 // Each gives the bundle android_<folder>_<name> (lower case) in directory <folder> (lower case), extension
@@ -132,7 +136,8 @@ public sealed class DownloadServer
 					string folder = parts[0].Substring(0, slash);
 					string name = parts[0].Substring(slash + 1);
 					string type = parts.Length > 1 ? parts[1] : _DefaultType(folder);
-					BundleFile b = _Make(folder, name, type == "AudioClip" ? ".wav" : ".png", _Blank(name, type));
+					string ext = type == "AudioClip" ? ".wav" : type == "UnitObj" || type == "CommonEffect" ? ".prefab" : ".png";
+					BundleFile b = _Make(folder, name, ext, _Blank(name, type));
 					if (!bundles.ContainsKey(b.bundleName))
 						bundles[b.bundleName] = b;
 				}
@@ -292,9 +297,25 @@ public sealed class DownloadServer
 
 	static byte[] _Blank(string name, string type)
 	{
+		if (type == "UnitObj" || type == "CommonEffect")
+			return _Wrap(name, "GameObject", "prefab", _View(name, type));
 		JsonData asset = Json.Obj();
 		asset["type"] = type;
 		return _Bundle(name, asset);
+	}
+
+	/// <summary>
+	/// The plainest view of a unit or an effect with that code.
+	/// </summary>
+	static JsonData _View(string name, string type)
+	{
+		string json = type == "UnitObj"
+			? "{\"name\":\"" + name + "\",\"components\":{\"UnitObj\":{\"_UnitSkeletonAni\":\"Skeleton\",\"_strUnitCode\":\"" + name + "\"}},"
+				+ "\"children\":[{\"name\":\"Skeleton\",\"components\":{"
+				+ "\"Spine.Unity.SkeletonAnimation\":{\"skeletonDataAsset\":{\"skeletonJSON\":\"Spine/unit\"}},"
+				+ "\"BoxCollider2D\":{\"size\":[80,160],\"center\":[0,80]}}}]}"
+			: "{\"name\":\"" + name + "\",\"components\":{\"CommonEffect\":{\"_strEffectCode\":\"" + name + "\"}}}";
+		return JsonMapper.ToObject(json);
 	}
 
 	static byte[] _Bundle(string name, JsonData asset)
@@ -405,7 +426,9 @@ public sealed class DownloadServer
 		{
 			try { ctx.Response.Close(); } catch (Exception) { }
 		}
-		Console.WriteLine(string.Format("[download] {0} {1} {2}", ctx.Request.HttpMethod, path, status));
+		// Bundles are many; only the other files and the failures are logged (all with GAME_LOG=full).
+		if (status != 200 || m_settings.logFull || !path.EndsWith(BUNDLE_EXTENSION, StringComparison.OrdinalIgnoreCase))
+			Console.WriteLine(string.Format("[download] {0} {1} {2}", ctx.Request.HttpMethod, path, status));
 	}
 
 	bool _Route(string path, out byte[] body, out string type)

@@ -241,7 +241,7 @@ public sealed class GameServer
 		catch (Exception e)
 		{
 			reply = ErrorReply(ErrorCode.BAD_REQUEST);
-			Console.WriteLine(string.Format("[game] {0}: error {1} (unreadable request: {2})", cmd, ErrorCode.BAD_REQUEST, e.Message));
+			Console.WriteLine(string.Format("[game] {0}: error {1} ({2}: {3})", cmd, ErrorCode.BAD_REQUEST, e.GetType().Name, e.Message));
 		}
 
 		string result = reply.ToJson();

@@ -12,6 +12,9 @@ namespace UnityEngine
 	// A view is JSON: { "name", "active", "tag", "layer", "localPosition", "localEulerAngles",
 	// "localScale", "components": { "<Class>": { "<field>": value, ... } }, "children": [ ... ] }.
 	// A node with "prefab": "<Resources path>" is a copy of that view with the node's values on top.
+	// A field of a ScriptableObject type may take an inline JSON object: a new instance
+	// (ScriptableObject.CreateInstance) filled like a component. A TextAsset field given a string
+	// takes the TextAsset of that name in the view's bundle, else the one at that Resources path.
 	// The result is a template: not in any scene, nothing on it runs; Instantiate copies it.
 	public static class PrefabLoader
 	{
@@ -30,6 +33,7 @@ namespace UnityEngine
 		{
 			public GameObject root;
 			public string source;
+			public AssetBundle bundle;
 			public readonly List<Pending> refs = new List<Pending>();
 		}
 
@@ -41,18 +45,21 @@ namespace UnityEngine
 		}
 
 		// Reads view JSON into a template GameObject. AssetBundle stand-ins may call this too.
-		public static GameObject Load(string json, string defaultName, string source = null)
+		// bundle: the bundle the view comes from, whose assets its fields may name.
+		public static GameObject Load(string json, string defaultName, string source = null, AssetBundle bundle = null)
 		{
 			JsonData data = JsonMapper.ToObject(json);
 			Context ctx = new Context();
 			ctx.source = source ?? defaultName;
+			ctx.bundle = bundle;
 			bool old = EngineHost.s_AssetMode;
 			EngineHost.s_AssetMode = true;
 			try
 			{
 				ctx.root = Build(data, null, defaultName, ctx);
-				foreach (Pending p in ctx.refs)
-					ResolveReference(p, ctx);
+				// By index: an inline ScriptableObject resolved here may add references of its own.
+				for (int i = 0; i < ctx.refs.Count; i++)
+					ResolveReference(ctx.refs[i], ctx);
 			}
 			finally
 			{
@@ -240,15 +247,22 @@ namespace UnityEngine
 		}
 
 		// Whether a value of this type may hold objects of the view (resolved once all exist).
+		// Looks through arrays, lists and the fields of plain classes and structs, at any depth.
 		static bool NeedsObjects(Type t)
 		{
+			return NeedsObjects(t, new HashSet<Type>());
+		}
+
+		static bool NeedsObjects(Type t, HashSet<Type> visited)
+		{
 			if (typeof(Object).IsAssignableFrom(t)) return true;
-			if (t.IsArray) return NeedsObjects(t.GetElementType());
-			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return NeedsObjects(t.GetGenericArguments()[0]);
-			if (t.IsClass && t != typeof(string) && !typeof(IEnumerable).IsAssignableFrom(t) && t.Namespace != "System")
+			if (!visited.Add(t)) return false;
+			if (t.IsArray) return NeedsObjects(t.GetElementType(), visited);
+			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return NeedsObjects(t.GetGenericArguments()[0], visited);
+			if ((t.IsClass || (t.IsValueType && !t.IsPrimitive && !t.IsEnum)) && t != typeof(string) && !typeof(IEnumerable).IsAssignableFrom(t) && t.Namespace != "System")
 			{
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-					if (typeof(Object).IsAssignableFrom(f.FieldType) || (f.FieldType.IsArray && typeof(Object).IsAssignableFrom(f.FieldType.GetElementType()))) return true;
+					if (NeedsObjects(f.FieldType, visited)) return true;
 			}
 			return false;
 		}
@@ -297,6 +311,15 @@ namespace UnityEngine
 				return System.Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
 			}
 			if (t == typeof(object)) return Scalar(v);
+			if (typeof(ScriptableObject).IsAssignableFrom(t) && v.IsObject)
+			{
+				// An inline asset: a new instance filled like a component (its object fields are
+				// resolved with the view's other references).
+				ScriptableObject so = ScriptableObject.CreateInstance(t);
+				if (so == null) throw new FormatException("cannot create a " + t.Name);
+				Fill(so, v, ctx, where);
+				return so;
+			}
 			if (typeof(Object).IsAssignableFrom(t)) return ObjectValue(v, t, root, ctx, where);
 			if (t.IsArray)
 			{
@@ -452,6 +475,14 @@ namespace UnityEngine
 				}
 				if (found == null) throw new FormatException("no object at path \"" + path + "\" in the view");
 				return FromGameObject(found.gameObject, found.gameObject, t, pick);
+			}
+			if (t == typeof(TextAsset))
+			{
+				// Text: the bundle's TextAsset of that name, else the Resources file.
+				Object text = ctx.bundle != null ? ctx.bundle.Load(s, typeof(TextAsset)) : null;
+				if (text == null) text = Resources.Load(s, typeof(TextAsset));
+				if (text == null) throw new FormatException("no TextAsset \"" + s + "\"");
+				return text;
 			}
 			// Art (textures, atlases, fonts, sounds, materials) named by the view: a blank placeholder.
 			Object art = Resources.Load(s, t) ?? Resources.Placeholder(t);

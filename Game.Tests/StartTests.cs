@@ -1,0 +1,66 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// The start path played from the Player with command scripts, against the server stand-in.
+public class StartTests
+{
+	// One data folder for these runs: the first one downloads the patch, the rest reuse it.
+	static readonly string s_data = Path.Combine(Path.GetTempPath(), "game-start-tests-" + System.Environment.ProcessId);
+	const string Patch = "wait 2\nclick BtnAgree\nwait 30\n";
+
+	static string Run(string script, bool agreed)
+	{
+		NetTests.StartServer();
+		EngineHost.Reset();
+		Application.SetPersistentDataPath(s_data);
+		PlayerPrefs.Reload();
+		SelectorData.MyData = new MyInstanceData();
+		return PlayerTests.RunPlayer((agreed ? "wait 30\n" : Patch) + script + "quit\n");
+	}
+
+	[Fact]
+	public void FirstRunRefusesAnEmptyAndABannedNicknameThenStartsTheTutorial()
+	{
+		PlayerPrefs.DeleteAll();
+		string output = Run("click BtnStart\nwait 2\nclick BtnOK\nwait 1\nscreen\nclick MessageBox/BtnOK\n" +
+			"type InputNickName badword\nclick BtnOK\nwait 1\nscreen\nclick MessageBox/BtnOK\n" +
+			"type InputNickName Tester\nclick BtnOK\nwait 1\nclick MessageBox/BtnOK\nwait 4\nscreen\n", false);
+		string[] screens = output.Split("--- screen ---");
+		Assert.Equal(4, screens.Length);
+		Assert.Contains("名前は2～8文字で入力してください。", screens[1]);
+		Assert.Contains("使用できない言葉が含まれています。", screens[2]);
+		Assert.Contains("UIStory", screens[3]);
+		Assert.Equal("Tester", SelectorData.MyData.NickName);
+	}
+
+	[Fact]
+	public void ReturningUserLogsInByUuidStraightToTheLobby()
+	{
+		NetTests.StartServer();
+		EngineHost.Reset();
+		Application.SetPersistentDataPath(s_data);
+		PlayerPrefs.DeleteAll();
+		SelectorData.MyData = new MyInstanceData();
+		SelectorData.MyData.LoadFirstData();
+		SelectorData.MyData.NickName = "Comeback";
+		Assert.Equal(0, NetTests.Send(eReq.StartLogin));
+		long uid = SelectorData.MyData.UID;
+		SelectorData.MyData.UUID = SelectorData.MyData.firstData.UUID;
+		PlayerPrefs.SetInt("TermsAgree", 1);
+
+		string output = Run("click BtnStart\nwait 8\nclick UIPopupMSReward(Clone)/BtnOK\nclick UIPopupMission(Clone)/BtnClose\nclick BtnGet\nwait 3\nclick UIPopupMSReward(Clone)/BtnOK\nwait 3\nscreen\n", true);
+		Assert.Equal("LobbyScene", Application.loadedLevelName);
+		Assert.Equal(uid, SelectorData.MyData.UID);
+		Assert.Contains("label=\"Comeback\"", output);
+	}
+
+	[Fact]
+	public void WrongPasswordShowsTheErrorAndTheLoginPopupAgain()
+	{
+		PlayerPrefs.DeleteAll();
+		string output = Run("click BtnLogin\nwait 1\ntype InputID nobody1\ntype InputPassword secret1\nclick UIPopUpLogin(Clone)/BtnOK\nwait 2\nscreen\n", false);
+		Assert.Contains("このIDは登録されていません。", output);
+		Assert.Contains("UIPopUpLogin(Clone)/BtnOK", output.Substring(output.LastIndexOf("--- screen ---")));
+	}
+}
