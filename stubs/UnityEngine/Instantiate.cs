@@ -68,23 +68,7 @@ namespace UnityEngine
 			if (go == null) return CloneAsset(original);
 
 			Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
-			List<KeyValuePair<Component, Component>> pairs = new List<KeyValuePair<Component, Component>>();
-			bool assetMode = EngineHost.s_AssetMode;
-			EngineHost.s_AssetMode = false;
-			GameObject copy;
-			try
-			{
-				copy = CopyTree(go, null, map, pairs);
-			}
-			finally
-			{
-				EngineHost.s_AssetMode = assetMode;
-			}
-			foreach (KeyValuePair<Component, Component> p in pairs)
-			{
-				CopyFields(p.Key, p.Value, map, 0);
-				CopyExtra(p.Key, p.Value, map);
-			}
+			GameObject copy = CopyWhole(go, null, false, map);
 			copy.name = go.name + "(Clone)";
 			// The copy is a root: it takes the original's world position and rotation.
 			copy.m_Transform.m_LocalPosition = position.HasValue ? position.Value : go.m_Transform.position;
@@ -101,10 +85,16 @@ namespace UnityEngine
 		// A copy of a view as part of another view (a template too: nothing on it runs).
 		internal static GameObject CopyAsTemplate(GameObject src, Transform parent)
 		{
-			Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
+			return CopyWhole(src, parent, true, new Dictionary<object, object>(ReferenceEqualityComparer.Instance));
+		}
+
+		// Copies the tree (as a template or a live object), then the fields of each component; map
+		// gets each original's copy.
+		static GameObject CopyWhole(GameObject src, Transform parent, bool asTemplate, Dictionary<object, object> map)
+		{
 			List<KeyValuePair<Component, Component>> pairs = new List<KeyValuePair<Component, Component>>();
 			bool assetMode = EngineHost.s_AssetMode;
-			EngineHost.s_AssetMode = true;
+			EngineHost.s_AssetMode = asTemplate;
 			GameObject copy;
 			try
 			{

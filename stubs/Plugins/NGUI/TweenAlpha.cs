@@ -31,20 +31,4 @@ public class TweenAlpha : UITweener
 	}
 
 	protected override void OnUpdate (float factor, bool isFinished) { value = NGUIMath.Lerp(from, to, factor); }
-
-	public static TweenAlpha Begin (GameObject go, float duration, float alpha)
-	{
-		TweenAlpha comp = UITweener.Begin<TweenAlpha>(go, duration);
-		comp.from = comp.value;
-		comp.to = alpha;
-		if (duration <= 0f)
-		{
-			comp.Sample(1f, true);
-			comp.enabled = false;
-		}
-		return comp;
-	}
-
-	public override void SetStartToCurrentValue () { from = value; }
-	public override void SetEndToCurrentValue () { to = value; }
 }

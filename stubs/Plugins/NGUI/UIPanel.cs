@@ -145,16 +145,6 @@ public class UIPanel : UIRect
 		}
 	}
 
-	public override Vector3[] worldCorners
-	{
-		get
-		{
-			Vector3[] c = localCorners;
-			for (int i = 0; i < 4; ++i) c[i] = NGUIMath.ToAncestorSpace(cachedTransform, c[i], null);
-			return c;
-		}
-	}
-
 	public Vector3[] GetSides (Transform relativeTo)
 	{
 		Vector3[] c = localCorners;

@@ -47,7 +47,15 @@ public abstract class UIRect : MonoBehaviour
 
 	public abstract Vector3[] localCorners { get; }
 
-	public abstract Vector3[] worldCorners { get; }
+	public Vector3[] worldCorners
+	{
+		get
+		{
+			Vector3[] c = localCorners;
+			for (int i = 0; i < 4; ++i) c[i] = NGUIMath.ToAncestorSpace(cachedTransform, c[i], null);
+			return c;
+		}
+	}
 
 	public virtual void Invalidate (bool includeChildren) { }
 

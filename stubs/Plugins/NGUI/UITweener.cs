@@ -74,15 +74,6 @@ public abstract class UITweener : MonoBehaviour
 
 	static float Clamp01 (float v) { return v < 0f ? 0f : (v > 1f ? 1f : v); }
 
-	protected virtual void Reset ()
-	{
-		if (!mStarted)
-		{
-			SetStartToCurrentValue();
-			SetEndToCurrentValue();
-		}
-	}
-
 	protected virtual void Start () { Update(); }
 
 	/// <summary>Advances the tween by this frame's time, applies it and, at the end of a Once tween, runs onFinished.</summary>
@@ -260,24 +251,4 @@ public abstract class UITweener : MonoBehaviour
 	}
 
 	protected abstract void OnUpdate (float factor, bool isFinished);
-
-	/// <summary>Adds (or reuses) the tween on the object and starts it from the beginning.</summary>
-	public static T Begin<T> (GameObject go, float duration) where T : UITweener
-	{
-		T comp = go.GetComponent<T>();
-		if (comp == null) comp = go.AddComponent<T>();
-		comp.mStarted = false;
-		comp.duration = duration;
-		comp.mFactor = 0f;
-		comp.mAmountPerDelta = Math.Abs(comp.amountPerDelta);
-		comp.style = Style.Once;
-		comp.eventReceiver = null;
-		comp.callWhenFinished = null;
-		comp.enabled = true;
-		return comp;
-	}
-
-	public virtual void SetStartToCurrentValue () { }
-
-	public virtual void SetEndToCurrentValue () { }
 }

@@ -138,16 +138,6 @@ public class UIWidget : UIRect
 		}
 	}
 
-	public override Vector3[] worldCorners
-	{
-		get
-		{
-			Vector3[] c = localCorners;
-			for (int i = 0; i < 4; ++i) c[i] = NGUIMath.ToAncestorSpace(cachedTransform, c[i], null);
-			return c;
-		}
-	}
-
 	public void SetDimensions (int w, int h)
 	{
 		if (mWidth != w || mHeight != h)

@@ -40,24 +40,12 @@ public class iTween : MonoBehaviour
 		return hashTable;
 	}
 
-	/// <summary>Moves the target by x, y, z (or "amount") over "time" (or at "speed" units a second).</summary>
-	public static void MoveBy (GameObject target, Vector3 amount, float time)
-	{
-		MoveBy(target, Hash("amount", amount, "time", time));
-	}
-
 	public static void MoveBy (GameObject target, Hashtable args)
 	{
 		args = CleanArgs(args);
 		args["type"] = "move";
 		args["method"] = "by";
 		Launch(target, args);
-	}
-
-	/// <summary>Shakes the target's position by "amount" for "time", then puts it back.</summary>
-	public static void ShakePosition (GameObject target, Vector3 amount, float time)
-	{
-		ShakePosition(target, Hash("amount", amount, "time", time));
 	}
 
 	public static void ShakePosition (GameObject target, Hashtable args)
@@ -68,34 +56,12 @@ public class iTween : MonoBehaviour
 		Launch(target, args);
 	}
 
-	/// <summary>Shakes the target's rotation by "amount" degrees for "time", then puts it back.</summary>
-	public static void ShakeRotation (GameObject target, Vector3 amount, float time)
-	{
-		ShakeRotation(target, Hash("amount", amount, "time", time));
-	}
-
 	public static void ShakeRotation (GameObject target, Hashtable args)
 	{
 		args = CleanArgs(args);
 		args["type"] = "shake";
 		args["method"] = "rotation";
 		Launch(target, args);
-	}
-
-	public static void Stop (GameObject target)
-	{
-		if (target == null) return;
-		foreach (iTween item in target.GetComponents<iTween>()) item.Dispose();
-	}
-
-	public static void Stop ()
-	{
-		foreach (Hashtable h in tweens.ToArray())
-		{
-			GameObject target = h["target"] as GameObject;
-			if (target != null) Stop(target);
-		}
-		tweens.Clear();
 	}
 
 	public static int Count (GameObject target)
