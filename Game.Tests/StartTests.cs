@@ -8,6 +8,8 @@ public class StartTests
 	// One data folder for these runs: the first one downloads the patch, the rest reuse it.
 	static readonly string s_data = Path.Combine(Path.GetTempPath(), "game-start-tests-" + System.Environment.ProcessId);
 	const string Patch = "wait 2\nclick BtnAgree\nwait 30\n";
+	// From the first login of the day through the daily bonus to the lobby.
+	const string Lobby = "click UIPopupMSReward(Clone)/BtnOK\nclick UIPopupMission(Clone)/BtnClose\nclick BtnGet\nwait 3\nclick UIPopupMSReward(Clone)/BtnOK\nwait 3\nscreen\n";
 
 	static string Run(string script, bool agreed)
 	{
@@ -20,18 +22,26 @@ public class StartTests
 	}
 
 	[Fact]
-	public void FirstRunRefusesAnEmptyAndABannedNicknameThenStartsTheTutorial()
+	public void FirstRunRefusesBadNicknamesThenPlaysTheTutorialAndCreatesTheAccount()
 	{
 		PlayerPrefs.DeleteAll();
+		string taps = string.Concat(System.Linq.Enumerable.Repeat("click TapArea\nwait 0.6\n", 12));
 		string output = Run("click BtnStart\nwait 2\nclick BtnOK\nwait 1\nscreen\nclick MessageBox/BtnOK\n" +
 			"type InputNickName badword\nclick BtnOK\nwait 1\nscreen\nclick MessageBox/BtnOK\n" +
-			"type InputNickName Tester\nclick BtnOK\nwait 1\nclick MessageBox/BtnOK\nwait 4\nscreen\n", false);
+			"type InputNickName Tester\nclick BtnOK\nwait 1\nclick MessageBox/BtnOK\nwait 3\nscreen\n" + taps +
+			"wait 2\nclick BtnRight\nwait 1\nclick BtnSelect\nwait 1\nclick MessageBox/BtnOK\nwait 3\n" + taps +
+			"wait 100\nscreen\nclick BtnStart\nwait 10\n" + Lobby, false);
 		string[] screens = output.Split("--- screen ---");
-		Assert.Equal(4, screens.Length);
+		Assert.Equal(6, screens.Length);
 		Assert.Contains("名前は2～8文字で入力してください。", screens[1]);
 		Assert.Contains("使用できない言葉が含まれています。", screens[2]);
 		Assert.Contains("UIStory", screens[3]);
-		Assert.Equal("Tester", SelectorData.MyData.NickName);
+		Assert.Contains("UITutorialEnd", screens[4]);
+		Assert.Equal("LobbyScene", Application.loadedLevelName);
+		Assert.True(SelectorData.MyData.UID > 0);
+		// The second starting lrig (red) was picked: the lobby shows its illustration.
+		Assert.Contains("label=\"Tester\"", screens[5]);
+		Assert.Contains("texture=illust_lr_001", screens[5]);
 	}
 
 	[Fact]
@@ -49,7 +59,7 @@ public class StartTests
 		SelectorData.MyData.UUID = SelectorData.MyData.firstData.UUID;
 		PlayerPrefs.SetInt("TermsAgree", 1);
 
-		string output = Run("click BtnStart\nwait 8\nclick UIPopupMSReward(Clone)/BtnOK\nclick UIPopupMission(Clone)/BtnClose\nclick BtnGet\nwait 3\nclick UIPopupMSReward(Clone)/BtnOK\nwait 3\nscreen\n", true);
+		string output = Run("click BtnStart\nwait 8\n" + Lobby, true);
 		Assert.Equal("LobbyScene", Application.loadedLevelName);
 		Assert.Equal(uid, SelectorData.MyData.UID);
 		Assert.Contains("label=\"Comeback\"", output);
