@@ -109,15 +109,6 @@ public class Master : MonoBehaviour
 			}
 		}
 
-		// An object of that name that carries no Master (a bare anchor such as a camera) gets a
-		// plain one, which registers itself.
-		GameObject go = GameObject.Find(name);
-		if (go != null) {
-			master = go.AddComponent<Master>();
-			s_masters[name] = master;
-			return master;
-		}
-
 		Debug.LogError("FindMaster: no object named " + name);
 		return null;
 	}
