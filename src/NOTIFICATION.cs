@@ -60,4 +60,6 @@ public enum NOTIFICATION
 	UPDATE_RANK,
 	UPDATE_SHOPINFO,
 	UPDATE_UI,
+	/// <summary>The sort button of a card list: UICommon opens the sort popup in the mode it carries.</summary>
+	OPEN_SORT_POPUP,
 }
