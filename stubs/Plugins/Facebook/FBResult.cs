@@ -1,6 +1,4 @@
 // Stand-in for the Facebook Unity SDK: FBResult and the callback delegates (FacebookDelegate, InitDelegate, HideUnityDelegate).
-using System;
-using UnityEngine;
 
 public delegate void FacebookDelegate (FBResult result);
 
@@ -9,7 +7,7 @@ public delegate void InitDelegate ();
 public delegate void HideUnityDelegate (bool isUnityShown);
 
 /// <summary>The answer to a Facebook call: Text on success, Error (not null) on failure.</summary>
-public class FBResult : IDisposable
+public class FBResult
 {
 	readonly string error;
 	readonly string text;
@@ -23,8 +21,4 @@ public class FBResult : IDisposable
 	public string Error { get { return error; } }
 
 	public string Text { get { return text; } }
-
-	public Texture2D Texture { get { return null; } }
-
-	public void Dispose () { }
 }

@@ -7,14 +7,6 @@ public class BetterList<T>
 	public T[] buffer;
 	public int size = 0;
 
-	public IEnumerator<T> GetEnumerator ()
-	{
-		if (buffer != null)
-		{
-			for (int i = 0; i < size; ++i) yield return buffer[i];
-		}
-	}
-
 	public T this[int i]
 	{
 		get { return buffer[i]; }
@@ -44,38 +36,10 @@ public class BetterList<T>
 
 	public void Clear () { size = 0; }
 
-	public void Release () { size = 0; buffer = null; }
-
 	public void Add (T item)
 	{
 		if (buffer == null || size == buffer.Length) AllocateMore();
 		buffer[size++] = item;
-	}
-
-	public void Insert (int index, T item)
-	{
-		if (buffer == null || size == buffer.Length) AllocateMore();
-		if (index > -1 && index < size)
-		{
-			for (int i = size; i > index; --i) buffer[i] = buffer[i - 1];
-			buffer[index] = item;
-			++size;
-		}
-		else Add(item);
-	}
-
-	public bool Contains (T item)
-	{
-		if (buffer == null) return false;
-		for (int i = 0; i < size; ++i) if (EqualityComparer<T>.Default.Equals(buffer[i], item)) return true;
-		return false;
-	}
-
-	public int IndexOf (T item)
-	{
-		if (buffer == null) return -1;
-		for (int i = 0; i < size; ++i) if (EqualityComparer<T>.Default.Equals(buffer[i], item)) return i;
-		return -1;
 	}
 
 	public bool Remove (T item)
@@ -98,32 +62,5 @@ public class BetterList<T>
 		return false;
 	}
 
-	public void RemoveAt (int index)
-	{
-		if (buffer != null && index > -1 && index < size)
-		{
-			--size;
-			buffer[index] = default(T);
-			for (int b = index; b < size; ++b) buffer[b] = buffer[b + 1];
-			buffer[size] = default(T);
-		}
-	}
-
-	public T Pop ()
-	{
-		if (buffer != null && size != 0)
-		{
-			T val = buffer[--size];
-			buffer[size] = default(T);
-			return val;
-		}
-		return default(T);
-	}
-
 	public T[] ToArray () { Trim(); return buffer ?? new T[0]; }
-
-	public void Sort (Comparison<T> comparer)
-	{
-		if (buffer != null && size > 1) Array.Sort(buffer, 0, size, Comparer<T>.Create(comparer));
-	}
 }

@@ -46,8 +46,6 @@ public class EventDelegate
 		set { mMethodName = value; mCachedCallback = null; mMethod = null; }
 	}
 
-	public Parameter[] parameters { get { return mParameters; } }
-
 	public bool isValid
 	{
 		get
@@ -259,25 +257,5 @@ public class EventDelegate
 		copy.mParameters = ev.mParameters;
 		copy.oneShot = oneShot;
 		list.Add(copy);
-	}
-
-	public static bool Remove (List<EventDelegate> list, Callback callback)
-	{
-		if (list == null) return false;
-		for (int i = 0; i < list.Count; ++i)
-		{
-			if (list[i] != null && list[i].Equals(callback)) { list.RemoveAt(i); return true; }
-		}
-		return false;
-	}
-
-	public static bool Remove (List<EventDelegate> list, EventDelegate ev)
-	{
-		if (list == null) return false;
-		for (int i = 0; i < list.Count; ++i)
-		{
-			if (list[i] != null && list[i].Equals(ev)) { list.RemoveAt(i); return true; }
-		}
-		return false;
 	}
 }

@@ -6,23 +6,6 @@ public static class NGUIMath
 {
 	public static float Lerp (float from, float to, float factor) { return from * (1f - factor) + to * factor; }
 
-	public static int ClampIndex (int val, int max) { return (val < 0) ? 0 : (val < max ? val : max - 1); }
-
-	public static int RepeatIndex (int val, int max)
-	{
-		if (max < 1) return 0;
-		while (val < 0) val += max;
-		while (val >= max) val -= max;
-		return val;
-	}
-
-	public static float WrapAngle (float angle)
-	{
-		while (angle > 180f) angle -= 360f;
-		while (angle < -180f) angle += 360f;
-		return angle;
-	}
-
 	/// <summary>Offset of a pivot within a rectangle, (0,0) bottom-left to (1,1) top-right.</summary>
 	public static Vector2 GetPivotOffset (UIWidget.Pivot pv)
 	{
@@ -35,25 +18,6 @@ public static class NGUIMath
 		else if (pv == UIWidget.Pivot.TopLeft || pv == UIWidget.Pivot.Top || pv == UIWidget.Pivot.TopRight) v.y = 1f;
 		else v.y = 0f;
 		return v;
-	}
-
-	public static UIWidget.Pivot GetPivot (Vector2 offset)
-	{
-		if (offset.x == 0f)
-		{
-			if (offset.y == 0f) return UIWidget.Pivot.BottomLeft;
-			if (offset.y == 1f) return UIWidget.Pivot.TopLeft;
-			return UIWidget.Pivot.Left;
-		}
-		if (offset.x == 1f)
-		{
-			if (offset.y == 0f) return UIWidget.Pivot.BottomRight;
-			if (offset.y == 1f) return UIWidget.Pivot.TopRight;
-			return UIWidget.Pivot.Right;
-		}
-		if (offset.y == 0f) return UIWidget.Pivot.Bottom;
-		if (offset.y == 1f) return UIWidget.Pivot.Top;
-		return UIWidget.Pivot.Center;
 	}
 
 	/// <summary>
@@ -122,18 +86,6 @@ public static class NGUIMath
 		return p;
 	}
 
-	/// <summary>How much of a spring's distance is covered in this frame's time.</summary>
-	public static float SpringDampen (ref Vector3 velocity, float strength, float deltaTime)
-	{
-		if (deltaTime > 1f) deltaTime = 1f;
-		float dampeningFactor = 1f - strength * 0.001f;
-		int ms = (int)Math.Round(deltaTime * 1000f);
-		float totalDampening = (float)Math.Pow(dampeningFactor, ms);
-		Vector3 vTotal = velocity * ((totalDampening - 1f) / (float)Math.Log(dampeningFactor));
-		velocity = velocity * totalDampening;
-		return (vTotal * 0.06f).magnitude;
-	}
-
 	public static float SpringLerp (float strength, float deltaTime)
 	{
 		if (deltaTime > 1f) deltaTime = 1f;
@@ -168,12 +120,5 @@ public static class NGUIMath
 	public static Quaternion SpringLerp (Quaternion from, Quaternion to, float strength, float deltaTime)
 	{
 		return Quaternion.Slerp(from, to, SpringLerp(strength, deltaTime));
-	}
-
-	public static float RotateTowards (float from, float to, float maxAngle)
-	{
-		float diff = WrapAngle(to - from);
-		if (Math.Abs(diff) > maxAngle) diff = maxAngle * Math.Sign(diff);
-		return from + diff;
 	}
 }

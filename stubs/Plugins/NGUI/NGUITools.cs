@@ -1,5 +1,4 @@
 // Stand-in for NGUI: NGUITools, the helpers for children, activation, layers, colliders and sound settings.
-using System.Collections.Generic;
 using UnityEngine;
 
 public static class NGUITools
@@ -30,24 +29,6 @@ public static class NGUITools
 		}
 	}
 
-	/// <summary>Nothing sounds here.</summary>
-	public static AudioSource PlaySound (AudioClip clip) { return null; }
-	public static AudioSource PlaySound (AudioClip clip, float volume) { return null; }
-	public static AudioSource PlaySound (AudioClip clip, float volume, float pitch) { return null; }
-
-	public static string GetHierarchy (GameObject obj)
-	{
-		if (obj == null) return "";
-		string path = obj.name;
-		Transform t = obj.transform.parent;
-		while (t != null)
-		{
-			path = t.name + "\\" + path;
-			t = t.parent;
-		}
-		return path;
-	}
-
 	/// <summary>Sets the collider of a widget to cover the widget bounds of the object.</summary>
 	public static void UpdateWidgetCollider (GameObject go) { UpdateWidgetCollider(go, false); }
 
@@ -68,17 +49,6 @@ public static class NGUITools
 		{
 			box2.size = new Vector2(max.x - min.x, max.y - min.y);
 		}
-	}
-
-	public static bool IsChild (Transform parent, Transform child)
-	{
-		if (parent == null || child == null) return false;
-		while (child != null)
-		{
-			if (child == parent) return true;
-			child = child.parent;
-		}
-		return false;
 	}
 
 	/// <summary>A new empty object under the parent, on the parent's layer.</summary>
@@ -122,38 +92,6 @@ public static class NGUITools
 		return go.AddComponent<T>();
 	}
 
-	public static int CalculateRaycastDepth (GameObject go)
-	{
-		UIWidget w = go.GetComponent<UIWidget>();
-		if (w != null) return w.raycastDepth;
-		UIWidget[] widgets = go.GetComponentsInChildren<UIWidget>();
-		if (widgets.Length == 0) return 0;
-		int depth = int.MaxValue;
-		foreach (UIWidget wi in widgets) if (wi.enabled && wi.raycastDepth < depth) depth = wi.raycastDepth;
-		return depth;
-	}
-
-	public static int CalculateNextDepth (GameObject go)
-	{
-		int depth = -1;
-		UIWidget[] widgets = go.GetComponentsInChildren<UIWidget>();
-		foreach (UIWidget w in widgets) if (w.depth > depth) depth = w.depth;
-		return depth + 1;
-	}
-
-	public static int AdjustDepth (GameObject go, int adjustment)
-	{
-		if (go == null) return 0;
-		UIPanel panel = go.GetComponent<UIPanel>();
-		if (panel != null)
-		{
-			foreach (UIPanel p in go.GetComponentsInChildren<UIPanel>(true)) p.depth = p.depth + adjustment;
-			return 1;
-		}
-		foreach (UIWidget w in go.GetComponentsInChildren<UIWidget>(true)) w.depth = w.depth + adjustment;
-		return 2;
-	}
-
 	public static T FindInParents<T> (GameObject go) where T : Component
 	{
 		if (go == null) return null;
@@ -169,31 +107,6 @@ public static class NGUITools
 			trans = trans.parent;
 		}
 		return null;
-	}
-
-	public static T FindActive<T> () where T : Component
-	{
-		return Object.FindObjectOfType(typeof(T)) as T;
-	}
-
-	public static GameObject GetRoot (GameObject go)
-	{
-		if (go == null) return null;
-		Transform t = go.transform;
-		while (t.parent != null) t = t.parent;
-		return t.gameObject;
-	}
-
-	public static void Destroy (Object obj)
-	{
-		if (obj == null) return;
-		if (obj is GameObject go) go.transform.parent = null;
-		Object.Destroy(obj);
-	}
-
-	public static void DestroyImmediate (Object obj)
-	{
-		if (obj != null) Object.DestroyImmediate(obj);
 	}
 
 	static void Activate (Transform t) { Activate(t, false); }
@@ -228,19 +141,6 @@ public static class NGUITools
 		else Deactivate(go.transform);
 	}
 
-	public static void SetActiveChildren (GameObject go, bool state)
-	{
-		Transform t = go.transform;
-		if (state)
-		{
-			for (int i = 0, imax = t.childCount; i < imax; ++i) Activate(t.GetChild(i));
-		}
-		else
-		{
-			for (int i = 0, imax = t.childCount; i < imax; ++i) Deactivate(t.GetChild(i));
-		}
-	}
-
 	public static bool GetActive (Behaviour mb)
 	{
 		return mb != null && mb.enabled && mb.gameObject.activeInHierarchy;
@@ -263,29 +163,5 @@ public static class NGUITools
 		go.layer = layer;
 		Transform t = go.transform;
 		for (int i = 0, imax = t.childCount; i < imax; ++i) SetLayer(t.GetChild(i).gameObject, layer);
-	}
-
-	public static void MarkParentAsChanged (GameObject go) { }
-
-	public static void SetDirty (Object obj) { }
-
-	public static Color ApplyPMA (Color c)
-	{
-		if (c.a != 1f)
-		{
-			c.r *= c.a;
-			c.g *= c.a;
-			c.b *= c.a;
-		}
-		return c;
-	}
-
-	public static string StripSymbols (string text) { return NGUIText.StripSymbols(text); }
-
-	public static T[] FindActiveObjects<T> (GameObject go) where T : Component
-	{
-		List<T> list = new List<T>();
-		foreach (T c in go.GetComponentsInChildren<T>()) list.Add(c);
-		return list.ToArray();
 	}
 }

@@ -3,9 +3,6 @@ using UnityEngine;
 
 public class RealTime : MonoBehaviour
 {
-	/// <summary>Real time since start-up, in seconds.</summary>
-	public static float time { get { return Time.realtimeSinceStartup; } }
-
 	/// <summary>This frame's Time.deltaTime with Time.timeScale taken out (0 while time is stopped).</summary>
 	public static float deltaTime
 	{

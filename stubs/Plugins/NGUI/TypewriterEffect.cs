@@ -9,7 +9,6 @@ public class TypewriterEffect : MonoBehaviour
 	public static TypewriterEffect current;
 
 	public int charsPerSecond = 20;
-	public float fadeInTime = 0f;
 	public float delayOnPeriod = 0f;
 	public float delayOnNewLine = 0f;
 	public UIScrollView scrollView;

@@ -1,4 +1,4 @@
-// Stand-in for NGUI: UIBasicSprite, the sprite and texture base (type, flip, fill amount and direction).
+// Stand-in for NGUI: UIBasicSprite, the sprite and texture base (type, flip and fill amount).
 using UnityEngine;
 
 public abstract class UIBasicSprite : UIWidget
@@ -12,22 +12,6 @@ public abstract class UIBasicSprite : UIWidget
 		Advanced,
 	}
 
-	public enum FillDirection
-	{
-		Horizontal,
-		Vertical,
-		Radial90,
-		Radial180,
-		Radial360,
-	}
-
-	public enum AdvancedType
-	{
-		Invisible,
-		Sliced,
-		Tiled,
-	}
-
 	public enum Flip
 	{
 		Nothing,
@@ -37,9 +21,7 @@ public abstract class UIBasicSprite : UIWidget
 	}
 
 	[SerializeField] protected Type mType = Type.Simple;
-	[SerializeField] protected FillDirection mFillDirection = FillDirection.Radial360;
 	[SerializeField] protected float mFillAmount = 1.0f;
-	[SerializeField] protected bool mInvert = false;
 	[SerializeField] protected Flip mFlip = Flip.Nothing;
 
 	public virtual Type type
@@ -54,12 +36,6 @@ public abstract class UIBasicSprite : UIWidget
 		set { mFlip = value; }
 	}
 
-	public FillDirection fillDirection
-	{
-		get { return mFillDirection; }
-		set { mFillDirection = value; }
-	}
-
 	/// <summary>Fill amount, 0 to 1.</summary>
 	public float fillAmount
 	{
@@ -70,12 +46,4 @@ public abstract class UIBasicSprite : UIWidget
 			mFillAmount = val;
 		}
 	}
-
-	public bool invert
-	{
-		get { return mInvert; }
-		set { mInvert = value; }
-	}
-
-	public virtual float pixelSize { get { return 1f; } }
 }

@@ -1,4 +1,4 @@
-// Stand-in for NGUI: UIButton, runs its onClick list when clicked while enabled; disabled state shows the disabled sprite.
+// Stand-in for NGUI: UIButton, runs its onClick list when clicked while enabled; every state shows the normal sprite.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -6,12 +6,6 @@ public class UIButton : UIButtonColor
 {
 	/// <summary>The button whose onClick list is running.</summary>
 	public static UIButton current;
-
-	public bool dragHighlight = false;
-	public string hoverSprite;
-	public string pressedSprite;
-	public string disabledSprite;
-	public bool pixelSnap = false;
 
 	public List<EventDelegate> onClick = new List<EventDelegate>();
 
@@ -56,29 +50,6 @@ public class UIButton : UIButtonColor
 		}
 	}
 
-	public string normalSprite
-	{
-		get
-		{
-			if (!mInitDone) OnInit();
-			return mNormalSprite;
-		}
-		set
-		{
-			if (!mInitDone) OnInit();
-			if (mSprite != null && !string.IsNullOrEmpty(mNormalSprite) && mNormalSprite == mSprite.spriteName)
-			{
-				mNormalSprite = value;
-				SetSprite(value);
-			}
-			else
-			{
-				mNormalSprite = value;
-				if (mState == State.Normal) SetSprite(value);
-			}
-		}
-	}
-
 	protected override void OnInit ()
 	{
 		base.OnInit();
@@ -109,13 +80,7 @@ public class UIButton : UIButtonColor
 	public override void SetState (State state, bool immediate)
 	{
 		base.SetState(state, immediate);
-		switch (state)
-		{
-			case State.Normal: SetSprite(mNormalSprite); break;
-			case State.Hover: SetSprite(string.IsNullOrEmpty(hoverSprite) ? mNormalSprite : hoverSprite); break;
-			case State.Pressed: SetSprite(string.IsNullOrEmpty(pressedSprite) ? mNormalSprite : pressedSprite); break;
-			case State.Disabled: SetSprite(string.IsNullOrEmpty(disabledSprite) ? mNormalSprite : disabledSprite); break;
-		}
+		SetSprite(mNormalSprite);
 	}
 
 	protected void SetSprite (string sp)

@@ -28,27 +28,11 @@ public class UIButtonColor : UIWidgetContainer
 		set { SetState(value, false); }
 	}
 
-	public Color defaultColor
-	{
-		get
-		{
-			if (!mInitDone) OnInit();
-			return mDefaultColor;
-		}
-		set
-		{
-			if (!mInitDone) OnInit();
-			mDefaultColor = value;
-		}
-	}
-
 	public virtual bool isEnabled
 	{
 		get { return enabled; }
 		set { enabled = value; }
 	}
-
-	public void ResetDefaultColor () { defaultColor = mDefaultColor; }
 
 	protected virtual void OnInit ()
 	{
@@ -72,15 +56,6 @@ public class UIButtonColor : UIWidgetContainer
 	protected virtual void OnDisable ()
 	{
 		if (mInitDone && tweenTarget != null) SetState(State.Normal, true);
-	}
-
-	public virtual void OnHover (bool isOver)
-	{
-		if (isEnabled)
-		{
-			if (!mInitDone) OnInit();
-			if (tweenTarget != null) SetState(isOver ? State.Hover : State.Normal, false);
-		}
 	}
 
 	public virtual void OnPress (bool isPressed)

@@ -6,7 +6,6 @@ public class UICenterOnChild : MonoBehaviour
 	public delegate void OnCenterCallback (GameObject centeredObject);
 
 	public float springStrength = 8f;
-	public float nextPageThreshold = 0f;
 
 	[System.NonSerialized] public SpringPanel.OnFinished onFinished;
 
@@ -15,9 +14,6 @@ public class UICenterOnChild : MonoBehaviour
 
 	[System.NonSerialized] UIScrollView mScrollView;
 	[System.NonSerialized] GameObject mCenteredObject;
-
-	/// <summary>The child the view is centred on.</summary>
-	public GameObject centeredObject { get { return mCenteredObject; } }
 
 	void Start () { Recenter(); }
 

@@ -1,9 +1,9 @@
-// Stand-in for NGUI: UIDragScrollView, passes presses and drags on an item to its scroll view; s_dragLock (the project's addition) blocks them.
+// Stand-in for NGUI: UIDragScrollView, passes presses on an item to its scroll view; s_dragLock (the project's addition) blocks them.
 using UnityEngine;
 
 public class UIDragScrollView : MonoBehaviour
 {
-	/// <summary>The project's own addition: while set, no item passes drags to its scroll view.</summary>
+	/// <summary>The project's own addition: while set, no item passes presses to its scroll view.</summary>
 	public static bool s_dragLock = false;
 
 	public UIScrollView scrollView;
@@ -53,17 +53,5 @@ public class UIDragScrollView : MonoBehaviour
 		{
 			scrollView.Press(pressed);
 		}
-	}
-
-	public void OnDrag (Vector2 delta)
-	{
-		if (s_dragLock) return;
-		if (scrollView != null && NGUITools.GetActive(this)) scrollView.Drag();
-	}
-
-	public void OnScroll (float delta)
-	{
-		if (s_dragLock) return;
-		if (scrollView != null && NGUITools.GetActive(this)) scrollView.Scroll(delta);
 	}
 }

@@ -88,25 +88,6 @@ public class UIGrid : UIWidgetContainer
 		for (int i = 0; i < list.Count; ++i) list[i] = tmp[i].Value;
 	}
 
-	public Transform GetChild (int index)
-	{
-		List<Transform> list = GetChildList();
-		return (index < list.Count) ? list[index] : null;
-	}
-
-	public int GetIndex (Transform trans) { return GetChildList().IndexOf(trans); }
-
-	public void AddChild (Transform trans) { AddChild(trans, true); }
-
-	public void AddChild (Transform trans, bool sort)
-	{
-		if (trans != null)
-		{
-			trans.parent = transform;
-			ResetPosition(GetChildList());
-		}
-	}
-
 	/// <summary>Takes the child out of the layout and lays out the rest (the child stays where it is).</summary>
 	public bool RemoveChild (Transform t)
 	{

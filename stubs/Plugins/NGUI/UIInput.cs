@@ -23,25 +23,6 @@ public class UIInput : UIWidgetContainer
 		Filename,
 	}
 
-	public enum KeyboardType
-	{
-		Default = 0,
-		ASCIICapable = 1,
-		NumbersAndPunctuation = 2,
-		URL = 3,
-		NumberPad = 4,
-		PhonePad = 5,
-		NamePhonePad = 6,
-		EmailAddress = 7,
-	}
-
-	public enum OnReturnKey
-	{
-		Default,
-		Submit,
-		NewLine,
-	}
-
 	public delegate char OnValidate (string text, int charIndex, char addedChar);
 
 	/// <summary>The input whose onSubmit or onChange list is running.</summary>
@@ -52,10 +33,6 @@ public class UIInput : UIWidgetContainer
 
 	public UILabel label;
 	public InputType inputType = InputType.Standard;
-	public OnReturnKey onReturnKey = OnReturnKey.Default;
-	public KeyboardType keyboardType = KeyboardType.Default;
-	public bool hideInput = false;
-	public bool selectAllTextOnFocus = true;
 	public Validation validation = Validation.None;
 
 	/// <summary>Longest value kept; 0 is no limit.</summary>
@@ -64,10 +41,7 @@ public class UIInput : UIWidgetContainer
 	/// <summary>PlayerPrefs key the value is loaded from at Start and saved to when it changes.</summary>
 	public string savedAs;
 
-	public GameObject selectOnTab;
 	public Color activeTextColor = Color.white;
-	public Color caretColor = new Color(1f, 1f, 1f, 0.8f);
-	public Color selectionColor = new Color(1f, 223f / 255f, 141f / 255f, 0.5f);
 
 	public List<EventDelegate> onSubmit = new List<EventDelegate>();
 	public List<EventDelegate> onChange = new List<EventDelegate>();
@@ -81,37 +55,6 @@ public class UIInput : UIWidgetContainer
 	[System.NonSerialized] protected Color mDefaultColor = Color.white;
 	[System.NonSerialized] protected bool mDoInit = true;
 	[System.NonSerialized] protected bool mLoadSavedValue = true;
-
-	public string defaultText
-	{
-		get
-		{
-			if (mDoInit) Init();
-			return mDefaultText;
-		}
-		set
-		{
-			if (mDoInit) Init();
-			mDefaultText = value;
-			UpdateLabel();
-		}
-	}
-
-	public Color defaultColor
-	{
-		get
-		{
-			if (mDoInit) Init();
-			return mDefaultColor;
-		}
-		set
-		{
-			mDefaultColor = value;
-			if (!isSelected && string.IsNullOrEmpty(mValue) && label != null) label.color = value;
-		}
-	}
-
-	public bool inputShouldBeHidden { get { return hideInput && label != null && !label.multiLine; } }
 
 	/// <summary>
 	/// The text. Setting it filters it (onValidate, else validation; then characterLimit), saves it
@@ -148,12 +91,6 @@ public class UIInput : UIWidgetContainer
 			else selection = this;
 		}
 	}
-
-	public int cursorPosition { get { return value.Length; } set { } }
-
-	public int selectionStart { get { return value.Length; } set { } }
-
-	public int selectionEnd { get { return value.Length; } set { } }
 
 	/// <summary>Runs the value through onValidate (or validation) character by character, then the limit.</summary>
 	public string Validate (string val)
@@ -234,12 +171,6 @@ public class UIInput : UIWidgetContainer
 		return (char)0;
 	}
 
-	/// <summary>Adds typed text at the end, as keystrokes do (filtered the same way as value).</summary>
-	public virtual void Insert (string text)
-	{
-		value = (mValue ?? "") + (text ?? "");
-	}
-
 	/// <summary>Runs onSubmit with this input as current (when the input is enabled and active), and saves the value.</summary>
 	public void Submit ()
 	{
@@ -266,8 +197,6 @@ public class UIInput : UIWidgetContainer
 			value = PlayerPrefs.HasKey(savedAs) ? PlayerPrefs.GetString(savedAs) : val;
 		}
 	}
-
-	public void SaveValue () { SaveToPlayerPrefs(mValue); }
 
 	protected void SaveToPlayerPrefs (string val)
 	{
@@ -332,14 +261,6 @@ public class UIInput : UIWidgetContainer
 
 			label.text = processed;
 		}
-	}
-
-	public void RemoveFocus () { isSelected = false; }
-
-	public void OnSelect (bool isSelected)
-	{
-		this.isSelected = isSelected;
-		UpdateLabel();
 	}
 
 	protected virtual void OnDisable ()

@@ -3,29 +3,6 @@ using UnityEngine;
 
 public class UILabel : UIWidget
 {
-	public enum Effect
-	{
-		None,
-		Shadow,
-		Outline,
-		Outline8,
-	}
-
-	public enum Overflow
-	{
-		ShrinkContent,
-		ClampContent,
-		ResizeFreely,
-		ResizeHeight,
-	}
-
-	public enum Crispness
-	{
-		Never,
-		OnDesktop,
-		Always,
-	}
-
 	[SerializeField] UIFont mFont;
 	[SerializeField] string mText = "";
 	[SerializeField] int mFontSize = 16;
@@ -33,18 +10,14 @@ public class UILabel : UIWidget
 	[SerializeField] NGUIText.Alignment mAlignment = NGUIText.Alignment.Automatic;
 	[SerializeField] bool mEncoding = true;
 	[SerializeField] int mMaxLineCount = 0;
-	[SerializeField] Effect mEffectStyle = Effect.None;
 	[SerializeField] Color mEffectColor = Color.black;
 	[SerializeField] NGUIText.SymbolStyle mSymbols = NGUIText.SymbolStyle.Normal;
 	[SerializeField] Vector2 mEffectDistance = Vector2.one;
-	[SerializeField] Overflow mOverflow = Overflow.ShrinkContent;
 	[SerializeField] bool mApplyGradient = false;
 	[SerializeField] Color mGradientTop = Color.white;
 	[SerializeField] Color mGradientBottom = new Color(0.7f, 0.7f, 0.7f);
 	[SerializeField] int mSpacingX = 0;
 	[SerializeField] int mSpacingY = 0;
-
-	public Crispness keepCrispWhenShrunk = Crispness.OnDesktop;
 
 	/// <summary>The text as set; null becomes "".</summary>
 	public string text
@@ -57,105 +30,16 @@ public class UILabel : UIWidget
 		}
 	}
 
-	/// <summary>The text without NGUI's [colour] and [b] style tags.</summary>
-	public string processedText { get { return StripTags(mText); } }
-
-	public UIFont bitmapFont
-	{
-		get { return mFont; }
-		set { mFont = value; }
-	}
-
-	public UIFont font
-	{
-		get { return mFont; }
-		set { mFont = value; }
-	}
-
-	public int defaultFontSize { get { return (mFont != null) ? mFont.defaultSize : 16; } }
-
 	public int fontSize
 	{
 		get { return mFontSize; }
 		set { mFontSize = value < 0 ? 0 : (value > 256 ? 256 : value); }
 	}
 
-	public FontStyle fontStyle
-	{
-		get { return mFontStyle; }
-		set { mFontStyle = value; }
-	}
-
-	public NGUIText.Alignment alignment
-	{
-		get { return mAlignment; }
-		set { mAlignment = value; }
-	}
-
-	public bool applyGradient
-	{
-		get { return mApplyGradient; }
-		set { mApplyGradient = value; }
-	}
-
-	public Color gradientTop
-	{
-		get { return mGradientTop; }
-		set { mGradientTop = value; }
-	}
-
-	public Color gradientBottom
-	{
-		get { return mGradientBottom; }
-		set { mGradientBottom = value; }
-	}
-
-	public int spacingX
-	{
-		get { return mSpacingX; }
-		set { mSpacingX = value; }
-	}
-
-	public int spacingY
-	{
-		get { return mSpacingY; }
-		set { mSpacingY = value; }
-	}
-
 	public bool supportEncoding
 	{
 		get { return mEncoding; }
 		set { mEncoding = value; }
-	}
-
-	public NGUIText.SymbolStyle symbolStyle
-	{
-		get { return mSymbols; }
-		set { mSymbols = value; }
-	}
-
-	public Overflow overflowMethod
-	{
-		get { return mOverflow; }
-		set { mOverflow = value; }
-	}
-
-	public bool multiLine
-	{
-		get { return mMaxLineCount != 1; }
-		set { mMaxLineCount = value ? 0 : 1; }
-	}
-
-	public int maxLineCount
-	{
-		get { return mMaxLineCount; }
-		set { mMaxLineCount = value; }
-	}
-
-	public Effect effectStyle
-	{
-		get { return mEffectStyle; }
-		set { mEffectStyle = value; }
 	}
 
 	public Color effectColor
@@ -168,16 +52,6 @@ public class UILabel : UIWidget
 	{
 		get { return mEffectDistance; }
 		set { mEffectDistance = value; }
-	}
-
-	/// <summary>The estimated printed size of the text (see NGUIText.CalculatePrintedSize).</summary>
-	public Vector2 printedSize
-	{
-		get
-		{
-			UpdateNGUIText();
-			return NGUIText.CalculatePrintedSize(processedText);
-		}
 	}
 
 	/// <summary>Copies this label's settings into NGUIText's shared state.</summary>
@@ -212,49 +86,7 @@ public class UILabel : UIWidget
 		NGUIText.Update();
 	}
 
-	public void ProcessText () { }
-
-	public void AssumeNaturalSize () { }
-
-	public bool Wrap (string text, out string final) { return Wrap(text, out final, 1000000); }
-
-	public bool Wrap (string text, out string final, int height)
-	{
-		UpdateNGUIText();
-		return NGUIText.WrapText(text, out final);
-	}
-
-	public void SetCurrentProgress () { }
-
-	public void SetCurrentPercent () { }
-
-	public void SetCurrentSelection () { }
-
-	/// <summary>Removes [RRGGBB], [-], [b], [/b], [i], [/i], [u], [/u], [s], [/s], [sub], [/sub], [sup], [/sup], [c], [/c] tags.</summary>
-	public static string StripTags (string text)
-	{
-		if (string.IsNullOrEmpty(text) || text.IndexOf('[') < 0) return text ?? "";
-		System.Text.StringBuilder sb = new System.Text.StringBuilder(text.Length);
-		int i = 0;
-		while (i < text.Length)
-		{
-			char c = text[i];
-			if (c == '[')
-			{
-				int close = text.IndexOf(']', i + 1);
-				if (close > i && IsTag(text.Substring(i + 1, close - i - 1)))
-				{
-					i = close + 1;
-					continue;
-				}
-			}
-			sb.Append(c);
-			++i;
-		}
-		return sb.ToString();
-	}
-
-	/// <summary>Length of the style tag starting at index (see StripTags), 0 when there is none.</summary>
+	/// <summary>Length of the colour or style tag starting at index, 0 when there is none.</summary>
 	public static int TagLengthAt (string text, int index)
 	{
 		if (text == null || index < 0 || index >= text.Length || text[index] != '[') return 0;

@@ -4,13 +4,6 @@ using UnityEngine;
 
 public class UIPanel : UIRect
 {
-	public enum RenderQueue
-	{
-		Automatic,
-		StartAt,
-		Explicit,
-	}
-
 	public enum Clipping
 	{
 		None,
@@ -26,18 +19,10 @@ public class UIPanel : UIRect
 
 	[SerializeField] float mAlpha = 1f;
 	[SerializeField] int mDepth = 0;
-	[SerializeField] int mSortingOrder = 0;
 	[SerializeField] Clipping mClipping = Clipping.None;
 	[SerializeField] Vector2 mClipOffset = Vector2.zero;
 	[SerializeField] Vector2 mClipCenter = Vector2.zero;
 	[SerializeField] Vector2 mClipSize = new Vector2(300f, 200f);
-	[SerializeField] Vector2 mClipSoftness = new Vector2(4f, 4f);
-
-	public RenderQueue renderQueue = RenderQueue.Automatic;
-	public int startingRenderQueue = 3000;
-	public bool widgetsAreStatic = false;
-	public bool cullWhileDragging = true;
-	public bool alwaysOnScreen = false;
 
 	[System.NonSerialized] public OnClippingMoved onClipMove;
 
@@ -60,21 +45,11 @@ public class UIPanel : UIRect
 		}
 	}
 
-	public int sortingOrder
-	{
-		get { return mSortingOrder; }
-		set { mSortingOrder = value; }
-	}
-
 	public Clipping clipping
 	{
 		get { return mClipping; }
 		set { mClipping = value; }
 	}
-
-	public bool hasClipping { get { return mClipping == Clipping.SoftClip || mClipping == Clipping.TextureMask; } }
-
-	public bool hasCumulativeClipping { get { return hasClipping; } }
 
 	public Vector2 clipOffset
 	{
@@ -86,28 +61,12 @@ public class UIPanel : UIRect
 		}
 	}
 
-	/// <summary>Centre of the clipping region (the x, y of NGUI's baseClipRegion).</summary>
-	public Vector2 clipCenter
-	{
-		get { return mClipCenter; }
-		set { mClipCenter = value; }
-	}
-
 	/// <summary>Size of the clipping region (the z, w of NGUI's baseClipRegion).</summary>
 	public Vector2 clipSize
 	{
 		get { return mClipSize; }
 		set { mClipSize = value; }
 	}
-
-	public Vector2 clipSoftness
-	{
-		get { return mClipSoftness; }
-		set { mClipSoftness = value; }
-	}
-
-	public float width { get { return GetViewSize().x; } }
-	public float height { get { return GetViewSize().y; } }
 
 	/// <summary>Size of the visible area: the clip size when clipping, else the screen.</summary>
 	public Vector2 GetViewSize ()
@@ -143,18 +102,6 @@ public class UIPanel : UIRect
 				new Vector3(x1, y0, 0f),
 			};
 		}
-	}
-
-	public Vector3[] GetSides (Transform relativeTo)
-	{
-		Vector3[] c = localCorners;
-		return new Vector3[]
-		{
-			(c[0] + c[1]) * 0.5f,
-			(c[1] + c[2]) * 0.5f,
-			(c[2] + c[3]) * 0.5f,
-			(c[3] + c[0]) * 0.5f,
-		};
 	}
 
 	/// <summary>Offset that would bring the bounds inside the clipping region (zero when it fits).</summary>
@@ -196,14 +143,6 @@ public class UIPanel : UIRect
 		}
 		return false;
 	}
-
-	public bool IsVisible (UIWidget w) { return w != null && w.isVisible; }
-
-	public void Refresh () { }
-
-	public void RebuildAllDrawCalls () { }
-
-	public void SetDirty () { }
 
 	public static int CompareFunc (UIPanel a, UIPanel b)
 	{

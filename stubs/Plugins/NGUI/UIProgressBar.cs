@@ -19,8 +19,6 @@ public class UIProgressBar : UIWidgetContainer
 
 	[System.NonSerialized] public OnDragFinished onDragFinished;
 
-	public Transform thumb;
-
 	[SerializeField] protected UIWidget mBG;
 	[SerializeField] protected UIWidget mFG;
 	[SerializeField] protected float mValue = 1f;
@@ -29,12 +27,6 @@ public class UIProgressBar : UIWidgetContainer
 	public int numberOfSteps = 0;
 
 	public List<EventDelegate> onChange = new List<EventDelegate>();
-
-	public UIWidget foregroundWidget { get { return mFG; } set { mFG = value; } }
-
-	public UIWidget backgroundWidget { get { return mBG; } set { mBG = value; } }
-
-	public FillDirection fillDirection { get { return mFill; } set { mFill = value; ForceUpdate(); } }
 
 	/// <summary>The value, clamped to 0..1 and snapped to numberOfSteps when that is over 1.</summary>
 	public float value
@@ -65,24 +57,7 @@ public class UIProgressBar : UIWidgetContainer
 		}
 	}
 
-	public float alpha
-	{
-		get
-		{
-			if (mFG != null) return mFG.alpha;
-			if (mBG != null) return mBG.alpha;
-			return 1f;
-		}
-		set
-		{
-			if (mFG != null) mFG.alpha = value;
-			if (mBG != null) mBG.alpha = value;
-		}
-	}
-
 	protected bool isHorizontal { get { return mFill == FillDirection.LeftToRight || mFill == FillDirection.RightToLeft; } }
-
-	protected bool isInverted { get { return mFill == FillDirection.RightToLeft || mFill == FillDirection.TopToBottom; } }
 
 	protected virtual void Start () { ForceUpdate(); }
 

@@ -14,36 +14,7 @@ public abstract class UIRect : MonoBehaviour
 	/// <summary>The rectangle's own alpha.</summary>
 	public abstract float alpha { get; set; }
 
-	/// <summary>Alpha including the parents' (widgets and panels above this one).</summary>
-	public virtual float finalAlpha
-	{
-		get
-		{
-			float a = alpha;
-			UIRect p = parent;
-			return p != null ? a * p.finalAlpha : a;
-		}
-	}
-
-	/// <summary>The nearest UIRect above this one.</summary>
-	public UIRect parent
-	{
-		get
-		{
-			Transform t = cachedTransform.parent;
-			while (t != null)
-			{
-				UIRect r = t.GetComponent<UIRect>();
-				if (r != null) return r;
-				t = t.parent;
-			}
-			return null;
-		}
-	}
-
 	public UIRoot root { get { return NGUITools.FindInParents<UIRoot>(cachedGameObject); } }
-
-	public bool isAnchored { get { return false; } }
 
 	public abstract Vector3[] localCorners { get; }
 
@@ -56,12 +27,6 @@ public abstract class UIRect : MonoBehaviour
 			return c;
 		}
 	}
-
-	public virtual void Invalidate (bool includeChildren) { }
-
-	public void UpdateAnchors () { }
-
-	public virtual void ParentHasChanged () { }
 
 	protected virtual void Start ()
 	{

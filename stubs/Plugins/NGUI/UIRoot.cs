@@ -14,14 +14,9 @@ public class UIRoot : MonoBehaviour
 	public static List<UIRoot> list = new List<UIRoot>();
 
 	public Scaling scalingStyle = Scaling.Flexible;
-	public int manualWidth = 1280;
 	public int manualHeight = 720;
 	public int minimumHeight = 320;
 	public int maximumHeight = 1536;
-	public bool fitWidth = false;
-	public bool fitHeight = true;
-	public bool adjustByDPI = false;
-	public bool shrinkPortraitUI = false;
 
 	public Scaling activeScaling { get { return scalingStyle == Scaling.ConstrainedOnMobiles ? Scaling.Constrained : scalingStyle; } }
 
@@ -40,23 +35,6 @@ public class UIRoot : MonoBehaviour
 			return manualHeight;
 		}
 	}
-
-	public float pixelSizeAdjustment
-	{
-		get
-		{
-			int h = Screen.height;
-			return h > 0 ? (float)activeHeight / h : 1f;
-		}
-	}
-
-	public static float GetPixelSizeAdjustment (GameObject go)
-	{
-		UIRoot root = NGUITools.FindInParents<UIRoot>(go);
-		return (root != null) ? root.pixelSizeAdjustment : 1f;
-	}
-
-	public void UpdateScale () { }
 
 	protected virtual void OnEnable () { list.Add(this); }
 

@@ -12,42 +12,14 @@ public class UIScrollView : MonoBehaviour
 		Custom,
 	}
 
-	public enum DragEffect
-	{
-		None,
-		Momentum,
-		MomentumAndSpring,
-	}
-
-	public enum ShowCondition
-	{
-		Always,
-		OnlyIfNeeded,
-		WhenDragging,
-	}
-
 	public delegate void OnDragNotification ();
 
 	public static BetterList<UIScrollView> list = new BetterList<UIScrollView>();
 
 	public Movement movement = Movement.Horizontal;
-	public DragEffect dragEffect = DragEffect.MomentumAndSpring;
-	public bool restrictWithinPanel = true;
-	public bool disableDragIfFits = false;
-	public bool smoothDragStart = true;
-	public bool iOSDragEmulation = true;
-	public float scrollWheelFactor = 0.25f;
-	public float momentumAmount = 35f;
-	public UIProgressBar horizontalScrollBar;
-	public UIProgressBar verticalScrollBar;
-	public ShowCondition showScrollBars = ShowCondition.OnlyIfNeeded;
 	public Vector2 customMovement = new Vector2(1f, 0f);
-	public UIWidget.Pivot contentPivot = UIWidget.Pivot.TopLeft;
 
-	[System.NonSerialized] public OnDragNotification onDragStarted;
 	[System.NonSerialized] public OnDragNotification onDragFinished;
-	[System.NonSerialized] public OnDragNotification onMomentumMove;
-	[System.NonSerialized] public OnDragNotification onStoppedMoving;
 	[System.NonSerialized] public UICenterOnChild centerOnChild = null;
 
 	[System.NonSerialized] protected Transform mTrans;
@@ -69,11 +41,6 @@ public class UIScrollView : MonoBehaviour
 		}
 	}
 
-	public bool isDragging { get { return mPressed && mDragStarted; } }
-
-	/// <summary>Bounds of the content in the scroll view's own space.</summary>
-	public virtual Bounds bounds { get { return NGUIMath.CalculateRelativeWidgetBounds(transform, transform); } }
-
 	public bool canMoveHorizontally
 	{
 		get
@@ -93,28 +60,6 @@ public class UIScrollView : MonoBehaviour
 				(movement == Movement.Custom && customMovement.y != 0f);
 		}
 	}
-
-	public virtual bool shouldMoveHorizontally
-	{
-		get
-		{
-			Vector3 min, max;
-			if (panel == null || !NGUIMath.CalculateRelativeWidgetMinMax(transform, transform, false, out min, out max)) return false;
-			return (max.x - min.x) - panel.width > 0.5f;
-		}
-	}
-
-	public virtual bool shouldMoveVertically
-	{
-		get
-		{
-			Vector3 min, max;
-			if (panel == null || !NGUIMath.CalculateRelativeWidgetMinMax(transform, transform, false, out min, out max)) return false;
-			return (max.y - min.y) - panel.height > 0.5f;
-		}
-	}
-
-	public Vector3 currentMomentum { get { return mMomentum; } set { mMomentum = value; } }
 
 	void SaveStart ()
 	{
@@ -148,12 +93,6 @@ public class UIScrollView : MonoBehaviour
 		UpdateScrollbars(true);
 	}
 
-	public void InvalidateBounds () { }
-
-	public bool RestrictWithinBounds (bool instant) { return RestrictWithinBounds(instant, true, true); }
-
-	public bool RestrictWithinBounds (bool instant, bool horizontal, bool vertical) { return false; }
-
 	public void DisableSpring ()
 	{
 		SpringPanel sp = GetComponent<SpringPanel>();
@@ -163,8 +102,6 @@ public class UIScrollView : MonoBehaviour
 	public void UpdateScrollbars () { UpdateScrollbars(true); }
 
 	public virtual void UpdateScrollbars (bool recalculateBounds) { }
-
-	public virtual void SetDragAmount (float x, float y, bool updateScrollbars) { }
 
 	public void UpdatePosition () { }
 
@@ -181,14 +118,6 @@ public class UIScrollView : MonoBehaviour
 			panel.clipOffset = co;
 		}
 		UpdateScrollbars(false);
-	}
-
-	public void MoveAbsolute (Vector3 absolute)
-	{
-		SaveStart();
-		Vector3 a = mTrans.InverseTransformPoint(absolute);
-		Vector3 b = mTrans.InverseTransformPoint(Vector3.zero);
-		MoveRelative(a - b);
 	}
 
 	public void Press (bool pressed)
@@ -210,18 +139,4 @@ public class UIScrollView : MonoBehaviour
 			}
 		}
 	}
-
-	public void Drag ()
-	{
-		if (enabled && NGUITools.GetActive(gameObject) && mPressed)
-		{
-			if (!mDragStarted)
-			{
-				mDragStarted = true;
-				if (onDragStarted != null) onDragStarted();
-			}
-		}
-	}
-
-	public void Scroll (float delta) { }
 }

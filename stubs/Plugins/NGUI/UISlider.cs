@@ -8,6 +8,4 @@ public class UISlider : UIProgressBar
 	{
 		if (!isPressed) OnDragFinishedNotify();
 	}
-
-	public virtual void OnDragEnd () { OnDragFinishedNotify(); }
 }

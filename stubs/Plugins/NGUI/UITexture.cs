@@ -5,25 +5,11 @@ public class UITexture : UIBasicSprite
 {
 	[SerializeField] Rect mRect = new Rect(0f, 0f, 1f, 1f);
 	[SerializeField] Texture mTexture;
-	[SerializeField] Material mMat;
-	[SerializeField] Shader mShader;
 
 	public override Texture mainTexture
 	{
 		get { return mTexture != null ? mTexture : null; }
 		set { mTexture = value; }
-	}
-
-	public override Material material
-	{
-		get { return mMat; }
-		set { mMat = value; }
-	}
-
-	public override Shader shader
-	{
-		get { return mShader; }
-		set { mShader = value; }
 	}
 
 	public Rect uvRect

@@ -48,17 +48,6 @@ public class UIToggle : UIWidgetContainer
 		}
 	}
 
-	/// <summary>The active toggle of the group, if any.</summary>
-	public static UIToggle GetActiveToggle (int group)
-	{
-		for (int i = 0; i < list.size; ++i)
-		{
-			UIToggle toggle = list[i];
-			if (toggle != null && toggle.group == group && toggle.mIsActive) return toggle;
-		}
-		return null;
-	}
-
 	protected virtual void OnEnable () { list.Add(this); }
 
 	protected virtual void OnDisable () { list.Remove(this); }

@@ -62,16 +62,6 @@ public abstract class UITweener : MonoBehaviour
 		}
 	}
 
-	/// <summary>Where the tween is, 0 (from) to 1 (to), before easing.</summary>
-	public float tweenFactor
-	{
-		get { return mFactor; }
-		set { mFactor = Clamp01(value); }
-	}
-
-	/// <summary>True while playing backwards.</summary>
-	public bool isReversed { get { return amountPerDelta < 0f; } }
-
 	static float Clamp01 (float v) { return v < 0f ? 0f : (v > 1f ? 1f : v); }
 
 	protected virtual void Start () { Update(); }
@@ -153,16 +143,8 @@ public abstract class UITweener : MonoBehaviour
 		else Sample(mFactor, false);
 	}
 
-	public void SetOnFinished (EventDelegate.Callback del) { EventDelegate.Set(onFinished, del); }
-	public void SetOnFinished (EventDelegate del) { EventDelegate.Set(onFinished, del); }
 	public void AddOnFinished (EventDelegate.Callback del) { EventDelegate.Add(onFinished, del); }
 	public void AddOnFinished (EventDelegate del) { EventDelegate.Add(onFinished, del); }
-
-	public void RemoveOnFinished (EventDelegate del)
-	{
-		if (onFinished != null) onFinished.Remove(del);
-		if (mTemp != null) mTemp.Remove(del);
-	}
 
 	protected virtual void OnDisable () { mStarted = false; }
 
@@ -224,8 +206,6 @@ public abstract class UITweener : MonoBehaviour
 
 	public void PlayForward () { Play(true); }
 
-	public void PlayReverse () { Play(false); }
-
 	/// <summary>Plays forward (from towards to) or in reverse, from where the tween is now.</summary>
 	public void Play (bool forward)
 	{
@@ -241,13 +221,6 @@ public abstract class UITweener : MonoBehaviour
 		mStarted = false;
 		mFactor = (amountPerDelta < 0f) ? 1f : 0f;
 		Sample(mFactor, false);
-	}
-
-	public void Toggle ()
-	{
-		if (mFactor > 0f) mAmountPerDelta = -amountPerDelta;
-		else mAmountPerDelta = Math.Abs(amountPerDelta);
-		enabled = true;
 	}
 
 	protected abstract void OnUpdate (float factor, bool isFinished);

@@ -17,27 +17,12 @@ public class UIWidget : UIRect
 		BottomRight,
 	}
 
-	public enum AspectRatioSource
-	{
-		Free,
-		BasedOnWidth,
-		BasedOnHeight,
-	}
-
-	public delegate void OnDimensionsChanged ();
-
 	[SerializeField] protected Color mColor = Color.white;
 	[SerializeField] protected Pivot mPivot = Pivot.Center;
 	[SerializeField] protected int mWidth = 100;
 	[SerializeField] protected int mHeight = 100;
 	[SerializeField] protected int mDepth = 0;
 
-	public bool autoResizeBoxCollider = false;
-	public bool hideIfOffScreen = false;
-	public AspectRatioSource keepAspectRatio = AspectRatioSource.Free;
-	public float aspectRatio = 1f;
-
-	[NonSerialized] public OnDimensionsChanged onChange;
 	[NonSerialized] public UIPanel panel;
 
 	public virtual Color color
@@ -75,8 +60,6 @@ public class UIWidget : UIRect
 			if (mWidth != value)
 			{
 				mWidth = value;
-				if (keepAspectRatio == AspectRatioSource.BasedOnWidth) mHeight = (int)Math.Round(mWidth / aspectRatio);
-				DimensionsChanged();
 			}
 		}
 	}
@@ -91,8 +74,6 @@ public class UIWidget : UIRect
 			if (mHeight != value)
 			{
 				mHeight = value;
-				if (keepAspectRatio == AspectRatioSource.BasedOnHeight) mWidth = (int)Math.Round(mHeight * aspectRatio);
-				DimensionsChanged();
 			}
 		}
 	}
@@ -100,23 +81,13 @@ public class UIWidget : UIRect
 	public virtual int minWidth { get { return 2; } }
 	public virtual int minHeight { get { return 2; } }
 
-	public Vector2 localSize { get { return new Vector2(mWidth, mHeight); } }
-
 	public int depth
 	{
 		get { return mDepth; }
 		set { mDepth = value; }
 	}
 
-	public int raycastDepth { get { return mDepth; } }
-
-	public bool isVisible { get { return enabled && cachedGameObject.activeInHierarchy && finalAlpha > 0.001f; } }
-
 	public virtual Texture mainTexture { get { return null; } set { } }
-
-	public virtual Material material { get { return null; } set { } }
-
-	public virtual Shader shader { get { return null; } set { } }
 
 	/// <summary>The four corners in local space: bottom-left, top-left, top-right, bottom-right.</summary>
 	public override Vector3[] localCorners
@@ -140,56 +111,12 @@ public class UIWidget : UIRect
 
 	public void SetDimensions (int w, int h)
 	{
-		if (mWidth != w || mHeight != h)
-		{
-			mWidth = w;
-			mHeight = h;
-			DimensionsChanged();
-		}
-	}
-
-	protected void DimensionsChanged ()
-	{
-		if (autoResizeBoxCollider) ResizeCollider();
-		if (onChange != null) onChange();
-	}
-
-	public void ResizeCollider ()
-	{
-		if (NGUITools.GetActive(this)) NGUITools.UpdateWidgetCollider(cachedGameObject);
-	}
-
-	public void SetRect (float x, float y, float width, float height)
-	{
-		Vector2 po = pivotOffset;
-		float fx = x + po.x * width;
-		float fy = y + po.y * height;
-		int finalWidth = (int)Math.Round(width);
-		int finalHeight = (int)Math.Round(height);
-		cachedTransform.localPosition = new Vector3((float)Math.Round(fx), (float)Math.Round(fy), cachedTransform.localPosition.z);
-		SetDimensions(finalWidth, finalHeight);
+		mWidth = w;
+		mHeight = h;
 	}
 
 	/// <summary>Nothing is drawn, so there is no pixel size to adopt: a no-op.</summary>
 	public virtual void MakePixelPerfect () { }
-
-	public virtual void MarkAsChanged () { }
-
-	public void CheckLayer () { }
-
-	public void SetDirty () { }
-
-	public static int FullCompareFunc (UIWidget left, UIWidget right)
-	{
-		return PanelCompareFunc(left, right);
-	}
-
-	public static int PanelCompareFunc (UIWidget left, UIWidget right)
-	{
-		if (left.mDepth < right.mDepth) return -1;
-		if (left.mDepth > right.mDepth) return 1;
-		return 0;
-	}
 
 	protected virtual void Awake ()
 	{

@@ -7,9 +7,6 @@ public class UIWrapContent : MonoBehaviour
 	public delegate void OnInitializeItem (GameObject go, int wrapIndex, int realIndex);
 
 	public int itemSize = 100;
-	public bool cullContent = true;
-	public int minIndex = 0;
-	public int maxIndex = 0;
 
 	[System.NonSerialized] public OnInitializeItem onInitializeItem;
 

@@ -6,9 +6,6 @@ namespace OnePF
 {
 	public class OpenIAB
 	{
-		/// <summary>The store name the stand-in reports.</summary>
-		public const string StandInStoreName = "stand-in";
-
 		/// <summary>The error code of a purchase answered unpaid (the store's "user cancelled").</summary>
 		public const int UnpaidErrorCode = 1;
 
@@ -28,44 +25,17 @@ namespace OnePF
 		/// </summary>
 		public static readonly Dictionary<string, SkuDetails> TestOnlySkuDetails = new Dictionary<string, SkuDetails>();
 
-		static bool s_initialized;
-		static Options s_options;
-		static readonly Dictionary<string, string> s_skuMap = new Dictionary<string, string>();
 		static readonly List<string> s_purchaseRequests = new List<string>();
 		static readonly Inventory s_inventory = new Inventory();
 
 		/// <summary>Every SKU purchaseProduct was asked for, oldest first.</summary>
 		public static IList<string> PurchaseRequests { get { return s_purchaseRequests.AsReadOnly(); } }
 
-		public static bool IsInitialized { get { return s_initialized; } }
-
-		public static Options options { get { return s_options; } }
-
-		public static void mapSku (string sku, string storeName, string storeSku)
-		{
-			s_skuMap[storeName + "|" + sku] = storeSku;
-		}
-
 		/// <summary>Billing is reported supported (billingSupportedEvent, next frame).</summary>
 		public static void init (Options options)
 		{
-			s_options = options;
-			s_initialized = true;
 			OpenIABEventManager.Post(OpenIABEventManager.RaiseBillingSupported);
 		}
-
-		public static void init (Dictionary<string, string> storeKeys)
-		{
-			Options o = new Options();
-			if (storeKeys != null) o.storeKeys = storeKeys;
-			init(o);
-		}
-
-		public static void unbindService () { s_initialized = false; }
-
-		public static bool areSubscriptionsSupported () { return false; }
-
-		public static void queryInventory () { queryInventory(new string[0]); }
 
 		/// <summary>Reports an inventory offering the SKUs asked for (see TestOnlySkuDetails) and owning what was bought paid.</summary>
 		public static void queryInventory (string[] inAppSkus)
@@ -82,8 +52,6 @@ namespace OnePF
 			}
 			OpenIABEventManager.Post(() => OpenIABEventManager.RaiseQueryInventorySucceeded(s_inventory));
 		}
-
-		public static void purchaseProduct (string sku) { purchaseProduct(sku, ""); }
 
 		/// <summary>
 		/// Answers unpaid: purchaseFailedEvent(UnpaidErrorCode, UnpaidMessage) next frame. Only
@@ -109,10 +77,6 @@ namespace OnePF
 			OpenIABEventManager.Post(() => OpenIABEventManager.RaisePurchaseFailed(UnpaidErrorCode, UnpaidMessage));
 		}
 
-		public static void purchaseSubscription (string sku) { purchaseProduct(sku, ""); }
-
-		public static void purchaseSubscription (string sku, string developerPayload) { purchaseProduct(sku, developerPayload); }
-
 		/// <summary>Removes an owned purchase (consumePurchaseSucceededEvent), or reports failure when it is not owned.</summary>
 		public static void consumeProduct (Purchase purchase)
 		{
@@ -126,16 +90,5 @@ namespace OnePF
 				OpenIABEventManager.Post(() => OpenIABEventManager.RaiseConsumeFailed("OpenIAB stand-in: nothing to consume"));
 			}
 		}
-
-		public static void restoreTransactions ()
-		{
-			OpenIABEventManager.Post(OpenIABEventManager.RaiseRestoreSucceeded);
-		}
-
-		public static bool isDebugLog () { return false; }
-
-		public static void enableDebugLogging (bool enabled) { }
-
-		public static void enableDebugLogging (bool enabled, string tag) { }
 	}
 }

@@ -15,9 +15,6 @@ namespace OnePF
 		public static event Action<int, string> purchaseFailedEvent;
 		public static event Action<Purchase> consumePurchaseSucceededEvent;
 		public static event Action<string> consumePurchaseFailedEvent;
-		public static event Action<string> transactionRestoredEvent;
-		public static event Action<string> restoreFailedEvent;
-		public static event Action restoreSucceededEvent;
 
 		static readonly List<Action> s_pending = new List<Action>();
 		static OpenIABEventManager s_instance;
@@ -57,15 +54,10 @@ namespace OnePF
 		void OnDestroy () { if (s_instance == this) s_instance = null; }
 
 		internal static void RaiseBillingSupported () { if (billingSupportedEvent != null) billingSupportedEvent(); }
-		internal static void RaiseBillingNotSupported (string e) { if (billingNotSupportedEvent != null) billingNotSupportedEvent(e); }
 		internal static void RaiseQueryInventorySucceeded (Inventory i) { if (queryInventorySucceededEvent != null) queryInventorySucceededEvent(i); }
-		internal static void RaiseQueryInventoryFailed (string e) { if (queryInventoryFailedEvent != null) queryInventoryFailedEvent(e); }
 		internal static void RaisePurchaseSucceeded (Purchase p) { if (purchaseSucceededEvent != null) purchaseSucceededEvent(p); }
 		internal static void RaisePurchaseFailed (int code, string e) { if (purchaseFailedEvent != null) purchaseFailedEvent(code, e); }
 		internal static void RaiseConsumeSucceeded (Purchase p) { if (consumePurchaseSucceededEvent != null) consumePurchaseSucceededEvent(p); }
 		internal static void RaiseConsumeFailed (string e) { if (consumePurchaseFailedEvent != null) consumePurchaseFailedEvent(e); }
-		internal static void RaiseTransactionRestored (string sku) { if (transactionRestoredEvent != null) transactionRestoredEvent(sku); }
-		internal static void RaiseRestoreFailed (string e) { if (restoreFailedEvent != null) restoreFailedEvent(e); }
-		internal static void RaiseRestoreSucceeded () { if (restoreSucceededEvent != null) restoreSucceededEvent(); }
 	}
 }

@@ -6,16 +6,10 @@ namespace Spine.Unity
 	[ExecuteInEditMode]
 	public class SkeletonAnimation : SkeletonRenderer
 	{
-		public delegate void UpdateBonesDelegate (SkeletonAnimation skeleton);
-
 		public float timeScale = 1;
 		public bool loop;
 
 		[System.NonSerialized] public AnimationState state;
-
-		public event UpdateBonesDelegate UpdateLocal;
-		public event UpdateBonesDelegate UpdateWorld;
-		public event UpdateBonesDelegate UpdateComplete;
 
 		[SerializeField] private string _animationName;
 
@@ -65,18 +59,8 @@ namespace Spine.Unity
 			if (!valid || state == null) return;
 
 			deltaTime *= timeScale;
-			skeleton.Update(deltaTime);
 			state.Update(deltaTime);
 			state.Apply(skeleton);
-
-			if (UpdateLocal != null) UpdateLocal(this);
-			skeleton.UpdateWorldTransform();
-			if (UpdateWorld != null)
-			{
-				UpdateWorld(this);
-				skeleton.UpdateWorldTransform();
-			}
-			if (UpdateComplete != null) UpdateComplete(this);
 		}
 	}
 }

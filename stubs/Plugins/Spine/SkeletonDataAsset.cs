@@ -1,4 +1,4 @@
-// Stand-in for spine-unity: SkeletonDataAsset, the skeleton's data read from its Spine JSON (bones, skins, events, animations).
+// Stand-in for spine-unity: SkeletonDataAsset, the skeleton's data read from its Spine JSON (skins, events, animations).
 using UnityEngine;
 
 namespace Spine.Unity
@@ -7,11 +7,6 @@ namespace Spine.Unity
 	{
 		public AtlasAsset atlasAsset;
 		public TextAsset skeletonJSON;
-		public float scale = 0.01f;
-		public string[] fromAnimation = new string[0];
-		public string[] toAnimation = new string[0];
-		public float[] duration = new float[0];
-		public float defaultMix;
 
 		[System.NonSerialized] SkeletonData skeletonData;
 		[System.NonSerialized] AnimationStateData stateData;
@@ -29,7 +24,6 @@ namespace Spine.Unity
 			if (skeletonData != null) return skeletonData;
 
 			SkeletonJson json = new SkeletonJson();
-			json.Scale = scale;
 			try
 			{
 				skeletonData = json.ReadSkeletonData(skeletonJSON != null ? skeletonJSON.text : null);
@@ -39,22 +33,9 @@ namespace Spine.Unity
 				if (!quiet) Debug.LogError("Error reading skeleton JSON file for SkeletonData asset: " + name + "\n" + ex.Message);
 				skeletonData = new SkeletonData();
 			}
-			skeletonData.Name = name;
 
 			stateData = new AnimationStateData(skeletonData);
-			FillStateData();
 			return skeletonData;
-		}
-
-		public void FillStateData ()
-		{
-			if (stateData == null) return;
-			stateData.DefaultMix = defaultMix;
-			for (int i = 0, n = fromAnimation.Length; i < n; i++)
-			{
-				if (fromAnimation[i].Length == 0 || toAnimation[i].Length == 0) continue;
-				stateData.SetMix(fromAnimation[i], toAnimation[i], duration[i]);
-			}
 		}
 
 		public AnimationStateData GetAnimationStateData ()

@@ -6,31 +6,11 @@ namespace Spine.Unity
 	[ExecuteInEditMode]
 	public class SkeletonRenderer : MonoBehaviour
 	{
-		public delegate void SkeletonRendererDelegate (SkeletonRenderer skeletonRenderer);
-
 		public SkeletonDataAsset skeletonDataAsset;
 		public string initialSkinName;
-		public bool calculateNormals;
-		public bool calculateTangents;
-		public float zSpacing;
-		public bool renderMeshes = true;
-		public bool immutableTriangles;
-		public bool frontFacing;
-		public bool logErrors = false;
 
 		[System.NonSerialized] public bool valid;
 		[System.NonSerialized] public Skeleton skeleton;
-
-		public event SkeletonRendererDelegate OnReset;
-
-		public Skeleton Skeleton
-		{
-			get
-			{
-				Initialize(false);
-				return skeleton;
-			}
-		}
 
 		/// <summary>
 		/// Builds the skeleton again from the data asset and sets the initial skin. Without a data
@@ -42,11 +22,7 @@ namespace Spine.Unity
 			skeleton = null;
 
 			SkeletonData skeletonData = skeletonDataAsset != null ? skeletonDataAsset.GetSkeletonData(false) : null;
-			if (skeletonData == null)
-			{
-				if (logErrors) Debug.LogError("Missing SkeletonData asset.");
-				skeletonData = new SkeletonData();
-			}
+			if (skeletonData == null) skeletonData = new SkeletonData();
 			valid = true;
 
 			skeleton = new Skeleton(skeletonData);
@@ -55,8 +31,6 @@ namespace Spine.Unity
 				try { skeleton.SetSkin(initialSkinName); }
 				catch (System.ArgumentException ex) { Debug.LogWarning(ex.Message); }
 			}
-
-			if (OnReset != null) OnReset(this);
 		}
 
 		public void Initialize (bool overwrite)
@@ -69,7 +43,5 @@ namespace Spine.Unity
 		{
 			Initialize(false);
 		}
-
-		public virtual void LateUpdate () { }
 	}
 }

@@ -12,8 +12,6 @@ namespace TapjoyUnity
 			public string CurrencyCode;
 			public double ProductPrice;
 			public string CampaignId;
-
-			public override string ToString () { return ProductId + " " + ProductPrice + " " + CurrencyCode; }
 		}
 
 		static string s_userId;
@@ -29,8 +27,6 @@ namespace TapjoyUnity
 		/// <summary>The purchases tracked, oldest first.</summary>
 		public static IList<PurchaseRecord> Purchases { get { return s_purchases.AsReadOnly(); } }
 
-		public static bool IsConnected { get { return true; } }
-
 		public static void SetUserID (string userId) { s_userId = userId; }
 
 		public static void SetUserLevel (int userLevel) { s_userLevel = userLevel; }
@@ -39,9 +35,5 @@ namespace TapjoyUnity
 		{
 			s_purchases.Add(new PurchaseRecord { ProductId = productId, CurrencyCode = currencyCode, ProductPrice = productPrice, CampaignId = campaignId });
 		}
-
-		public static void TrackEvent (string category, string name, long value) { }
-
-		public static void SetDebugEnabled (bool enable) { }
 	}
 }

@@ -6,7 +6,6 @@ public class TwitterCombo
 	static readonly List<string> s_posts = new List<string>();
 	static string s_consumerKey;
 	static string s_consumerSecret;
-	static string s_loggedInUser;
 
 	/// <summary>The status updates posted, oldest first.</summary>
 	public static IList<string> PostedStatusUpdates { get { return s_posts.AsReadOnly(); } }
@@ -16,14 +15,6 @@ public class TwitterCombo
 		s_consumerKey = consumerKey;
 		s_consumerSecret = consumerSecret;
 	}
-
-	public static bool isLoggedIn () { return s_loggedInUser != null; }
-
-	public static string loggedInUsername () { return s_loggedInUser ?? ""; }
-
-	public static void showLoginDialog () { }
-
-	public static void logout () { s_loggedInUser = null; }
 
 	/// <summary>Records the status update.</summary>
 	public static void postStatusUpdate (string status)

@@ -1,18 +1,13 @@
 // Stand-in for iTween: MoveBy and ShakePosition/ShakeRotation run for their time on the target and then send "oncomplete".
 using System;
 using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
 public class iTween : MonoBehaviour
 {
-	/// <summary>Every tween running, for a host or a test to look at.</summary>
-	public static List<Hashtable> tweens = new List<Hashtable>();
-
-	public string id, type, method;
+	public string type, method;
 	public float time, delay;
-	public bool isRunning, isPaused;
-	public string _name;
+	public bool isRunning;
 
 	[NonSerialized] Hashtable tweenArguments;
 	[NonSerialized] float runningTime;
@@ -64,11 +59,6 @@ public class iTween : MonoBehaviour
 		Launch(target, args);
 	}
 
-	public static int Count (GameObject target)
-	{
-		return target != null ? target.GetComponents<iTween>().Length : 0;
-	}
-
 	static Hashtable CleanArgs (Hashtable args)
 	{
 		Hashtable argsCopy = new Hashtable(args.Count);
@@ -84,8 +74,6 @@ public class iTween : MonoBehaviour
 	{
 		if (target == null) return;
 		args["target"] = target;
-		args["id"] = Guid.NewGuid().ToString();
-		tweens.Insert(0, args);
 		iTween tween = target.AddComponent<iTween>();
 		tween.Init(args);
 	}
@@ -100,10 +88,8 @@ public class iTween : MonoBehaviour
 	void Init (Hashtable args)
 	{
 		tweenArguments = args;
-		id = (string)args["id"];
 		type = (string)args["type"];
 		method = (string)args["method"];
-		_name = args["name"] as string;
 		time = ToFloat(args["time"], 1f);
 		delay = ToFloat(args["delay"], 0f);
 		delayLeft = delay;
@@ -142,7 +128,7 @@ public class iTween : MonoBehaviour
 			Destroy(this);
 			return;
 		}
-		if (!isRunning || isPaused) return;
+		if (!isRunning) return;
 
 		float delta = Time.deltaTime;
 		if (tweenArguments.Contains("ignoretimescale") && tweenArguments["ignoretimescale"] is bool b && b)
@@ -193,7 +179,6 @@ public class iTween : MonoBehaviour
 
 	void TweenComplete ()
 	{
-		tweens.Remove(tweenArguments);
 		CallBack("oncomplete");
 		Dispose();
 	}
@@ -217,7 +202,6 @@ public class iTween : MonoBehaviour
 
 	void Dispose ()
 	{
-		tweens.Remove(tweenArguments);
 		isRunning = false;
 		Destroy(this);
 	}
