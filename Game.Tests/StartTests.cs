@@ -42,6 +42,7 @@ public class StartTests
 		// The second starting lrig (red) was picked: the lobby shows its illustration.
 		Assert.Contains("label=\"Tester\"", screens[5]);
 		Assert.Contains("texture=illust_lr_001", screens[5]);
+		Assert.Matches("Status/LabelSP  label=\"[0-9,]+\"", screens[5]);
 	}
 
 	[Fact]

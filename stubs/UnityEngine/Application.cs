@@ -8,44 +8,9 @@ namespace UnityEngine
 	public enum RuntimePlatform
 	{
 		OSXEditor = 0,
-		OSXPlayer = 1,
-		WindowsPlayer = 2,
-		OSXWebPlayer = 3,
-		OSXDashboardPlayer = 4,
-		WindowsWebPlayer = 5,
 		WindowsEditor = 7,
 		IPhonePlayer = 8,
-		XBOX360 = 10,
-		PS3 = 9,
-		Android = 11,
-		NaCl = 12,
-		LinuxPlayer = 13,
-		FlashPlayer = 15,
-		MetroPlayerX86 = 18,
-		MetroPlayerX64 = 19,
-		MetroPlayerARM = 20,
-		WP8Player = 21,
-		BB10Player = 22,
-		TizenPlayer = 23,
-		PSP2 = 24,
-		PS4 = 25,
-		PSMPlayer = 26,
-		XboxOne = 27
-	}
-
-	public enum NetworkReachability
-	{
-		NotReachable = 0,
-		ReachableViaCarrierDataNetwork = 1,
-		ReachableViaLocalAreaNetwork = 2
-	}
-
-	public enum ThreadPriority
-	{
-		Low = 0,
-		BelowNormal = 1,
-		Normal = 2,
-		High = 4
+		Android = 11
 	}
 
 	public static partial class Application
@@ -91,27 +56,10 @@ namespace UnityEngine
 			}
 		}
 
-		public static string streamingAssetsPath { get { return dataPath + "/StreamingAssets"; } }
-
 		public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
-		public static bool isEditor { get { return platform == RuntimePlatform.WindowsEditor || platform == RuntimePlatform.OSXEditor; } }
-		public static bool isMobilePlatform { get { return platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer; } }
 		public static bool isPlaying { get { return true; } }
-		public static bool isWebPlayer { get { return false; } }
 		public static bool runInBackground { get; set; }
 		public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
-		public static int targetFrameRate { get; set; } = -1;
-		public static string version { get; set; } = "1.0.0";
-		public static string bundleIdentifier { get; set; } = "com.game.client";
-		public static string productName { get; set; } = "GameClient";
-		public static string companyName { get; set; } = "Game";
-		public static string unityVersion { get { return "4.6.9f1"; } }
-		public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
-		public static ThreadPriority backgroundLoadingPriority { get; set; } = ThreadPriority.Normal;
-
-		// What OpenURL was given, in order (a browser is not opened).
-		public static IList<string> openedUrls { get { return s_OpenedUrls; } }
-		public static string lastOpenedUrl { get { return s_OpenedUrls.Count > 0 ? s_OpenedUrls[s_OpenedUrls.Count - 1] : null; } }
 
 		public static void OpenURL(string url)
 		{
@@ -130,13 +78,5 @@ namespace UnityEngine
 			Console.WriteLine("[Application] Quit");
 			EngineHost.Quit();
 		}
-
-		public static void CancelQuit() { }
-
-		public static bool CanStreamedLevelBeLoaded(string levelName) { return true; }
-		public static bool CanStreamedLevelBeLoaded(int levelIndex) { return true; }
-		public static float GetStreamProgressForLevel(string levelName) { return 1f; }
-		public static float GetStreamProgressForLevel(int levelIndex) { return 1f; }
-		public static void ExternalCall(string functionName, params object[] args) { }
 	}
 }

@@ -81,19 +81,6 @@ namespace UnityEngine
 			}
 		}
 
-		public static AssetBundleCreateRequest CreateFromMemory(byte[] binary)
-		{
-			return new AssetBundleCreateRequest(CreateFromMemoryImmediate(binary));
-		}
-
-		public static AssetBundle CreateFromFile(string path)
-		{
-			if (path == null || !File.Exists(path)) return null;
-			return CreateFromMemoryImmediate(File.ReadAllBytes(path), Path.GetFileNameWithoutExtension(path));
-		}
-		public static AssetBundle LoadFromFile(string path) { return CreateFromFile(path); }
-		public static AssetBundle LoadFromMemory(byte[] binary) { return CreateFromMemoryImmediate(binary); }
-
 		// Reads the stand-in format (see the top of this file).
 		public static AssetBundle FromJson(string json, string bundleName)
 		{
@@ -272,15 +259,6 @@ namespace UnityEngine
 			}
 		}
 
-		public bool Contains(string name) { return Find(name) != null; }
-		public string[] AllAssetNames() { return GetAllAssetNames(); }
-		public string[] GetAllAssetNames()
-		{
-			string[] names = new string[m_Entries.Count];
-			for (int i = 0; i < names.Length; i++) names[i] = m_Entries[i].name;
-			return names;
-		}
-
 		public Object Load(string name) { return Load(name, typeof(Object)); }
 		public Object Load(string name, Type type)
 		{
@@ -291,7 +269,6 @@ namespace UnityEngine
 		}
 		public T Load<T>(string name) where T : Object { return Load(name, typeof(T)) as T; }
 
-		public Object[] LoadAll() { return LoadAll(typeof(Object)); }
 		public Object[] LoadAll(Type type)
 		{
 			var result = new List<Object>();
@@ -312,24 +289,6 @@ namespace UnityEngine
 			}
 			return result.ToArray();
 		}
-		public T[] LoadAll<T>() where T : Object
-		{
-			Object[] all = LoadAll(typeof(T));
-			T[] r = new T[all.Length];
-			for (int i = 0; i < all.Length; i++) r[i] = (T)all[i];
-			return r;
-		}
-
-		public AssetBundleRequest LoadAsync(string name, Type type) { return new AssetBundleRequest(Load(name, type), null); }
-		public AssetBundleRequest LoadAllAsync(Type type) { return new AssetBundleRequest(null, LoadAll(type)); }
-
-		// Unity 5 names of the same calls.
-		public Object LoadAsset(string name) { return Load(name); }
-		public Object LoadAsset(string name, Type type) { return Load(name, type); }
-		public T LoadAsset<T>(string name) where T : Object { return Load<T>(name); }
-		public Object[] LoadAllAssets() { return LoadAll(); }
-		public Object[] LoadAllAssets(Type type) { return LoadAll(type); }
-		public AssetBundleRequest LoadAssetAsync(string name, Type type) { return LoadAsync(name, type); }
 
 		// Unload(false) forgets the bundle and keeps what was loaded; Unload(true) also destroys it.
 		public void Unload(bool unloadAllLoadedObjects)
@@ -346,35 +305,5 @@ namespace UnityEngine
 				e.asset = null;
 			}
 		}
-
-		public bool isUnloaded { get { return m_Unloaded; } }
-	}
-
-	// Bundle loads here finish at once: isDone is true from the start.
-	public class AssetBundleRequest : YieldInstruction
-	{
-		readonly Object m_Asset;
-		readonly Object[] m_All;
-
-		internal AssetBundleRequest(Object asset, Object[] all) { m_Asset = asset; m_All = all; }
-
-		public Object asset { get { return m_Asset ?? (m_All != null && m_All.Length > 0 ? m_All[0] : null); } }
-		public Object[] allAssets { get { return m_All ?? (m_Asset != null ? new[] { m_Asset } : new Object[0]); } }
-		public bool isDone { get { return true; } }
-		public float progress { get { return 1f; } }
-		public int priority { get; set; }
-		public bool allowSceneActivation { get; set; } = true;
-	}
-
-	public class AssetBundleCreateRequest : YieldInstruction
-	{
-		readonly AssetBundle m_Bundle;
-
-		internal AssetBundleCreateRequest(AssetBundle bundle) { m_Bundle = bundle; }
-
-		public AssetBundle assetBundle { get { return m_Bundle; } }
-		public bool isDone { get { return true; } }
-		public float progress { get { return 1f; } }
-		public int priority { get; set; }
 	}
 }

@@ -48,35 +48,13 @@ namespace UnityEngine
 				return null;
 			}
 		}
-		public static Camera current { get { List<Camera> l = Live(); return l.Count > 0 ? l[0] : null; } }
-		public static Camera[] allCameras { get { return Live().ToArray(); } }
-		public static int allCamerasCount { get { return Live().Count; } }
-		public static int GetAllCameras(Camera[] cameras)
-		{
-			List<Camera> l = Live();
-			int n = Math.Min(l.Count, cameras.Length);
-			for (int i = 0; i < n; i++) cameras[i] = l[i];
-			return n;
-		}
 
 		public bool orthographic { get; set; }
-		public bool isOrthoGraphic { get { return orthographic; } set { orthographic = value; } }
 		public float orthographicSize { get { return m_OrthographicSize; } set { m_OrthographicSize = value; } }
 		public float fieldOfView { get; set; } = 60f;
-		public float nearClipPlane { get; set; } = 0.3f;
-		public float farClipPlane { get; set; } = 1000f;
 		public float depth { get; set; }
-		public int cullingMask { get; set; } = -1;
-		public int eventMask { get; set; } = -1;
-		public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
-		public Color backgroundColor { get; set; } = new Color(0.192f, 0.302f, 0.475f, 0f);
 		public RenderTexture targetTexture { get; set; }
-		public RenderingPath renderingPath { get; set; } = RenderingPath.UsePlayerSettings;
-		public DepthTextureMode depthTextureMode { get; set; }
-		public bool useOcclusionCulling { get; set; } = true;
-		public bool hdr { get; set; }
 		public Matrix4x4 projectionMatrix { get; set; } = Matrix4x4.identity;
-		public Matrix4x4 worldToCameraMatrix { get; set; } = Matrix4x4.identity;
 
 		// Normalized viewport rect (0..1).
 		public Rect rect { get { return m_Rect; } set { m_Rect = value; } }
@@ -92,22 +70,8 @@ namespace UnityEngine
 			get { return m_Aspect > 0f ? m_Aspect : (pixelHeight > 0f ? pixelWidth / pixelHeight : 1f); }
 			set { m_Aspect = value; }
 		}
-		public Vector3 velocity { get { return Vector3.zero; } }
 
-		public void ResetAspect() { m_Aspect = -1f; }
 		public void ResetProjectionMatrix() { projectionMatrix = Matrix4x4.identity; }
-		public void ResetWorldToCameraMatrix() { worldToCameraMatrix = Matrix4x4.identity; }
-		public void Render() { }
-		public void RenderWithShader(Shader shader, string replacementTag) { }
-		public void SetReplacementShader(Shader shader, string replacementTag) { }
-		public void ResetReplacementShader() { }
-		public void CopyFrom(Camera other)
-		{
-			if (other == null) return;
-			orthographic = other.orthographic; orthographicSize = other.orthographicSize; fieldOfView = other.fieldOfView;
-			nearClipPlane = other.nearClipPlane; farClipPlane = other.farClipPlane; depth = other.depth; cullingMask = other.cullingMask;
-			clearFlags = other.clearFlags; backgroundColor = other.backgroundColor; rect = other.rect; targetTexture = other.targetTexture;
-		}
 
 		// Half the visible height at a distance along the view direction.
 		float HalfHeight(float distance)
@@ -143,16 +107,5 @@ namespace UnityEngine
 		}
 		public Vector3 ScreenToWorldPoint(Vector3 position) { return ViewportToWorldPoint(ScreenToViewportPoint(position)); }
 		public Vector3 WorldToScreenPoint(Vector3 position) { return ViewportToScreenPoint(WorldToViewportPoint(position)); }
-
-		public Ray ScreenPointToRay(Vector3 position)
-		{
-			Vector3 near = ScreenToWorldPoint(new Vector3(position.x, position.y, nearClipPlane));
-			if (orthographic) return new Ray(near, transform.rotation * Vector3.forward);
-			return new Ray(transform.position, near - transform.position);
-		}
-		public Ray ViewportPointToRay(Vector3 position) { return ScreenPointToRay(ViewportToScreenPoint(position)); }
 	}
-
-	public sealed class FlareLayer : Behaviour { }
-	public sealed class GUILayer : Behaviour { }
 }

@@ -32,31 +32,18 @@ namespace UnityEngine
 			set { if (m_GameObject != null) m_GameObject.tag = value; }
 		}
 
-		public bool CompareTag(string tag) { return m_GameObject != null && m_GameObject.CompareTag(tag); }
-
 		// Shortcut properties of Unity 4 (GetComponent of the named type).
 		public Camera camera { get { return GetComponent<Camera>(); } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
 		public Collider2D collider2D { get { return GetComponent<Collider2D>(); } }
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
 
 		public Component GetComponent(Type type) { return m_GameObject != null ? m_GameObject.GetComponent(type) : null; }
 		public T GetComponent<T>() { return m_GameObject != null ? m_GameObject.GetComponent<T>() : default(T); }
 		public Component GetComponent(string type) { return m_GameObject != null ? m_GameObject.GetComponent(type) : null; }
 
-		public Component GetComponentInChildren(Type type) { return m_GameObject != null ? m_GameObject.GetComponentInChildren(type) : null; }
-		public Component GetComponentInChildren(Type type, bool includeInactive) { return m_GameObject != null ? m_GameObject.GetComponentInChildren(type, includeInactive) : null; }
 		public T GetComponentInChildren<T>() { return m_GameObject != null ? m_GameObject.GetComponentInChildren<T>() : default(T); }
-		public T GetComponentInChildren<T>(bool includeInactive) { return m_GameObject != null ? m_GameObject.GetComponentInChildren<T>(includeInactive) : default(T); }
-
-		public Component GetComponentInParent(Type type) { return m_GameObject != null ? m_GameObject.GetComponentInParent(type) : null; }
-		public T GetComponentInParent<T>() { return m_GameObject != null ? m_GameObject.GetComponentInParent<T>() : default(T); }
-
-		public Component[] GetComponents(Type type) { return m_GameObject != null ? m_GameObject.GetComponents(type) : new Component[0]; }
-		public T[] GetComponents<T>() { return m_GameObject != null ? m_GameObject.GetComponents<T>() : new T[0]; }
-		public void GetComponents<T>(List<T> results) { if (m_GameObject != null) m_GameObject.GetComponents<T>(results); else results.Clear(); }
 
 		public Component[] GetComponentsInChildren(Type type) { return GetComponentsInChildren(type, false); }
 		public Component[] GetComponentsInChildren(Type type, bool includeInactive) { return m_GameObject != null ? m_GameObject.GetComponentsInChildren(type, includeInactive) : new Component[0]; }
@@ -65,20 +52,10 @@ namespace UnityEngine
 		public void GetComponentsInChildren<T>(bool includeInactive, List<T> result) { if (m_GameObject != null) m_GameObject.GetComponentsInChildren<T>(includeInactive, result); else result.Clear(); }
 		public void GetComponentsInChildren<T>(List<T> results) { GetComponentsInChildren<T>(false, results); }
 
-		public Component[] GetComponentsInParent(Type type) { return GetComponentsInParent(type, false); }
-		public Component[] GetComponentsInParent(Type type, bool includeInactive) { return m_GameObject != null ? m_GameObject.GetComponentsInParent(type, includeInactive) : new Component[0]; }
-		public T[] GetComponentsInParent<T>() { return GetComponentsInParent<T>(false); }
-		public T[] GetComponentsInParent<T>(bool includeInactive) { return m_GameObject != null ? m_GameObject.GetComponentsInParent<T>(includeInactive) : new T[0]; }
-
 		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) { if (m_GameObject != null) m_GameObject.SendMessage(methodName, value, options); }
-
-		public void SendMessageUpwards(string methodName) { SendMessageUpwards(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessageUpwards(string methodName, object value) { SendMessageUpwards(methodName, value, SendMessageOptions.RequireReceiver); }
-		public void SendMessageUpwards(string methodName, SendMessageOptions options) { SendMessageUpwards(methodName, null, options); }
-		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options) { if (m_GameObject != null) m_GameObject.SendMessageUpwards(methodName, value, options); }
 
 		public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
 		public void BroadcastMessage(string methodName, object parameter) { BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver); }
@@ -100,11 +77,6 @@ namespace UnityEngine
 				MonoBehaviour mb = this as MonoBehaviour;
 				if (mb != null) EngineHost.OnEnabledChanged(mb);
 			}
-		}
-
-		public bool isActiveAndEnabled
-		{
-			get { return m_Enabled && m_GameObject != null && m_GameObject.activeInHierarchy; }
 		}
 	}
 }

@@ -265,14 +265,6 @@ namespace UnityEngine
 			s_Entries.RemoveAll(e => e.cancelled);
 		}
 
-		internal static bool IsInvoking(MonoBehaviour owner, string methodName)
-		{
-			foreach (Entry e in s_Entries)
-				if (!e.cancelled && ReferenceEquals(e.owner, owner) && (methodName == null || e.method == methodName))
-					return true;
-			return false;
-		}
-
 		internal static void Run()
 		{
 			if (s_Entries.Count == 0) return;

@@ -61,8 +61,6 @@ namespace UnityEngine
 			s_ScenesByIndex[index] = s;
 		}
 
-		public static bool HasScene(string name) { return name != null && s_ScenesByName.ContainsKey(name); }
-
 		// One frame: Time, pending Start, FixedUpdate-waits, Update, Invoke, coroutines, LateUpdate,
 		// end-of-frame coroutines, destroys, then a requested level load.
 		public static void Step(float dt)
@@ -91,12 +89,6 @@ namespace UnityEngine
 			}
 		}
 
-		// Runs Step(dt) n times.
-		public static void Step(float dt, int frames)
-		{
-			for (int i = 0; i < frames; i++) Step(dt);
-		}
-
 		// Live scene root objects (DontDestroyOnLoad ones included), in creation order.
 		public static List<GameObject> RootObjects
 		{
@@ -121,12 +113,6 @@ namespace UnityEngine
 				if (Object.IsNull(mb) || mb.m_GameObject == null || !mb.m_GameObject.activeInHierarchy) continue;
 				Messages.Call(mb, "OnApplicationQuit", null, false);
 			}
-		}
-
-		// Queues an action to run on the host thread at the start of the next frame (from any thread).
-		public static void Post(Action action)
-		{
-			if (action != null) s_Posted.Enqueue(action);
 		}
 
 		public static bool InFrame { get { return s_InFrame; } }
@@ -173,17 +159,6 @@ namespace UnityEngine
 				GameObject go = s_SceneObjects[i];
 				if (!go.m_Destroyed && !go.m_IsAsset) yield return go;
 			}
-		}
-
-		internal static int RootIndexOf(GameObject go)
-		{
-			int i = 0;
-			foreach (GameObject root in RootObjects)
-			{
-				if (ReferenceEquals(root, go)) return i;
-				i++;
-			}
-			return -1;
 		}
 
 		// Marks a subtree as template or scene objects (when it is moved between the two).
@@ -519,16 +494,6 @@ namespace UnityEngine
 			return null;
 		}
 
-		internal static int levelCount
-		{
-			get
-			{
-				int max = -1;
-				foreach (int i in s_ScenesByIndex.Keys) if (i > max) max = i;
-				return max + 1;
-			}
-		}
-
 		// Application.LoadLevel: inside a frame the load happens at the end of the frame;
 		// outside one (the host's first load) at once.
 		internal static void RequestLoad(string name, bool additive) { RequestLoad(FindScene(name), additive); }
@@ -603,7 +568,6 @@ namespace UnityEngine
 					s_PendingDestroys.RemoveAll(p => Object.IsNull(p.obj));
 					s_LoadedLevel = s.index;
 					s_LoadedLevelName = s.name;
-					Time.levelLoadTime = Time.time;
 				}
 				Deferred(() => {
 					if (s.build != null)

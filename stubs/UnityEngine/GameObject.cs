@@ -47,8 +47,6 @@ namespace UnityEngine
 			set { m_Tag = string.IsNullOrEmpty(value) ? "Untagged" : value; }
 		}
 
-		public bool CompareTag(string tag) { return m_Tag == tag; }
-
 		public int layer
 		{
 			get { return m_Layer; }
@@ -90,13 +88,6 @@ namespace UnityEngine
 			bool was = activeInHierarchy;
 			m_ActiveSelf = value;
 			EngineHost.OnActivationChanged(this, was);
-		}
-
-		[Obsolete("Use SetActive on each object instead.")]
-		public void SetActiveRecursively(bool state)
-		{
-			foreach (Transform t in m_Transform.GetComponentsInChildren<Transform>(true))
-				t.gameObject.SetActive(state);
 		}
 
 		// ---- Components ----------------------------------------------------------------------
@@ -156,14 +147,6 @@ namespace UnityEngine
 			return null;
 		}
 
-		public Component[] GetComponents(Type type)
-		{
-			List<Component> list = new List<Component>();
-			foreach (Component c in m_Components)
-				if (!IsNull(c) && type.IsInstanceOfType(c)) list.Add(c);
-			return list.ToArray();
-		}
-
 		public T[] GetComponents<T>()
 		{
 			List<T> list = new List<T>();
@@ -181,18 +164,6 @@ namespace UnityEngine
 		// Unity 4: the object itself and its children, active ones only unless includeInactive.
 		// A template counts as active when its own activeSelf chain is.
 		bool IsActiveForSearch() { return m_IsAsset ? ActiveInTree : activeInHierarchy; }
-
-		public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
-
-		public Component GetComponentInChildren(Type type, bool includeInactive)
-		{
-			foreach (GameObject go in EnumerateTree(includeInactive))
-			{
-				Component c = go.GetComponent(type);
-				if (c != null) return c;
-			}
-			return null;
-		}
 
 		public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
 
@@ -236,52 +207,6 @@ namespace UnityEngine
 
 		public void GetComponentsInChildren<T>(List<T> results) { GetComponentsInChildren<T>(false, results); }
 
-		public Component GetComponentInParent(Type type)
-		{
-			for (Transform t = m_Transform; t != null; t = t.m_Parent)
-			{
-				if (!t.m_GameObject.IsActiveForSearch()) continue;
-				Component c = t.m_GameObject.GetComponent(type);
-				if (c != null) return c;
-			}
-			return null;
-		}
-
-		public T GetComponentInParent<T>()
-		{
-			for (Transform t = m_Transform; t != null; t = t.m_Parent)
-			{
-				if (!t.m_GameObject.IsActiveForSearch()) continue;
-				T c = t.m_GameObject.GetComponent<T>();
-				if (c != null) return c;
-			}
-			return default(T);
-		}
-
-		public Component[] GetComponentsInParent(Type type, bool includeInactive)
-		{
-			List<Component> list = new List<Component>();
-			for (Transform t = m_Transform; t != null; t = t.m_Parent)
-			{
-				if (!includeInactive && !t.m_GameObject.IsActiveForSearch()) continue;
-				foreach (Component c in t.m_GameObject.m_Components)
-					if (!IsNull(c) && type.IsInstanceOfType(c)) list.Add(c);
-			}
-			return list.ToArray();
-		}
-
-		public T[] GetComponentsInParent<T>(bool includeInactive)
-		{
-			List<T> list = new List<T>();
-			for (Transform t = m_Transform; t != null; t = t.m_Parent)
-			{
-				if (!includeInactive && !t.m_GameObject.IsActiveForSearch()) continue;
-				foreach (Component c in t.m_GameObject.m_Components)
-					if (!IsNull(c) && c is T) list.Add((T)(object)c);
-			}
-			return list.ToArray();
-		}
-
 		// This object and its descendants, depth first; inactive branches skipped unless asked.
 		internal IEnumerable<GameObject> EnumerateTree(bool includeInactive)
 		{
@@ -302,11 +227,8 @@ namespace UnityEngine
 
 		// Shortcut properties of Unity 4.
 		public Camera camera { get { return GetComponent<Camera>(); } }
-		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
-		public Collider2D collider2D { get { return GetComponent<Collider2D>(); } }
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
 
 		// ---- Messages ------------------------------------------------------------------------
 
@@ -317,19 +239,6 @@ namespace UnityEngine
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
 		{
 			bool received = Messages.SendTo(this, methodName, value);
-			if (!received && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("SendMessage " + methodName + " has no receiver!");
-		}
-
-		public void SendMessageUpwards(string methodName) { SendMessageUpwards(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessageUpwards(string methodName, object value) { SendMessageUpwards(methodName, value, SendMessageOptions.RequireReceiver); }
-		public void SendMessageUpwards(string methodName, SendMessageOptions options) { SendMessageUpwards(methodName, null, options); }
-
-		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
-		{
-			bool received = false;
-			for (Transform t = m_Transform; t != null; t = t.m_Parent)
-				received |= Messages.SendTo(t.m_GameObject, methodName, value);
 			if (!received && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
@@ -382,28 +291,5 @@ namespace UnityEngine
 				if (!IsNull(go) && go.m_Tag == tag && go.activeInHierarchy) return go;
 			return null;
 		}
-
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			List<GameObject> list = new List<GameObject>();
-			foreach (GameObject go in EngineHost.SceneObjectsSnapshot())
-				if (!IsNull(go) && go.m_Tag == tag && go.activeInHierarchy) list.Add(go);
-			return list.ToArray();
-		}
-
-		public static GameObject CreatePrimitive(PrimitiveType type)
-		{
-			return new GameObject(type.ToString());
-		}
-	}
-
-	public enum PrimitiveType
-	{
-		Sphere = 0,
-		Capsule = 1,
-		Cylinder = 2,
-		Cube = 3,
-		Plane = 4,
-		Quad = 5,
 	}
 }

@@ -7,18 +7,6 @@ using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
-	public class MissingReferenceException : Exception
-	{
-		public MissingReferenceException() { }
-		public MissingReferenceException(string message) : base(message) { }
-	}
-
-	public class MissingComponentException : Exception
-	{
-		public MissingComponentException() { }
-		public MissingComponentException(string message) : base(message) { }
-	}
-
 	// Copies a GameObject tree the way Instantiate does: every object, every component, and the
 	// fields the engine serializes (public ones and [SerializeField] ones, not [NonSerialized],
 	// not delegates; for the engine's own component types all fields). References to objects and

@@ -42,8 +42,6 @@ namespace UnityEngine
 
 		public HideFlags hideFlags { get; set; }
 
-		public int GetInstanceID() { return m_InstanceID; }
-
 		public override int GetHashCode() { return m_InstanceID; }
 
 		public override bool Equals(object other)
@@ -73,8 +71,6 @@ namespace UnityEngine
 		}
 
 		public static bool operator !=(Object x, Object y) { return !(x == y); }
-
-		public static implicit operator bool(Object exists) { return !IsNull(exists); }
 
 		// ---- Destroy -------------------------------------------------------------------------
 
@@ -142,16 +138,6 @@ namespace UnityEngine
 		{
 			return new List<Object>(FindObjectsOfTypeInternal(type, false)).ToArray();
 		}
-
-		public static T[] FindObjectsOfType<T>() where T : Object
-		{
-			List<T> list = new List<T>();
-			foreach (Object o in FindObjectsOfTypeInternal(typeof(T), false))
-				list.Add((T)o);
-			return list.ToArray();
-		}
-
-		public static Object[] FindSceneObjectsOfType(Type type) { return FindObjectsOfType(type); }
 
 		static IEnumerable<Object> FindObjectsOfTypeInternal(Type type, bool firstOnly)
 		{

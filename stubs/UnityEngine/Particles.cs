@@ -12,26 +12,13 @@ namespace UnityEngine
 
 		public float duration { get; set; } = 5f;
 		public bool loop { get; set; } = true;
-		public bool playOnAwake { get; set; } = true;
 		public float startDelay { get; set; }
 		public float startLifetime { get; set; } = 5f;
-		public float startSpeed { get; set; } = 5f;
 		public float startSize { get; set; } = 1f;
-		public float startRotation { get; set; }
-		public Color startColor { get; set; } = Color.white;
-		public float gravityModifier { get; set; }
 		public float playbackSpeed { get; set; } = 1f;
-		public float emissionRate { get; set; } = 10f;
-		public bool enableEmission { get; set; } = true;
-		public int maxParticles { get; set; } = 1000;
-		public uint randomSeed { get; set; }
-		public ParticleSystemSimulationSpace simulationSpace { get; set; }
-		public int particleCount { get { return isPlaying ? 1 : 0; } }
 		public float time { get; set; }
-		public int safeCollisionEventSize { get { return 0; } }
 
 		public bool isPaused { get { return m_Paused; } }
-		public bool isStopped { get { return !m_Playing && !m_Paused; } }
 		public bool isPlaying
 		{
 			get
@@ -81,15 +68,6 @@ namespace UnityEngine
 		}
 		public void Clear() { }
 		public void Clear(bool withChildren) { }
-		public bool IsAlive() { return IsAlive(true); }
-		public bool IsAlive(bool withChildren)
-		{
-			foreach (ParticleSystem ps in Systems(withChildren)) if (ps.isPlaying || ps.m_Paused) return true;
-			return false;
-		}
-		// Moves the system's clock; a restart begins from t.
-		public void Simulate(float t) { Simulate(t, true, true); }
-		public void Simulate(float t, bool withChildren) { Simulate(t, withChildren, true); }
 		public void Simulate(float t, bool withChildren, bool restart)
 		{
 			foreach (ParticleSystem ps in Systems(withChildren))
@@ -99,21 +77,6 @@ namespace UnityEngine
 				ps.m_Playing = false;
 				ps.m_PausedTime = ps.time;
 			}
-		}
-		public void Emit(int count) { }
-		public void Emit(Vector3 position, Vector3 velocity, float size, float lifetime, Color32 color) { }
-		public int GetParticles(Particle[] particles) { return 0; }
-		public void SetParticles(Particle[] particles, int size) { }
-
-		public struct Particle
-		{
-			public Vector3 position { get; set; }
-			public Vector3 velocity { get; set; }
-			public float lifetime { get; set; }
-			public float startLifetime { get; set; }
-			public float size { get; set; }
-			public float rotation { get; set; }
-			public Color32 color { get; set; }
 		}
 	}
 }

@@ -8,11 +8,6 @@ using LitJson;
 
 namespace UnityEngine
 {
-	public class PlayerPrefsException : Exception
-	{
-		public PlayerPrefsException(string error) : base(error) { }
-	}
-
 	// The file is <persistentDataPath>/PlayerPrefs.json: { "key": {"t":"i"|"f"|"s", "v":"text"} ... }.
 	// It is read on first use and written on every Set/Delete and on Save().
 	public static class PlayerPrefs
@@ -132,7 +127,6 @@ namespace UnityEngine
 			if (TryGet(key, out e) && e.type == 'f' && float.TryParse(e.value, NumberStyles.Float, CultureInfo.InvariantCulture, out v)) return v;
 			return defaultValue;
 		}
-		public static float GetFloat(string key) { return GetFloat(key, 0f); }
 		public static string GetString(string key, string defaultValue)
 		{
 			Entry e;
@@ -146,25 +140,11 @@ namespace UnityEngine
 			Entry e;
 			return TryGet(key, out e);
 		}
-		public static void DeleteKey(string key)
-		{
-			lock (s_Lock)
-			{
-				if (key != null && Values.Remove(key)) Write();
-			}
-		}
 		public static void DeleteAll()
 		{
 			lock (s_Lock)
 			{
 				Values.Clear();
-				Write();
-			}
-		}
-		public static void Save()
-		{
-			lock (s_Lock)
-			{
 				Write();
 			}
 		}

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: rendering assets and components (Shader, Material, Texture, Texture2D, RenderTexture, Sprite, Mesh, MeshFilter, the renderers, Font, TextMesh, Graphics, Light). State only: nothing is drawn.
+// Stand-in for the Unity engine: rendering assets and components (Shader, Material, Texture, Texture2D, RenderTexture, Sprite, Mesh, MeshFilter, the renderers, Font, TextMesh, Graphics). State only: nothing is drawn.
 using System;
 using System.Collections.Generic;
 
@@ -11,10 +11,7 @@ namespace UnityEngine
 		public Shader() { }
 		Shader(string name) { this.name = name; }
 
-		public int maximumLOD { get; set; } = -1;
-		public bool isSupported { get { return true; } }
 		public int renderQueue { get { return 2000; } }
-		public static int globalMaximumLOD { get; set; } = -1;
 
 		// Any name finds a shader (the same instance for the same name).
 		public static Shader Find(string name)
@@ -31,14 +28,6 @@ namespace UnityEngine
 				return s;
 			}
 		}
-
-		public static int PropertyToID(string name) { return name == null ? 0 : name.GetHashCode(); }
-		public static void SetGlobalColor(string propertyName, Color color) { }
-		public static void SetGlobalFloat(string propertyName, float value) { }
-		public static void SetGlobalTexture(string propertyName, Texture tex) { }
-		public static void SetGlobalVector(string propertyName, Vector4 vec) { }
-		public static void EnableKeyword(string keyword) { }
-		public static void DisableKeyword(string keyword) { }
 	}
 
 	public class Material : Object
@@ -77,50 +66,14 @@ namespace UnityEngine
 			get { return m_RenderQueue >= 0 ? m_RenderQueue : (shader != null ? shader.renderQueue : 2000); }
 			set { m_RenderQueue = value; }
 		}
-		public int passCount { get { return 1; } }
-		public string[] shaderKeywords
-		{
-			get { var a = new string[m_Keywords.Count]; m_Keywords.CopyTo(a); return a; }
-			set { m_Keywords.Clear(); if (value != null) foreach (string k in value) m_Keywords.Add(k); }
-		}
 
-		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
 		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
-		public Vector2 mainTextureOffset { get { return GetTextureOffset("_MainTex"); } set { SetTextureOffset("_MainTex", value); } }
-		public Vector2 mainTextureScale { get { return GetTextureScale("_MainTex"); } set { SetTextureScale("_MainTex", value); } }
 
 		public void SetColor(string propertyName, Color color) { m_Colors[propertyName] = color; }
 		public Color GetColor(string propertyName) { Color c; return m_Colors.TryGetValue(propertyName, out c) ? c : (propertyName == "_Color" ? Color.white : new Color(0f, 0f, 0f, 0f)); }
 		public void SetFloat(string propertyName, float value) { m_Floats[propertyName] = value; }
-		public float GetFloat(string propertyName) { float f; return m_Floats.TryGetValue(propertyName, out f) ? f : 0f; }
-		public void SetInt(string propertyName, int value) { m_Floats[propertyName] = value; }
-		public int GetInt(string propertyName) { return (int)GetFloat(propertyName); }
 		public void SetTexture(string propertyName, Texture texture) { m_Textures[propertyName] = texture; }
 		public Texture GetTexture(string propertyName) { Texture t; return m_Textures.TryGetValue(propertyName, out t) ? t : null; }
-		public void SetVector(string propertyName, Vector4 vector) { m_Vectors[propertyName] = vector; }
-		public Vector4 GetVector(string propertyName) { Vector4 v; return m_Vectors.TryGetValue(propertyName, out v) ? v : Vector4.zero; }
-		public void SetTextureOffset(string propertyName, Vector2 offset) { m_Offsets[propertyName] = offset; }
-		public Vector2 GetTextureOffset(string propertyName) { Vector2 v; return m_Offsets.TryGetValue(propertyName, out v) ? v : Vector2.zero; }
-		public void SetTextureScale(string propertyName, Vector2 scale) { m_Scales[propertyName] = scale; }
-		public Vector2 GetTextureScale(string propertyName) { Vector2 v; return m_Scales.TryGetValue(propertyName, out v) ? v : Vector2.one; }
-		public void SetMatrix(string propertyName, Matrix4x4 matrix) { }
-		public bool HasProperty(string propertyName)
-		{
-			return m_Colors.ContainsKey(propertyName) || m_Floats.ContainsKey(propertyName) || m_Textures.ContainsKey(propertyName) || m_Vectors.ContainsKey(propertyName)
-				|| propertyName == "_Color" || propertyName == "_MainTex";
-		}
-		public void EnableKeyword(string keyword) { m_Keywords.Add(keyword); }
-		public void DisableKeyword(string keyword) { m_Keywords.Remove(keyword); }
-		public bool IsKeywordEnabled(string keyword) { return m_Keywords.Contains(keyword); }
-		public bool SetPass(int pass) { return true; }
-		public void CopyPropertiesFromMaterial(Material mat)
-		{
-			if (mat == null) return;
-			foreach (var kv in mat.m_Colors) m_Colors[kv.Key] = kv.Value;
-			foreach (var kv in mat.m_Floats) m_Floats[kv.Key] = kv.Value;
-			foreach (var kv in mat.m_Textures) m_Textures[kv.Key] = kv.Value;
-			foreach (var kv in mat.m_Vectors) m_Vectors[kv.Key] = kv.Value;
-		}
 	}
 
 	public class Texture : Object
@@ -132,13 +85,6 @@ namespace UnityEngine
 
 		public virtual int width { get { return m_Width; } set { m_Width = value; } }
 		public virtual int height { get { return m_Height; } set { m_Height = value; } }
-		public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
-		public TextureWrapMode wrapMode { get; set; } = TextureWrapMode.Repeat;
-		public int anisoLevel { get; set; } = 1;
-		public float mipMapBias { get; set; }
-		public Vector2 texelSize { get { return new Vector2(m_Width > 0 ? 1f / m_Width : 0f, m_Height > 0 ? 1f / m_Height : 0f); } }
-		public IntPtr GetNativeTexturePtr() { return IntPtr.Zero; }
-		public int GetNativeTextureID() { return 0; }
 	}
 
 	// Pixels are kept (so GetPixel returns what SetPixel put), nothing is uploaded.
@@ -162,8 +108,6 @@ namespace UnityEngine
 		public int mipmapCount { get; private set; }
 		public override int width { get { return m_Width; } set { throw new Exception("not implemented"); } }
 		public override int height { get { return m_Height; } set { throw new Exception("not implemented"); } }
-		public static Texture2D whiteTexture { get { Texture2D t = new Texture2D(4, 4); t.name = "white"; t.Fill(Color.white); return t; } }
-		public static Texture2D blackTexture { get { Texture2D t = new Texture2D(4, 4); t.name = "black"; t.Fill(Color.black); return t; } }
 
 		// The encoded image bytes last given to LoadImage (or read from a bundle), kept as they came.
 		public byte[] rawData { get; set; }
@@ -192,47 +136,7 @@ namespace UnityEngine
 			if (x < 0 || y < 0 || x >= m_Width || y >= m_Height) return;
 			Pixels[y * m_Width + x] = color;
 		}
-		public Color GetPixel(int x, int y)
-		{
-			if (m_Width == 0 || m_Height == 0) return Color.clear;
-			x = Mathf.Clamp(x, 0, m_Width - 1);
-			y = Mathf.Clamp(y, 0, m_Height - 1);
-			return Pixels[y * m_Width + x];
-		}
-		public Color GetPixelBilinear(float u, float v) { return GetPixel((int)(u * m_Width), (int)(v * m_Height)); }
-		public Color[] GetPixels() { return (Color[])Pixels.Clone(); }
-		public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight)
-		{
-			Color[] r = new Color[blockWidth * blockHeight];
-			for (int j = 0; j < blockHeight; j++) for (int i = 0; i < blockWidth; i++) r[j * blockWidth + i] = GetPixel(x + i, y + j);
-			return r;
-		}
-		public Color32[] GetPixels32()
-		{
-			Color[] p = Pixels;
-			Color32[] r = new Color32[p.Length];
-			for (int i = 0; i < p.Length; i++) r[i] = p[i];
-			return r;
-		}
-		public void SetPixels(Color[] colors)
-		{
-			if (colors == null) return;
-			Color[] p = Pixels;
-			Array.Copy(colors, p, Math.Min(colors.Length, p.Length));
-		}
-		public void SetPixels(int x, int y, int blockWidth, int blockHeight, Color[] colors)
-		{
-			for (int j = 0; j < blockHeight; j++) for (int i = 0; i < blockWidth; i++) SetPixel(x + i, y + j, colors[j * blockWidth + i]);
-		}
-		public void SetPixels32(Color32[] colors)
-		{
-			if (colors == null) return;
-			Color[] p = Pixels;
-			for (int i = 0; i < Math.Min(colors.Length, p.Length); i++) p[i] = colors[i];
-		}
 		public void Apply() { }
-		public void Apply(bool updateMipmaps) { }
-		public void Apply(bool updateMipmaps, bool makeNoLongerReadable) { }
 		public bool Resize(int width, int height)
 		{
 			m_Width = width;
@@ -240,7 +144,6 @@ namespace UnityEngine
 			m_Pixels = null;
 			return true;
 		}
-		public bool Resize(int width, int height, TextureFormat format, bool hasMipMap) { this.format = format; return Resize(width, height); }
 
 		// Reads the size from a PNG or JPEG header; the pixels stay blank.
 		public bool LoadImage(byte[] data)
@@ -249,19 +152,6 @@ namespace UnityEngine
 			int w, h;
 			if (ImageSize(data, out w, out h)) Resize(w, h);
 			return data != null && data.Length > 0;
-		}
-		public byte[] EncodeToPNG() { return rawData ?? new byte[0]; }
-		public byte[] EncodeToJPG() { return rawData ?? new byte[0]; }
-		public byte[] EncodeToJPG(int quality) { return EncodeToJPG(); }
-		public void ReadPixels(Rect source, int destX, int destY) { }
-		public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps) { }
-		public void Compress(bool highQuality) { }
-		public Rect[] PackTextures(Texture2D[] textures, int padding) { return PackTextures(textures, padding, 2048); }
-		public Rect[] PackTextures(Texture2D[] textures, int padding, int maximumAtlasSize)
-		{
-			Rect[] r = new Rect[textures == null ? 0 : textures.Length];
-			for (int i = 0; i < r.Length; i++) r[i] = new Rect(0f, 0f, 1f, 1f);
-			return r;
 		}
 
 		internal static bool ImageSize(byte[] d, out int w, out int h)
@@ -313,20 +203,10 @@ namespace UnityEngine
 		public int depth { get; set; }
 		public RenderTextureFormat format { get; set; }
 		public bool isCreated { get; private set; }
-		public bool useMipMap { get; set; }
-		public int antiAliasing { get; set; } = 1;
-		public bool isPowerOfTwo { get; set; }
 		public static RenderTexture active { get; set; }
 
 		public bool Create() { isCreated = true; return true; }
 		public void Release() { isCreated = false; }
-		public bool IsCreated() { return isCreated; }
-		public void DiscardContents() { }
-		public void MarkRestoreExpected() { }
-		public static RenderTexture GetTemporary(int width, int height) { return new RenderTexture(width, height, 0); }
-		public static RenderTexture GetTemporary(int width, int height, int depthBuffer) { return new RenderTexture(width, height, depthBuffer); }
-		public static RenderTexture GetTemporary(int width, int height, int depthBuffer, RenderTextureFormat format) { return new RenderTexture(width, height, depthBuffer, format); }
-		public static void ReleaseTemporary(RenderTexture temp) { if (temp != null) temp.Release(); }
 	}
 
 	public sealed class Sprite : Object
@@ -336,11 +216,8 @@ namespace UnityEngine
 
 		public Texture2D texture { get; set; }
 		public Rect rect { get; set; }
-		public Rect textureRect { get { return rect; } }
 		public Vector2 pivot { get; set; }
 		public float pixelsPerUnit { get; set; }
-		public Vector4 border { get; set; }
-		public Bounds bounds { get { return new Bounds(Vector3.zero, new Vector3(rect.width / pixelsPerUnit, rect.height / pixelsPerUnit, 0f)); } }
 
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return Create(texture, rect, pivot, 100f); }
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
@@ -375,9 +252,6 @@ namespace UnityEngine
 		}
 		public int[] triangles { get; set; } = new int[0];
 		public Bounds bounds { get; set; }
-		public int vertexCount { get { return vertices == null ? 0 : vertices.Length; } }
-		public int subMeshCount { get; set; } = 1;
-		public bool isReadable { get { return true; } }
 
 		public void Clear() { Clear(true); }
 		public void Clear(bool keepVertexLayout)
@@ -411,20 +285,6 @@ namespace UnityEngine
 			normals = n;
 		}
 		public void Optimize() { }
-		public void MarkDynamic() { }
-		public int[] GetTriangles(int submesh) { return triangles; }
-		public int[] GetIndices(int submesh) { return triangles; }
-		public void SetTriangles(int[] triangles, int submesh) { this.triangles = triangles; }
-		public void SetIndices(int[] indices, MeshTopology topology, int submesh) { triangles = indices; }
-	}
-
-	public enum MeshTopology
-	{
-		Triangles = 0,
-		Quads = 2,
-		Lines = 3,
-		LineStrip = 4,
-		Points = 5
 	}
 
 	public sealed class MeshFilter : Component
@@ -458,14 +318,6 @@ namespace UnityEngine
 		bool m_Instanced;
 
 		public bool enabled { get; set; } = true;
-		public bool isVisible { get { return enabled; } }
-		public bool castShadows { get; set; }
-		public bool receiveShadows { get; set; }
-		public int sortingLayerID { get; set; }
-		public string sortingLayerName { get; set; } = "Default";
-		public int sortingOrder { get; set; }
-		public int lightmapIndex { get; set; } = -1;
-		public Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 
 		public Material sharedMaterial
 		{
@@ -520,12 +372,6 @@ namespace UnityEngine
 
 	public class MeshRenderer : Renderer { }
 
-	public class SkinnedMeshRenderer : Renderer
-	{
-		public Mesh sharedMesh { get; set; }
-		public Transform[] bones { get; set; } = new Transform[0];
-	}
-
 	public sealed class SpriteRenderer : Renderer
 	{
 		public Sprite sprite { get; set; }
@@ -536,39 +382,11 @@ namespace UnityEngine
 	{
 		public ParticleSystemRenderMode renderMode { get; set; } = ParticleSystemRenderMode.Billboard;
 		public Mesh mesh { get; set; }
-		public float lengthScale { get; set; } = 2f;
-		public float velocityScale { get; set; }
-		public float cameraVelocityScale { get; set; }
-		public float maxParticleSize { get; set; } = 0.5f;
 	}
 
 	public sealed class TrailRenderer : Renderer
 	{
 		public float time { get; set; } = 5f;
-		public float startWidth { get; set; } = 1f;
-		public float endWidth { get; set; } = 1f;
-		public bool autodestruct { get; set; }
-	}
-
-	public sealed class LineRenderer : Renderer
-	{
-		readonly List<Vector3> m_Positions = new List<Vector3>();
-
-		public bool useWorldSpace { get; set; } = true;
-		public int positionCount { get { return m_Positions.Count; } }
-		public void SetVertexCount(int count)
-		{
-			while (m_Positions.Count < count) m_Positions.Add(Vector3.zero);
-			if (m_Positions.Count > count) m_Positions.RemoveRange(count, m_Positions.Count - count);
-		}
-		public void SetPosition(int index, Vector3 position) { if (index >= 0 && index < m_Positions.Count) m_Positions[index] = position; }
-		public Vector3 GetPosition(int index) { return m_Positions[index]; }
-		public void SetWidth(float start, float end) { startWidth = start; endWidth = end; }
-		public void SetColors(Color start, Color end) { startColor = start; endColor = end; }
-		public float startWidth { get; set; } = 1f;
-		public float endWidth { get; set; } = 1f;
-		public Color startColor { get; set; } = Color.white;
-		public Color endColor { get; set; } = Color.white;
 	}
 
 	public sealed class Font : Object
@@ -577,115 +395,16 @@ namespace UnityEngine
 		public Font(string name) { this.name = name; }
 
 		public Material material { get; set; }
-		public string[] fontNames { get; set; } = new string[0];
-		public bool dynamic { get { return true; } }
-		public int fontSize { get; set; } = 16;
-		public int ascent { get { return fontSize; } }
-		public int lineHeight { get { return fontSize; } }
-		public static event Action<Font> textureRebuilt;
-
-		public bool HasCharacter(char c) { return true; }
-		public void RequestCharactersInTexture(string characters) { }
-		public void RequestCharactersInTexture(string characters, int size) { }
-		public void RequestCharactersInTexture(string characters, int size, FontStyle style) { }
-		// Every glyph is a square of the asked size (no real font is read).
-		public bool GetCharacterInfo(char ch, out CharacterInfo info) { return GetCharacterInfo(ch, out info, fontSize, FontStyle.Normal); }
-		public bool GetCharacterInfo(char ch, out CharacterInfo info, int size) { return GetCharacterInfo(ch, out info, size, FontStyle.Normal); }
-		public bool GetCharacterInfo(char ch, out CharacterInfo info, int size, FontStyle style)
-		{
-			if (size <= 0) size = fontSize;
-			info = new CharacterInfo();
-			info.index = ch;
-			info.size = size;
-			info.style = style;
-			info.width = ch == ' ' ? size * 0.5f : size;
-			info.vert = new Rect(0f, 0f, info.width, -size);
-			info.uv = new Rect(0f, 0f, 0f, 0f);
-			return true;
-		}
-		public static string[] GetOSInstalledFontNames() { return new string[0]; }
-		static void Unused() { if (textureRebuilt != null) textureRebuilt(null); }
-	}
-
-	public struct CharacterInfo
-	{
-		public int index;
-		public Rect uv;
-		public Rect vert;
-		public float width;
-		public int size;
-		public FontStyle style;
-		public bool flipped;
-		public int advance { get { return (int)width; } set { width = value; } }
-		public int glyphWidth { get { return (int)vert.width; } }
-		public int glyphHeight { get { return (int)-vert.height; } }
-		public int bearing { get { return (int)vert.x; } }
-		public int minX { get { return (int)vert.xMin; } }
-		public int maxX { get { return (int)vert.xMax; } }
-		public int minY { get { return (int)(vert.y + vert.height); } }
-		public int maxY { get { return (int)vert.y; } }
-		public Vector2 uvBottomLeft { get { return new Vector2(uv.xMin, uv.yMin); } }
-		public Vector2 uvBottomRight { get { return new Vector2(uv.xMax, uv.yMin); } }
-		public Vector2 uvTopRight { get { return new Vector2(uv.xMax, uv.yMax); } }
-		public Vector2 uvTopLeft { get { return new Vector2(uv.xMin, uv.yMax); } }
 	}
 
 	public sealed class TextMesh : Component
 	{
 		public string text { get; set; } = "";
 		public Color color { get; set; } = Color.white;
-		public Font font { get; set; }
-		public int fontSize { get; set; }
-		public FontStyle fontStyle { get; set; }
-		public float characterSize { get; set; } = 1f;
-		public float lineSpacing { get; set; } = 1f;
-		public float offsetZ { get; set; }
-		public float tabSize { get; set; } = 4f;
-		public bool richText { get; set; } = true;
-		public TextAnchor anchor { get; set; }
-		public TextAlignment alignment { get; set; }
 	}
 
 	public static class Graphics
 	{
-		public static void Blit(Texture source, RenderTexture dest) { }
 		public static void Blit(Texture source, RenderTexture dest, Material mat) { }
-		public static void Blit(Texture source, RenderTexture dest, Material mat, int pass) { }
-		public static void Blit(Texture source, Material mat) { }
-		public static void Blit(Texture source, Material mat, int pass) { }
-		public static void DrawMesh(Mesh mesh, Vector3 position, Quaternion rotation, Material material, int layer) { }
-		public static void DrawMesh(Mesh mesh, Matrix4x4 matrix, Material material, int layer) { }
-		public static void DrawTexture(Rect screenRect, Texture texture) { }
-		public static void DrawTexture(Rect screenRect, Texture texture, Material mat) { }
-	}
-
-	public enum LightType
-	{
-		Spot = 0,
-		Directional = 1,
-		Point = 2,
-		Area = 3
-	}
-
-	public sealed class Light : Behaviour
-	{
-		public LightType type { get; set; } = LightType.Point;
-		public Color color { get; set; } = Color.white;
-		public float intensity { get; set; } = 1f;
-		public float range { get; set; } = 10f;
-		public float spotAngle { get; set; } = 30f;
-		public int cullingMask { get; set; } = -1;
-	}
-
-	public static class QualitySettings
-	{
-		public static int vSyncCount { get; set; }
-		public static int antiAliasing { get; set; }
-		public static int pixelLightCount { get; set; } = 1;
-		public static int masterTextureLimit { get; set; }
-		public static int GetQualityLevel() { return 0; }
-		public static void SetQualityLevel(int index) { }
-		public static void SetQualityLevel(int index, bool applyExpensiveChanges) { }
-		public static string[] names { get { return new string[] { "Default" }; } }
 	}
 }

@@ -7,12 +7,6 @@ using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
-	public sealed class ResourceRequest : AsyncOperation
-	{
-		internal Object m_Asset;
-		public Object asset { get { return m_Asset; } }
-	}
-
 	public static class Resources
 	{
 		static string s_Root;
@@ -77,60 +71,6 @@ namespace UnityEngine
 			return LoadFile(file, type);
 		}
 
-		public static ResourceRequest LoadAsync(string path) { return LoadAsync(path, typeof(Object)); }
-		public static ResourceRequest LoadAsync<T>(string path) where T : Object { return LoadAsync(path, typeof(T)); }
-
-		public static ResourceRequest LoadAsync(string path, Type type)
-		{
-			ResourceRequest r = new ResourceRequest();
-			r.m_Asset = Load(path, type);
-			r.m_Progress = 1f;
-			r.m_IsDone = true;
-			return r;
-		}
-
-		public static Object[] LoadAll(string path) { return LoadAll(path, typeof(Object)); }
-
-		public static T[] LoadAll<T>(string path) where T : Object
-		{
-			List<T> list = new List<T>();
-			foreach (Object o in LoadAll(path, typeof(T)))
-				if (o is T) list.Add((T)o);
-			return list.ToArray();
-		}
-
-		// Everything in the folder at path (and its subfolders), or the file at path, of that type.
-		public static Object[] LoadAll(string path, Type systemTypeInstance)
-		{
-			Type type = systemTypeInstance ?? typeof(Object);
-			List<Object> result = new List<Object>();
-			string dir = ResolveDirectory(path ?? "");
-			if (dir == null)
-			{
-				Object one = Load(path, type);
-				if (one != null) result.Add(one);
-				return result.ToArray();
-			}
-			List<string> files = new List<string>(Directory.GetFiles(dir, "*", SearchOption.AllDirectories));
-			files.Sort(StringComparer.OrdinalIgnoreCase);
-			HashSet<string> seen = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
-			foreach (string f in files)
-			{
-				if (f.EndsWith(".meta", StringComparison.OrdinalIgnoreCase)) continue;
-				string key = Path.Combine(Path.GetDirectoryName(f), Path.GetFileNameWithoutExtension(f));
-				if (!seen.Add(key)) continue;
-				List<string> group = new List<string>();
-				foreach (string g in files)
-					if (string.Equals(Path.Combine(Path.GetDirectoryName(g), Path.GetFileNameWithoutExtension(g)), key, StringComparison.OrdinalIgnoreCase))
-						group.Add(g);
-				string file = Pick(group, type);
-				if (file == null) continue;
-				Object o = LoadFile(file, type);
-				if (o != null) result.Add(o);
-			}
-			return result.ToArray();
-		}
-
 		public static void UnloadAsset(Object assetToUnload)
 		{
 			if (Object.IsNull(assetToUnload)) return;
@@ -151,40 +91,6 @@ namespace UnityEngine
 			op.m_Progress = 1f;
 			op.m_IsDone = true;
 			return op;
-		}
-
-		// Every loaded object of the type: scene objects (inactive ones too) and loaded assets.
-		public static Object[] FindObjectsOfTypeAll(Type type)
-		{
-			List<Object> list = new List<Object>();
-			foreach (GameObject go in EngineHost.SceneObjectsSnapshot())
-			{
-				if (type.IsAssignableFrom(typeof(GameObject))) { list.Add(go); continue; }
-				foreach (Component c in go.m_Components)
-					if (!Object.IsNull(c) && type.IsInstanceOfType(c)) list.Add(c);
-			}
-			lock (s_Cache)
-			{
-				foreach (Object o in s_Cache.Values)
-				{
-					if (Object.IsNull(o)) continue;
-					GameObject go = o as GameObject;
-					if (go != null && !type.IsAssignableFrom(typeof(GameObject)))
-					{
-						foreach (Component c in go.GetComponentsInChildren<Component>(true))
-							if (type.IsInstanceOfType(c) && !list.Contains(c)) list.Add(c);
-					}
-					else if (type.IsInstanceOfType(o) && !list.Contains(o)) list.Add(o);
-				}
-			}
-			return list.ToArray();
-		}
-
-		public static T[] FindObjectsOfTypeAll<T>() where T : Object
-		{
-			List<T> list = new List<T>();
-			foreach (Object o in FindObjectsOfTypeAll(typeof(T))) list.Add((T)o);
-			return list.ToArray();
 		}
 
 		// ---- Files ---------------------------------------------------------------------------

@@ -20,21 +20,14 @@ namespace UnityEngine
 
 	public static partial class Application
 	{
-		public static int loadedLevel { get { return EngineHost.s_LoadedLevel; } }
 		public static string loadedLevelName { get { return EngineHost.s_LoadedLevelName; } }
-		public static bool isLoadingLevel { get { return EngineHost.s_IsLoadingLevel; } }
-		public static int levelCount { get { return EngineHost.levelCount; } }
 
 		// Destroys what is not DontDestroyOnLoad and builds the registered scene, at the end of
 		// the current frame (at once when called outside a frame).
 		public static void LoadLevel(string name) { EngineHost.RequestLoad(name, false); }
 		public static void LoadLevel(int index) { EngineHost.RequestLoad(index, false); }
-		public static void LoadLevelAdditive(string name) { EngineHost.RequestLoad(name, true); }
-		public static void LoadLevelAdditive(int index) { EngineHost.RequestLoad(index, true); }
 
 		public static AsyncOperation LoadLevelAsync(string levelName) { return EngineHost.RequestLoadAsync(levelName, false); }
 		public static AsyncOperation LoadLevelAsync(int index) { return EngineHost.RequestLoadAsync(index, false); }
-		public static AsyncOperation LoadLevelAdditiveAsync(string levelName) { return EngineHost.RequestLoadAsync(levelName, true); }
-		public static AsyncOperation LoadLevelAdditiveAsync(int index) { return EngineHost.RequestLoadAsync(index, true); }
 	}
 }

@@ -7,28 +7,12 @@ namespace UnityEngine
 	{
 		public ScriptableObject() { }
 
-		public static ScriptableObject CreateInstance(string className)
-		{
-			Type t = TypeFinder.FindType(className, typeof(ScriptableObject));
-			if (t == null)
-			{
-				Debug.LogError("Instance of " + className + " couldn't be created because there is no script with that name.");
-				return null;
-			}
-			return CreateInstance(t);
-		}
-
 		public static ScriptableObject CreateInstance(Type type)
 		{
 			if (type == null || !typeof(ScriptableObject).IsAssignableFrom(type) || type.IsAbstract) return null;
 			ScriptableObject so = (ScriptableObject)Activator.CreateInstance(type, true);
 			Loaded(so);
 			return so;
-		}
-
-		public static T CreateInstance<T>() where T : ScriptableObject
-		{
-			return (T)CreateInstance(typeof(T));
 		}
 
 		// Awake and OnEnable, as the engine runs them when an instance is created or loaded.

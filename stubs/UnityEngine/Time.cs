@@ -13,16 +13,7 @@ namespace UnityEngine
 		public static float deltaTime { get; internal set; }
 		public static float unscaledTime { get; internal set; }
 		public static float unscaledDeltaTime { get; internal set; }
-		public static float timeSinceLevelLoad { get { return time - levelLoadTime; } }
-		internal static float levelLoadTime;
-		public static float smoothDeltaTime { get { return deltaTime; } }
 		public static int frameCount { get; internal set; }
-		public static int renderedFrameCount { get { return frameCount; } }
-
-		public static float fixedDeltaTime { get; set; } = 0.02f;
-		public static float fixedTime { get { return time; } }
-		public static float maximumDeltaTime { get; set; } = 0.3333333f;
-		public static int captureFramerate { get; set; }
 
 		public static float timeScale
 		{
@@ -52,7 +43,6 @@ namespace UnityEngine
 			unscaledTime = 0f;
 			unscaledDeltaTime = 0f;
 			frameCount = 0;
-			levelLoadTime = 0f;
 			s_TimeScale = 1f;
 		}
 	}

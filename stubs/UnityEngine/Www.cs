@@ -35,7 +35,6 @@ namespace UnityEngine
 		long m_Size = -1;
 		string m_Text;
 		AssetBundle m_AssetBundle;
-		Texture2D m_Texture;
 		bool m_Disposed;
 		// For LoadFromCacheOrDownload: where a finished download is stored.
 		string m_CachePath;
@@ -66,25 +65,9 @@ namespace UnityEngine
 			return d;
 		}
 
-		// Loads an AssetBundle through the cache: a file already cached for (url, version) is read from
-		// disk; otherwise the url is fetched and the bytes are kept for next time.
-		public static WWW LoadFromCacheOrDownload(string url, int version) { return LoadFromCacheOrDownload(url, version, 0u); }
-		public static WWW LoadFromCacheOrDownload(string url, int version, uint crc)
-		{
-			string cached = Caching.CachedPath(url, version);
-			if (Caching.enabled && File.Exists(cached))
-			{
-				WWW fromCache = new WWW(url, null, null, null, "file://" + cached);
-				return fromCache;
-			}
-			return new WWW(url, null, null, Caching.enabled ? cached : null);
-		}
-
 		public string url { get { return m_Url; } }
 		public bool isDone { get { return m_Done; } }
 		public float progress { get { return m_Done ? 1f : m_Progress; } }
-		public float uploadProgress { get { return m_Done ? 1f : 0f; } }
-		public int bytesDownloaded { get { return (int)Interlocked.Read(ref m_Downloaded); } }
 		public int size { get { return (int)m_Size; } }
 		public ThreadPriority threadPriority { get; set; }
 
@@ -95,11 +78,6 @@ namespace UnityEngine
 				// Like the engine, error is null while the request runs.
 				return m_Done ? m_Error : null;
 			}
-		}
-
-		public Dictionary<string, string> responseHeaders
-		{
-			get { WaitDone(); lock (m_ResponseHeaders) return new Dictionary<string, string>(m_ResponseHeaders, StringComparer.OrdinalIgnoreCase); }
 		}
 
 		public byte[] bytes
@@ -135,14 +113,6 @@ namespace UnityEngine
 			}
 		}
 
-		public Texture2D textureNonReadable { get { return texture; } }
-
-		public void LoadImageIntoTexture(Texture2D tex)
-		{
-			WaitDone();
-			if (tex != null && m_Bytes != null) tex.LoadImage(m_Bytes);
-		}
-
 		// The response read as a stand-in bundle (see AssetBundle.cs); the same bundle on every read.
 		public AssetBundle assetBundle
 		{
@@ -153,16 +123,6 @@ namespace UnityEngine
 					m_AssetBundle = AssetBundle.CreateFromMemoryImmediate(m_Bytes, NameFromUrl());
 				return m_AssetBundle;
 			}
-		}
-
-		public AudioClip audioClip { get { return GetAudioClip(false); } }
-		public AudioClip GetAudioClip(bool threeD) { return GetAudioClip(threeD, false); }
-		public AudioClip GetAudioClip(bool threeD, bool stream) { return GetAudioClip(threeD, stream, AudioType.UNKNOWN); }
-		public AudioClip GetAudioClip(bool threeD, bool stream, AudioType audioType)
-		{
-			WaitDone();
-			AudioClip c = AudioClip.CreateBlank(NameFromUrl(), 1f);
-			return c;
 		}
 
 		public void Dispose()
@@ -179,12 +139,6 @@ namespace UnityEngine
 			if (s == "") return "";
 			// Form encoding as the engine does: space becomes '+'.
 			return Uri.EscapeDataString(s).Replace("%20", "+");
-		}
-		public static string UnEscapeURL(string s) { return UnEscapeURL(s, Encoding.UTF8); }
-		public static string UnEscapeURL(string s, Encoding e)
-		{
-			if (s == null) return null;
-			return Uri.UnescapeDataString(s.Replace('+', ' '));
 		}
 
 		string NameFromUrl()
@@ -356,26 +310,6 @@ namespace UnityEngine
 		bool m_ContainsFiles;
 
 		public WWWForm() { }
-
-		public void AddField(string fieldName, string value) { AddField(fieldName, value, Encoding.UTF8); }
-		public void AddField(string fieldName, string value, Encoding e)
-		{
-			m_Names.Add(fieldName);
-			m_FileNames.Add(null);
-			m_Fields.Add(e.GetBytes(value ?? ""));
-			m_Types.Add("text/plain; charset=\"" + e.WebName + "\"");
-		}
-		public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
-		public void AddBinaryData(string fieldName, byte[] contents) { AddBinaryData(fieldName, contents, null, null); }
-		public void AddBinaryData(string fieldName, byte[] contents, string fileName) { AddBinaryData(fieldName, contents, fileName, null); }
-		public void AddBinaryData(string fieldName, byte[] contents, string fileName, string mimeType)
-		{
-			m_ContainsFiles = true;
-			m_Names.Add(fieldName);
-			m_FileNames.Add(fileName ?? fieldName + ".dat");
-			m_Fields.Add(contents ?? new byte[0]);
-			m_Types.Add(mimeType ?? "application/octet-stream");
-		}
 
 		public Dictionary<string, string> headers
 		{
