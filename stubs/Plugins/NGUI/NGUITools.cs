@@ -54,26 +54,19 @@ public static class NGUITools
 	/// <summary>A new empty object under the parent, on the parent's layer.</summary>
 	public static GameObject AddChild (GameObject parent) { return AddChild(parent, true); }
 
-	public static GameObject AddChild (GameObject parent, bool undo)
-	{
-		GameObject go = new GameObject();
-		if (parent != null)
-		{
-			Transform t = go.transform;
-			t.parent = parent.transform;
-			t.localPosition = Vector3.zero;
-			t.localRotation = Quaternion.identity;
-			t.localScale = Vector3.one;
-			go.layer = parent.layer;
-		}
-		return go;
-	}
+	public static GameObject AddChild (GameObject parent, bool undo) { return Attach(new GameObject(), parent); }
 
 	/// <summary>An instance of the prefab under the parent, reset to the parent's origin and layer.</summary>
 	public static GameObject AddChild (GameObject parent, GameObject prefab)
 	{
 		GameObject go = Object.Instantiate(prefab) as GameObject;
-		if (go != null && parent != null)
+		return go != null ? Attach(go, parent) : null;
+	}
+
+	// Puts go under the parent at its origin, with the parent's layer.
+	static GameObject Attach (GameObject go, GameObject parent)
+	{
+		if (parent != null)
 		{
 			Transform t = go.transform;
 			t.parent = parent.transform;
