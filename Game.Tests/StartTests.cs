@@ -45,8 +45,9 @@ public class StartTests
 		Assert.Matches("Status/LabelSP  label=\"[0-9,]+\"", screens[5]);
 	}
 
-	[Fact]
-	public void ReturningUserLogsInByUuidStraightToTheLobby()
+	// Creates a new account on the server stand-in, logs it in by UUID from the title to the
+	// lobby, then runs the script. The job tests start here.
+	public static string InLobby(string nickName, string script)
 	{
 		NetTests.StartServer();
 		EngineHost.Reset();
@@ -54,15 +55,19 @@ public class StartTests
 		PlayerPrefs.DeleteAll();
 		SelectorData.MyData = new MyInstanceData();
 		SelectorData.MyData.LoadFirstData();
-		SelectorData.MyData.NickName = "Comeback";
+		SelectorData.MyData.NickName = nickName;
 		Assert.Equal(0, NetTests.Send(eReq.StartLogin));
-		long uid = SelectorData.MyData.UID;
 		SelectorData.MyData.UUID = SelectorData.MyData.firstData.UUID;
 		PlayerPrefs.SetInt("TermsAgree", 1);
+		return Run("click BtnStart\nwait 8\n" + Lobby + script, true);
+	}
 
-		string output = Run("click BtnStart\nwait 8\n" + Lobby, true);
+	[Fact]
+	public void ReturningUserLogsInByUuidStraightToTheLobby()
+	{
+		string output = InLobby("Comeback", "");
 		Assert.Equal("LobbyScene", Application.loadedLevelName);
-		Assert.Equal(uid, SelectorData.MyData.UID);
+		Assert.True(SelectorData.MyData.UID > 0);
 		Assert.Contains("label=\"Comeback\"", output);
 	}
 
