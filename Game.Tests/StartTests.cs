@@ -8,6 +8,7 @@ public class StartTests
 	// One data folder for these runs: the first one downloads the patch, the rest reuse it.
 	static readonly string s_data = Path.Combine(Path.GetTempPath(), "game-start-tests-" + System.Environment.ProcessId);
 	const string Patch = "wait 2\nclick BtnAgree\nwait 30\n";
+	static bool s_patched;
 	// From the first login of the day through the daily bonus to the lobby.
 	const string Lobby = "click UIPopupMSReward(Clone)/BtnOK\nclick UIPopupMission(Clone)/BtnClose\nclick BtnGet\nwait 3\nclick UIPopupMSReward(Clone)/BtnOK\nwait 3\nscreen\n";
 
@@ -18,7 +19,10 @@ public class StartTests
 		Application.SetPersistentDataPath(s_data);
 		PlayerPrefs.Reload();
 		SelectorData.MyData = new MyInstanceData();
-		return PlayerTests.RunPlayer((agreed ? "wait 30\n" : Patch) + script + "quit\n");
+		// The first run downloads the patch; later ones find it in the data folder.
+		string title = s_patched ? "wait 5\n" : "wait 30\n";
+		s_patched = true;
+		return PlayerTests.RunPlayer((agreed ? title : Patch) + script + "quit\n");
 	}
 
 	[Fact]
@@ -30,19 +34,23 @@ public class StartTests
 			"type InputNickName badword\nclick BtnOK\nwait 1\nscreen\nclick MessageBox/BtnOK\n" +
 			"type InputNickName Tester\nclick BtnOK\nwait 1\nclick MessageBox/BtnOK\nwait 3\nscreen\n" + taps +
 			"wait 2\nclick BtnRight\nwait 1\nclick BtnSelect\nwait 1\nclick MessageBox/BtnOK\nwait 3\n" + taps +
-			"wait 100\nscreen\nclick BtnStart\nwait 10\n" + Lobby, false);
+			"click BtnBooster\nwait 2\nclick Booster/ListWM/Grid/001.Item/BtnBuy\nwait 4\nscreen\nclick PackFirst\nwait 3\n" +
+			"click BtnSkipAll\nwait 6\nclick BtnOK\nwait 3\n" + taps +
+			"wait 130\nscreen\nclick BtnStart\nwait 10\n" + Lobby, false);
 		string[] screens = output.Split("--- screen ---");
-		Assert.Equal(6, screens.Length);
+		Assert.Equal(7, screens.Length);
 		Assert.Contains("名前は2～8文字で入力してください。", screens[1]);
 		Assert.Contains("使用できない言葉が含まれています。", screens[2]);
 		Assert.Contains("UIStory", screens[3]);
-		Assert.Contains("UITutorialEnd", screens[4]);
+		// The free pack of the tutorial is opened.
+		Assert.Contains("UIGatCha(Clone)/PackFirst", screens[4]);
+		Assert.Contains("UITutorialEnd", screens[5]);
 		Assert.Equal("LobbyScene", Application.loadedLevelName);
 		Assert.True(SelectorData.MyData.UID > 0);
 		// The second starting lrig (red) was picked: the lobby shows its illustration.
-		Assert.Contains("label=\"Tester\"", screens[5]);
-		Assert.Contains("texture=illust_lr_001", screens[5]);
-		Assert.Matches("Status/LabelSP  label=\"[0-9,]+\"", screens[5]);
+		Assert.Contains("label=\"Tester\"", screens[6]);
+		Assert.Contains("texture=illust_lr_001", screens[6]);
+		Assert.Matches("Status/LabelSP  label=\"[0-9,]+\"", screens[6]);
 	}
 
 	// Creates a new account on the server stand-in, logs it in by UUID from the title to the

@@ -62,4 +62,17 @@ public enum NOTIFICATION
 	UPDATE_UI,
 	/// <summary>The sort button of a card list: UICommon opens the sort popup in the mode it carries.</summary>
 	OPEN_SORT_POPUP,
+	/// <summary>A deck of the deck select popup: the scene's _OnSelectDeck takes its index.</summary>
+	SELECT_DECK,
+	/// <summary>Battle menus: UIBattle's stage, difficulty, final entry, reward and rank buttons.</summary>
+	SELECT_STAGE,
+	SELECT_DIFFICULT,
+	FINAL_BATTLE,
+	OPEN_REWARD,
+	SHOW_RANK,
+	/// <summary>Rank popup page buttons (offset) and reward popup tabs (index).</summary>
+	RANK_PAGE,
+	SELECT_TAB,
+	/// <summary>The lrig upgrade ENA button (press and release): UICMRuliguUpgrade._OnLrigUpgrade.</summary>
+	LRIG_UPGRADE,
 }

@@ -131,7 +131,11 @@ public static partial class Handlers
 		_AddStarter(r, deck, r.D.Spells, r.D.L.DECK_MAX_CARD - r.D.DECK_SIGNI_COUNT);
 		_AddStarter(r, deck, r.D.Arts, 2);
 
+		// The tutorial's pack card; without one (the tutorial pull was not made) the commonest
+		// signi, so the account holds a card outside its deck to swap, feed or sell.
 		int gachaCard = r.Int("gacha_card_idx");
+		if (gachaCard <= 0 && signi.Count > 0)
+			gachaCard = signi[0];
 		if (gachaCard > 0 && GameData.IsCardKind(GameData.KindOf(gachaCard)))
 		{
 			Card c = NewCard(r, gachaCard);

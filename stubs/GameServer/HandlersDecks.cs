@@ -13,8 +13,8 @@ public static partial class Handlers
 	}
 
 	/// <summary>
-	/// Every deck slot with its server uidx, empty ones too, so the client never holds a deck it
-	/// only knows as -1 (except one bought after this reply, see form_deck).
+	/// The decks that hold cards, with their server uidx. Empty slots are left out: the client
+	/// adds each slot not listed as uidx -1 (MyInstanceData.SetDeckInfo), which form_deck fills.
 	/// </summary>
 	static JsonData DeckInfo(Request r)
 	{
@@ -22,6 +22,8 @@ public static partial class Handlers
 		foreach (Deck d in r.A.decks)
 		{
 			d.pending = false;
+			if (d.cards.Count == 0)
+				continue;
 			JsonData j = Json.Obj();
 			j["deck_uidx"] = d.uidx;
 			j["deck_set"] = _DeckCards(r, d);

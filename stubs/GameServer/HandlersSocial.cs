@@ -16,6 +16,7 @@ public static partial class Handlers
 		{ "SELECTOR-WM-100", new int[] { ItemId.WM, 100 } },
 		{ "SELECTOR-SP-5000", new int[] { ItemId.SP, 5000 } },
 		{ "SELECTOR-TICKET", new int[] { ItemId.TICKET, 1 } },
+		{ "SERIAL-CARD", new int[] { 1200002, 1 } },
 	};
 
 	static void RegisterSocial()

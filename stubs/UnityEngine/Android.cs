@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: the Android Java bridge (AndroidJavaObject, AndroidJavaClass). No Java runs: calls are recorded and return the default of their type.
+// Stand-in for the Unity engine: the Android Java bridge (AndroidJavaObject, AndroidJavaClass). No Java runs: calls are recorded and return the default of their type (an object: a new recorded one).
 using System;
 using System.Collections.Generic;
 
@@ -25,7 +25,14 @@ namespace UnityEngine
 
 		public void Call(string methodName, params object[] args) { Record(methodName, args); }
 		public ReturnType Call<ReturnType>(string methodName, params object[] args) { Record(methodName, args); return default(ReturnType); }
-		public ReturnType CallStatic<ReturnType>(string methodName, params object[] args) { Record(methodName, args); return default(ReturnType); }
+		// An object asked for (a plug-in's factory) is a new recorded object of the same class.
+		public ReturnType CallStatic<ReturnType>(string methodName, params object[] args)
+		{
+			Record(methodName, args);
+			if (typeof(ReturnType) == typeof(AndroidJavaObject))
+				return (ReturnType)(object)new AndroidJavaObject(m_ClassName);
+			return default(ReturnType);
+		}
 		public void Dispose() { }
 	}
 

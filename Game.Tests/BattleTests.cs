@@ -1,0 +1,63 @@
+using System.Linq;
+using Xunit;
+
+// Story and daily battles played from the lobby through the Player: the battle, its result and
+// the way back.
+public class BattleTests
+{
+	// Plays the hand for about the given seconds: the first three cards, every 3 s.
+	static string PlayCards(int seconds)
+	{
+		return string.Concat(Enumerable.Repeat("card 0\ncard 1\ncard 2\nwait 3\n", seconds / 3));
+	}
+
+	// J38, J47, J49, J39: story 1-1 easy: its first half, the battle won by playing the hand, the
+	// result, the second half, the cleared mark; then the episode again from the story recalls.
+	[Fact]
+	public void StoryEpisodeIsWonByPlayingTheHandThenRewatchedFromTheMenu()
+	{
+		string output = StartTests.InLobby("Story",
+			"click BtnQuest\nwait 3\nclick StorySelect/Parts/Episode_999999998\nwait 2\nclick DiffSelect/Easy\nwait 2\n" +
+			"click ItemDeck(Clone)/BtnSelect\nwait 3\nscreen\nclick UIStory(Clone)/TapArea\nwait 12\n" + PlayCards(90) +
+			"hand\nscreen\nclick BtnBlind\nwait 1\nclick BtnBlind\nwait 15\nscreen\nclick UIStory(Clone)/TapArea\nwait 4\nscreen\n" +
+			"click BtnMenu\nwait 1\nclick BtnStoryRecalls\nwait 3\nclick UIStoryMenu(Clone)/Parts/Episode_999999998\nwait 3\nscreen\n" +
+			"click UIStory(Clone)/TapArea\nwait 2\nclick UIStory(Clone)/TapArea\nwait 3\nscreen\n");
+		string[] screens = output.Split("--- screen ---");
+		Assert.Equal(8, screens.Length);
+		Assert.Contains("UIStory(Clone)/Script/LabelScript  label=\"ここから物語が始まるよ。\"", screens[2]);
+		// The hand was played onto the field and the enemy's lrig fell.
+		Assert.Contains("STORY _WAITINGEND", screens[2]);
+		Assert.Contains("ally 0: ", screens[2]);
+		Assert.Matches("enemy  lr_001 hp -?[0-9]+ x [0-9]+ die", screens[2]);
+		Assert.Contains("Result/ClearObj/Title  label=\"CLEAR\"", screens[3]);
+		Assert.Contains("Result/ClearObj/SP/Score  label=\"100\"", screens[3]);
+		Assert.Contains("label=\"おつかれさま！次のお話に進もう。\"", screens[4]);
+		Assert.Contains("UIQuest(Clone)/DiffSelect/Easy/Cleared", screens[5]);
+		Assert.True(SelectorData.MyData.IsCleared(12000001));
+		Assert.Contains("label=\"ここから物語が始まるよ。\"", screens[6]);
+		Assert.Contains("UIStoryMenu(Clone)/Parts/Episode_999999998/Label  label=\"第1話\"", screens[7]);
+	}
+
+	// J40, J48, J49: today's easy daily battle; the lrig falls, one medal continues it, then the
+	// pause button gives it up and the result leads back to the battle menu.
+	[Fact]
+	public void DailyBattleIsContinuedWithAMedalThenGivenUp()
+	{
+		string output = StartTests.InLobby("Daily",
+			"click BtnBattle\nwait 3\nclick BtnDaily\nwait 2\nscreen\nclick Daily/Easy\nwait 2\nclick ItemDeck(Clone)/BtnSelect\nwait 90\nscreen\n" +
+			"click PopupRetry/Agree\nwait 3\nhand\nclick PauseBtn\nwait 1\nclick PopupGiveUp/Agree\nwait 6\nscreen\nclick FailObj/Back\nwait 15\nscreen\n");
+		string[] screens = output.Split("--- screen ---");
+		Assert.Equal(6, screens.Length);
+		string day = SelectorData.MyData.ServerTime.DayOfWeek.ToString();
+		Assert.Contains("UIBattle(Clone)/Daily/Title  sprite=daily_" + day, screens[2]);
+		Assert.Contains("UIBattle(Clone)/Daily/Easy/LabelSTP  label=\"5\"", screens[2]);
+		Assert.Contains("Popup/PopupRetry/Medal  label=\"100\"", screens[3]);
+		// The continue took one medal and gave the lrig its hp back.
+		Assert.Equal(99, SelectorData.MyData.GetCurrency(CURRENCY.WM));
+		Assert.Contains("DAILY _BATTLE", screens[3]);
+		Assert.Matches("main   lw_001 hp [1-9][0-9]+ ", screens[3]);
+		Assert.Contains("Result/FailObj/Title  label=\"FAILED\"", screens[4]);
+		Assert.Contains("UIBattle(Clone)", screens[5]);
+		Assert.False(SelectorData.MyData.IsCleared(DIFFICULT.EASY));
+	}
+}

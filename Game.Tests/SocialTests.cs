@@ -1,0 +1,162 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// The lobby's news, mail and missions and the menu's serial, invitation, SNS, friend, option,
+// help, Q&A and announcement screens, played from the Player against the server stand-in.
+public class SocialTests
+{
+	const string Menu = "click MainMenu/BtnMenu\nwait 1\n";
+
+	static string[] Screens(string output)
+	{
+		return output.Split("--- screen ---");
+	}
+
+	[Fact]
+	public void NewsPagesThenASlideBannerOpensItsScene()
+	{
+		string output = StartTests.InLobby("News", "click UIPopUpNews(Clone)/BtnNext\nwait 1\nclick UIPopupMission(Clone)/BtnClose\nwait 1\n" +
+			"click BtnNews\nwait 1\nscreen\nclick UIPopUpNews(Clone)/BtnNext\nwait 1\n" +
+			"click SlideBanner/ScrollView/Grid/ItemBanner(Clone)/Image\nwait 4\nscreen\n");
+		string[] screens = Screens(output);
+		Assert.Contains("UIPopUpNews(Clone)/Banner/LabelTitle  label=\"ようこそ\"", screens[2]);
+		Assert.Contains("UIShop(Clone)", screens[3]);
+		Assert.DoesNotContain("UIPopUpNews(Clone)", screens[3]);
+	}
+
+	[Fact]
+	public void AnnouncementOpensTheWebViewOnTheAnnouncementPage()
+	{
+		string output = StartTests.InLobby("Notice", Menu + "click BtnAnnouncement\nwait 1\nscreen\nclick UIPopupAnnouncement(Clone)/BtnClose\nwait 1\nscreen\n");
+		string[] screens = Screens(output);
+		Assert.Contains("UIPopupAnnouncement(Clone)/BtnClose", screens[2]);
+		Assert.DoesNotContain("UIPopupAnnouncement(Clone)", screens[3]);
+		Assert.Contains(AndroidJavaObject.calls, c => c.Contains("_RequestURL(SelectorWebview, " + SelectorData.ServerInfo.announcementURL + ")"));
+	}
+
+	[Fact]
+	public void MailNoticeIsDeletedThenItemAndCardMailsAreTaken()
+	{
+		// A card comes by mail from a serial code; the mails are then taken from the top.
+		string take = "click BtnTake\nwait 2\nclick MessageBox/BtnOK\n";
+		string output = StartTests.InLobby("Mail", Menu + "click BtnSerial\nwait 3\ntype Grid/0/Input SERIAL-CARD\nclick Grid/0/BtnSend\nwait 2\n" +
+			"click UIPopupMSReward(Clone)/BtnOK\nclick TitleBar/BtnBack\nwait 4\n" +
+			"click BtnMail\nwait 1\nscreen\nclick BtnTake\nwait 1\nscreen\n" +
+			"click UIPopupAncDetail(Clone)/BtnDelete\nwait 2\nclick BtnTake\nwait 2\nscreen\nclick MessageBox/BtnOK\n" +
+			take + take + "click BtnTake\nwait 2\nscreen\n");
+		string[] screens = Screens(output);
+		Assert.Contains("LabelMsg  label=\"お知らせ\"", screens[2]);
+		Assert.Contains("LabelMsg  label=\"SelectorからSPが届きました。\"", screens[2]);
+		Assert.Contains("UIPopupAncDetail(Clone)/LabelMessage", screens[3]);
+		Assert.Contains("SP×5000を受け取りました。", screens[4]);
+		Assert.DoesNotContain("LabelMsg  label=\"お知らせ\"", screens[4]);
+		Assert.Contains("UIPopupGetMailCard(Clone)/LabelDesc  label=\"Serialから", screens[5]);
+		Assert.DoesNotContain("LabelMsg", screens[5]);
+		Assert.Equal(6000 + 500 + 500, SelectorData.MyData.GetCurrency(CURRENCY.SP));
+		Assert.Contains(SelectorData.MyData.gatChaCards, c => c._idx == 1200002 && SelectorData.MyData.GetCard(c._dbIdx) != null);
+	}
+
+	[Fact]
+	public void MissionButtonShowsTheNextBeginnerMission()
+	{
+		string output = StartTests.InLobby("Mission", "click BtnMission\nwait 2\nscreen\n");
+		string[] screens = Screens(output);
+		Assert.Contains("UIPopupMission(Clone)/LabelTitle  label=\"はじめてのデッキ\"", screens[2]);
+		Assert.Contains("BtnMission/LabelCur  label=\"02\"", screens[2]);
+		// The first mission (the login bonus) was cleared on the way in.
+		Assert.Contains("{\"idx\":1,\"cmd\":\"mission\"", output);
+		Assert.Equal(2, MissionManager.CurMissionIdx());
+	}
+
+	[Fact]
+	public void SerialCodeIsRefusedWhenWrongAndRewardedOnce()
+	{
+		string output = StartTests.InLobby("Serial", Menu + "click BtnSerial\nwait 3\nscreen\n" +
+			"type Grid/0/Input WRONG-CODE\nclick Grid/0/BtnSend\nwait 2\nscreen\nclick MessageBox/BtnOK\n" +
+			"type Grid/0/Input SELECTOR-WM-100\nclick Grid/0/BtnSend\nwait 2\nscreen\n");
+		string[] screens = Screens(output);
+		Assert.Contains("Grid/0/LabelTitle  label=\"シリアルコード\"", screens[2]);
+		Assert.Contains("コードが正しくないか、すでに使われています。", screens[3]);
+		Assert.Contains("UIPopupMSReward(Clone)/LabelDesc  label=\"シリアルコードの報酬をメールで送りました。\"", screens[4]);
+		Assert.Contains("UIPopupMSReward(Clone)/Grid/ItemMSReward(Clone)/LabelName  label=\"WM\"", screens[4]);
+	}
+
+	[Fact]
+	public void InvitationCodeOfAnotherPlayerIsAcceptedOnce()
+	{
+		NetTests.StartServer();
+		EngineHost.Reset();
+		PlayerPrefs.DeleteAll();
+		SelectorData.MyData = new MyInstanceData();
+		SelectorData.MyData.LoadFirstData();
+		SelectorData.MyData.NickName = "Inviter";
+		Assert.Equal(0, NetTests.Send(eReq.StartLogin));
+		string code = SelectorData.MyData.CSCode;
+
+		string output = StartTests.InLobby("Invitee", Menu + "click BtnSerial\nwait 3\n" +
+			"type Grid/1/Input " + code + "\nclick Grid/1/BtnSend\nwait 2\nscreen\n");
+		string[] screens = Screens(output);
+		Assert.Contains("UIPopupMSReward(Clone)/LabelDesc  label=\"報酬をメールで送りました。\"", screens[2]);
+		Assert.True(SelectorData.MyData.IsRecommend);
+	}
+
+	[Fact]
+	public void TwitterShareGivesTheDailyRewardAndFacebookFailsWithout()
+	{
+		int posts = TwitterCombo.PostedStatusUpdates.Count;
+		int feeds = FB.Calls.Count(c => c.Method == "Feed");
+		string output = StartTests.InLobby("Share", Menu + "click BtnSNS\nwait 3\nscreen\nclick Facebook/BtnFeed\nwait 1\n" +
+			"click Twitter/BtnFeed\nwait 2\nscreen\nclick UIPopupMSReward(Clone)/BtnOK\nwait 1\nscreen\n");
+		string[] screens = Screens(output);
+		Assert.Contains("UISNS(Clone)/Twitter/BtnFeed", screens[2]);
+		Assert.Equal(feeds + 1, FB.Calls.Count(c => c.Method == "Feed"));
+		Assert.Equal(posts + 1, TwitterCombo.PostedStatusUpdates.Count);
+		Assert.Contains("UIPopupMSReward(Clone)/LabelDesc  label=\"報酬をメールで送りました。\"", screens[3]);
+		Assert.Contains("UISNS(Clone)/Twitter/Taked", screens[4]);
+		Assert.DoesNotContain("UISNS(Clone)/Facebook/Taked", screens[4]);
+		Assert.False(SelectorData.MyData.IsTwitterRewardEnable);
+	}
+
+	[Fact]
+	public void FriendScreenOpensFromTheMenu()
+	{
+		string output = StartTests.InLobby("Friends", Menu + "click BtnFriend\nwait 3\nscreen\n");
+		string[] screens = Screens(output);
+		Assert.Contains("label=\"フレンド\"", screens[2]);
+		Assert.DoesNotContain("UILobby(Clone)", screens[2]);
+	}
+
+	[Fact]
+	public void OptionsTurnVibrationAndPushOff()
+	{
+		string output = StartTests.InLobby("Options", Menu + "click BtnOption\nwait 1\nscreen\nclick UIPopUpOption(Clone)/Vibration\n" +
+			"click UIPopUpOption(Clone)/Push\nwait 1\nscreen\n");
+		string[] screens = Screens(output);
+		Assert.Contains("UIPopUpOption(Clone)/Vibration/Label  label=\"ON\"", screens[2]);
+		Assert.Contains("UIPopUpOption(Clone)/Vibration/Label  label=\"OFF\"", screens[3]);
+		Assert.Contains("UIPopUpOption(Clone)/Push/Label  label=\"OFF\"", screens[3]);
+		Assert.Equal(0, PlayerPrefs.GetInt("Vibration", 1));
+		Assert.Equal(0, PlayerPrefs.GetInt("Push", 1));
+	}
+
+	[Fact]
+	public void HelpShowsATopicThenItsText()
+	{
+		string output = StartTests.InLobby("Helped", Menu + "click BtnHelp\nwait 1\nscreen\nclick Btn_00000001\nwait 1\n" +
+			"click Btn_アーツ\nwait 1\nscreen\n");
+		string[] screens = Screens(output);
+		Assert.Contains("Btn_00000001/Label  label=\"バトル\"", screens[2]);
+		Assert.Contains("UIPopupHelp(Clone)/Desc/LabelTitle  label=\"アーツ\"", screens[3]);
+		Assert.Contains("LabelDescription  label=\"アーツはバトル中に一度だけ使える強力なカードです。\"", screens[3]);
+	}
+
+	[Fact]
+	public void QAListsTheQuestionsAndAnswers()
+	{
+		string output = StartTests.InLobby("Asker", Menu + "click BtnQA\nwait 1\nscreen\n");
+		string[] screens = Screens(output);
+		Assert.Contains("Question  label=\"[000000]Q.スタミナはどうすれば回復しますか？\"", screens[2]);
+		Assert.Contains("Answer  label=\"[000000]A.時間がたつと回復します。WMを使ってすぐに回復することもできます。\"", screens[2]);
+	}
+}
