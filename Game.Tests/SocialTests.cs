@@ -26,6 +26,17 @@ public class SocialTests
 	}
 
 	[Fact]
+	public void InfiniteBattleInfoOpensItsFullBannerWhichClosesBackToTheMenu()
+	{
+		string output = StartTests.InLobby("Poster", "click MainMenu/BtnBattle\nwait 3\nclick Menu/BtnBattle/Image\nwait 2\n" +
+			"click Preliminary/BtnInfo\nwait 3\nscreen\nclick banner_mugen_pre(Clone)/BtnClose\nwait 2\nscreen\n");
+		string[] screens = Screens(output);
+		Assert.Contains("UIBannerScene(Clone)/banner_mugen_pre(Clone)/BtnClose  [button]", screens[2]);
+		Assert.DoesNotContain("UIBannerScene(Clone)", screens[3]);
+		Assert.Contains("Preliminary/BtnInfo", screens[3]);
+	}
+
+	[Fact]
 	public void AnnouncementOpensTheWebViewOnTheAnnouncementPage()
 	{
 		string output = StartTests.InLobby("Notice", Menu + "click BtnAnnouncement\nwait 1\nscreen\nclick UIPopupAnnouncement(Clone)/BtnClose\nwait 1\nscreen\n");
