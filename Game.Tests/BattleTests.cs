@@ -44,7 +44,7 @@ public class BattleTests
 	public void DailyBattleIsContinuedWithAMedalThenGivenUp()
 	{
 		string output = StartTests.InLobby("Daily",
-			"click BtnBattle\nwait 3\nclick BtnDaily\nwait 2\nscreen\nclick Daily/Easy\nwait 2\nclick ItemDeck(Clone)/BtnSelect\nwait 90\nscreen\n" +
+			"click BtnBattle\nwait 3\nclick BtnDaily\nwait 2\nscreen\nclick Daily/Easy\nwait 2\nclick ItemDeck(Clone)/BtnSelect\nwaitfor PopupRetry/Agree 600\nscreen\n" +
 			"click PopupRetry/Agree\nwait 3\nhand\nclick PauseBtn\nwait 1\nclick PopupGiveUp/Agree\nwait 6\nscreen\nclick FailObj/Back\nwait 15\nscreen\n");
 		string[] screens = output.Split("--- screen ---");
 		Assert.Equal(6, screens.Length);

@@ -36,7 +36,7 @@ public class StartTests
 			"wait 2\nclick BtnRight\nwait 1\nclick BtnSelect\nwait 1\nclick MessageBox/BtnOK\nwait 3\n" + taps +
 			"click BtnBooster\nwait 2\nclick Booster/ListWM/Grid/001.Item/BtnBuy\nwait 4\nscreen\nclick PackFirst\nwait 3\n" +
 			"click BtnSkipAll\nwait 6\nclick BtnOK\nwait 3\n" + taps +
-			"wait 200\nscreen\nclick BtnStart\nwait 10\n" + Lobby, false);
+			"waitfor UITutorialEnd(Clone)/GameStart(Clone)/BtnStart 900\nscreen\nclick BtnStart\nwait 10\n" + Lobby, false);
 		string[] screens = output.Split("--- screen ---");
 		Assert.Equal(7, screens.Length);
 		Assert.Contains("名前は2～8文字で入力してください。", screens[1]);

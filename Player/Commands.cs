@@ -1,4 +1,4 @@
-// The commands a person types in place of touches: click, press, release, type, wait, screen, quit.
+// The commands a person types in place of touches: click, press, release, type, wait, waitfor, screen, quit.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -8,11 +8,13 @@ using UnityEngine;
 public class Commands
 {
 	public bool Quit;
+	string m_WaitFor;
 
 	// Runs one command line; returns the seconds to wait before the next.
 	public float Run(string line)
 	{
 		line = line.Trim();
+		m_WaitFor = null;
 		if (line.Length == 0 || line.StartsWith("#"))
 			return 0;
 		string verb = line.Split(' ')[0];
@@ -32,6 +34,10 @@ public class Commands
 			break;
 		case "wait":
 			return float.Parse(rest, CultureInfo.InvariantCulture);
+		case "waitfor":
+			// waitfor PATH SECONDS: waits until an object is active at PATH, at most SECONDS.
+			m_WaitFor = TakePath(ref rest);
+			return float.Parse(rest, CultureInfo.InvariantCulture);
 		case "screen":
 			Console.Write(Screen());
 			break;
@@ -44,6 +50,12 @@ public class Commands
 			break;
 		}
 		return 0;
+	}
+
+	// True once what waitfor waits for is there.
+	public bool WaitOver()
+	{
+		return m_WaitFor != null && FindActive(m_WaitFor) != null;
 	}
 
 	void Send(string path, string message, object arg)
@@ -92,6 +104,14 @@ public class Commands
 	// The active object at that full path, else the first active one whose path ends with it.
 	public static GameObject Find(string path)
 	{
+		GameObject found = FindActive(path);
+		if (found == null)
+			Console.WriteLine("? nothing active at " + path);
+		return found;
+	}
+
+	static GameObject FindActive(string path)
+	{
 		GameObject found = null;
 		foreach (GameObject root in EngineHost.RootObjects)
 			Walk(root.transform, t => {
@@ -99,8 +119,6 @@ public class Commands
 				if (found == null && t.gameObject.activeInHierarchy && (p == path || p.EndsWith("/" + path)))
 					found = t.gameObject;
 			});
-		if (found == null)
-			Console.WriteLine("? nothing active at " + path);
 		return found;
 	}
 

@@ -31,7 +31,7 @@ public static class Program
 			double now = clock.Elapsed.TotalSeconds;
 			EngineHost.Step((float)Math.Min(now - last, 0.1));
 			last = now;
-			if (now >= waitUntil) {
+			if (now >= waitUntil || commands.WaitOver()) {
 				string line;
 				if (lines.TryTake(out line))
 					waitUntil = now + commands.Run(line);
