@@ -18,7 +18,9 @@ public class StartTests
 		EngineHost.Reset();
 		Application.SetPersistentDataPath(s_data);
 		PlayerPrefs.Reload();
+		// A new start: no account and no battle kept from an earlier run.
 		SelectorData.MyData = new MyInstanceData();
+		SelectorData.InGameData = new InGameData();
 		// The first run downloads the patch; later ones find it in the data folder.
 		string title = s_patched ? "wait 5\n" : "wait 30\n";
 		s_patched = true;
@@ -36,7 +38,7 @@ public class StartTests
 			"wait 2\nclick BtnRight\nwait 1\nclick BtnSelect\nwait 1\nclick MessageBox/BtnOK\nwait 3\n" + taps +
 			"click BtnBooster\nwait 2\nclick Booster/ListWM/Grid/001.Item/BtnBuy\nwait 4\nscreen\nclick PackFirst\nwait 3\n" +
 			"click BtnSkipAll\nwait 6\nclick BtnOK\nwait 3\n" + taps +
-			"waitfor UITutorialEnd(Clone)/GameStart(Clone)/BtnStart 900\nscreen\nclick BtnStart\nwait 10\n" + Lobby, false);
+			"waitfor UITutorialEnd(Clone)/GameStart(Clone)/BtnStart 600\nscreen\nclick BtnStart\nwait 10\n" + Lobby, false);
 		string[] screens = output.Split("--- screen ---");
 		Assert.Equal(7, screens.Length);
 		Assert.Contains("名前は2～8文字で入力してください。", screens[1]);
