@@ -88,7 +88,7 @@ public class AccountTests
 	public void MyInfoShowsTheDeckLrigAndTheAccountButtons()
 	{
 		string output = Last(StartTests.InLobby("Profile", MyInfo + "screen\n"));
-		Assert.Contains("TitleBar/LabelTitle  label=\"セレクター情報\"", output);
+		Assert.Contains("TitleBar/LabelTitle  label=\"プレイヤー情報\"", output);
 		Assert.Matches("UIMyInfo\\(Clone\\)/Lrig/IllustFront  texture=illust_", output);
 		Assert.Contains("UIMyInfo(Clone)/BtnNickChange  [button]", output);
 		Assert.Contains("UIMyInfo(Clone)/BtnAccount  [button]", output);

@@ -58,7 +58,7 @@ public class SocialTests
 			take + take + "click BtnTake\nwait 2\nscreen\n");
 		string[] screens = Screens(output);
 		Assert.Contains("LabelMsg  label=\"お知らせ\"", screens[2]);
-		Assert.Contains("LabelMsg  label=\"SelectorからSPが届きました。\"", screens[2]);
+		Assert.Contains("LabelMsg  label=\"SupportからSPが届きました。\"", screens[2]);
 		Assert.Contains("UIPopupAncDetail(Clone)/LabelMessage", screens[3]);
 		Assert.Contains("SP×5000を受け取りました。", screens[4]);
 		Assert.DoesNotContain("LabelMsg  label=\"お知らせ\"", screens[4]);
@@ -85,7 +85,7 @@ public class SocialTests
 	{
 		string output = StartTests.InLobby("Serial", Menu + "click BtnSerial\nwait 3\nscreen\n" +
 			"type Grid/0/Input WRONG-CODE\nclick Grid/0/BtnSend\nwait 2\nscreen\nclick MessageBox/BtnOK\n" +
-			"type Grid/0/Input SELECTOR-WM-100\nclick Grid/0/BtnSend\nwait 2\nscreen\n");
+			"type Grid/0/Input GIFT-WM-100\nclick Grid/0/BtnSend\nwait 2\nscreen\n");
 		string[] screens = Screens(output);
 		Assert.Contains("Grid/0/LabelTitle  label=\"シリアルコード\"", screens[2]);
 		Assert.Contains("コードが正しくないか、すでに使われています。", screens[3]);

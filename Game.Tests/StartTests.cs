@@ -43,7 +43,8 @@ public class StartTests
 		Assert.Equal(7, screens.Length);
 		Assert.Contains("名前は2～8文字で入力してください。", screens[1]);
 		Assert.Contains("使用できない言葉が含まれています。", screens[2]);
-		Assert.Contains("UIStory", screens[3]);
+		// The tutorial's speaker introduces herself by name.
+		Assert.Contains("UIStory(Clone)/Script/LabelName  label=\"シロネ\"", screens[3]);
 		// The free pack of the tutorial is opened.
 		Assert.Contains("UIGatCha(Clone)/PackFirst", screens[4]);
 		Assert.Contains("UITutorialEnd", screens[5]);

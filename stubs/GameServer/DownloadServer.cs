@@ -495,7 +495,7 @@ public sealed class DownloadServer
 		j["minClientVersionAnd"] = m_settings.minClientVersion;
 		j["updateTitle"] = "Update";
 		j["updateMessage"] = "A new version of the game is available.";
-		j["andriodAppPath"] = "market://details?id=jp.selector.standin";
+		j["andriodAppPath"] = "market://details?id=jp.example.standin";
 		j["announcementURL"] = m_settings.downloadServer + "/announcement.html";
 		return j.ToJson();
 	}

@@ -144,8 +144,8 @@ public static partial class Handlers
 				c.skill = skill;
 		}
 
-		r.S.SendMail(a, "Selector", ProtocolValue.KIND_NOTICE, 0);
-		Reward(r, a, "Selector", ItemId.SP, 5000, 0);
+		r.S.SendMail(a, "Support", ProtocolValue.KIND_NOTICE, 0);
+		Reward(r, a, "Support", ItemId.SP, 5000, 0);
 
 		return _Login(r, a);
 	}

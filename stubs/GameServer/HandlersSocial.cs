@@ -13,9 +13,9 @@ public static partial class Handlers
 	/// Serial codes the server accepts (any serial_title), each once an account: code → { item, count }.
 	/// </summary>
 	public static readonly Dictionary<string, int[]> Serials = new Dictionary<string, int[]>(StringComparer.OrdinalIgnoreCase) {
-		{ "SELECTOR-WM-100", new int[] { ItemId.WM, 100 } },
-		{ "SELECTOR-SP-5000", new int[] { ItemId.SP, 5000 } },
-		{ "SELECTOR-TICKET", new int[] { ItemId.TICKET, 1 } },
+		{ "GIFT-WM-100", new int[] { ItemId.WM, 100 } },
+		{ "GIFT-SP-5000", new int[] { ItemId.SP, 5000 } },
+		{ "GIFT-TICKET", new int[] { ItemId.TICKET, 1 } },
 		{ "SERIAL-CARD", new int[] { 1200002, 1 } },
 	};
 

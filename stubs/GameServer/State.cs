@@ -31,7 +31,7 @@ public sealed class Deck
 public sealed class Mail
 {
 	public long idx;
-	public string from = "Selector";
+	public string from = "Support";
 	public int kind;			// item id, card id, or 9999 for a notice
 	public int point;			// amount
 	public int str;
