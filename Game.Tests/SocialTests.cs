@@ -130,23 +130,34 @@ public class SocialTests
 	}
 
 	[Fact]
-	public void FriendScreenOpensFromTheMenu()
+	public void FriendScreenOpensFromTheMenuThenEscapeGoesBackAndAsksToQuit()
 	{
-		string output = StartTests.InLobby("Friends", Menu + "click BtnFriend\nwait 3\nscreen\n");
+		string output = StartTests.InLobby("Friends", Menu + "click BtnFriend\nwait 3\nscreen\nkey Escape\nwait 3\nscreen\n" +
+			"key Escape\nwait 1\nscreen\n");
 		string[] screens = Screens(output);
 		Assert.Contains("label=\"フレンド\"", screens[2]);
 		Assert.DoesNotContain("UILobby(Clone)", screens[2]);
+		Assert.Contains("UILobby(Clone)", screens[3]);
+		Assert.DoesNotContain("ゲームを終了しますか？", screens[3]);
+		Assert.Contains("label=\"ゲームを終了しますか？\"", screens[4]);
 	}
 
 	[Fact]
-	public void OptionsTurnVibrationAndPushOff()
+	public void OptionsSetTheVolumesAndTurnVibrationAndPushOffThenShowThemWhenReopened()
 	{
-		string output = StartTests.InLobby("Options", Menu + "click BtnOption\nwait 1\nscreen\nclick UIPopUpOption(Clone)/Vibration\n" +
-			"click UIPopUpOption(Clone)/Push\nwait 1\nscreen\n");
+		string output = StartTests.InLobby("Options", Menu + "click BtnOption\nwait 1\nscreen\n" +
+			"drag UIPopUpOption(Clone)/BGM -150 0\ndrag UIPopUpOption(Clone)/SFX -400 0\nclick UIPopUpOption(Clone)/Vibration\n" +
+			"click UIPopUpOption(Clone)/Push\nwait 1\nclick UIPopUpOption(Clone)/BtnClose\nwait 1\n" + Menu + "click BtnOption\nwait 1\nscreen\n");
 		string[] screens = Screens(output);
+		Assert.Contains("UIPopUpOption(Clone)/BGM/Label  label=\"100%\"", screens[2]);
+		Assert.Contains("UIPopUpOption(Clone)/SFX/Label  label=\"100%\"", screens[2]);
 		Assert.Contains("UIPopUpOption(Clone)/Vibration/Label  label=\"ON\"", screens[2]);
+		Assert.Contains("UIPopUpOption(Clone)/BGM/Label  label=\"50%\"", screens[3]);
+		Assert.Contains("UIPopUpOption(Clone)/SFX/Label  label=\"0%\"", screens[3]);
 		Assert.Contains("UIPopUpOption(Clone)/Vibration/Label  label=\"OFF\"", screens[3]);
 		Assert.Contains("UIPopUpOption(Clone)/Push/Label  label=\"OFF\"", screens[3]);
+		Assert.Equal(0.5f, PlayerPrefs.GetFloat("BGMVolume", 1f));
+		Assert.Equal(0f, PlayerPrefs.GetFloat("SFXVolume", 1f));
 		Assert.Equal(0, PlayerPrefs.GetInt("Vibration", 1));
 		Assert.Equal(0, PlayerPrefs.GetInt("Push", 1));
 	}

@@ -1,4 +1,4 @@
-// The commands a person types in place of touches: click, press, release, type, wait, waitfor, screen, quit.
+// The commands a person types in place of touches and keys: click, press, release, drag, key, type, wait, waitfor, screen, quit.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -7,6 +7,8 @@ using UnityEngine;
 
 public class Commands
 {
+	const float FrameTime = 1f / 30f;
+
 	public bool Quit;
 	string m_WaitFor;
 
@@ -28,6 +30,12 @@ public class Commands
 			break;
 		case "release":
 			Send(rest, "OnPress", false);
+			break;
+		case "drag":
+			Drag(rest);
+			break;
+		case "key":
+			Key(rest);
 			break;
 		case "type":
 			Type(rest);
@@ -68,6 +76,36 @@ public class Commands
 			go.SendMessage(message, SendMessageOptions.DontRequireReceiver);
 		else
 			go.SendMessage(message, arg, SendMessageOptions.DontRequireReceiver);
+	}
+
+	// drag PATH DX DY: a touch pressed on the object, moved DX, DY screen pixels and lifted, one frame each.
+	void Drag(string rest)
+	{
+		GameObject go = Find(TakePath(ref rest));
+		if (go == null)
+			return;
+		string[] d = rest.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+		Vector2 delta = new Vector2(float.Parse(d[0], CultureInfo.InvariantCulture), float.Parse(d[1], CultureInfo.InvariantCulture));
+		Console.WriteLine("> drag " + PathOf(go) + " " + rest);
+		go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+		EngineHost.Step(FrameTime);
+		go.SendMessage("OnDragStart", SendMessageOptions.DontRequireReceiver);
+		go.SendMessage("OnDrag", delta, SendMessageOptions.DontRequireReceiver);
+		EngineHost.Step(FrameTime);
+		go.SendMessage("OnDragEnd", SendMessageOptions.DontRequireReceiver);
+		go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+	}
+
+	// key NAME: a tap of that key (a KeyCode name, e.g. Escape, the back key), seen by the next frame.
+	void Key(string rest)
+	{
+		KeyCode key;
+		if (!Enum.TryParse(rest, out key)) {
+			Console.WriteLine("? no key " + rest);
+			return;
+		}
+		Console.WriteLine("> key " + key);
+		Input.TapKey(key);
 	}
 
 	void Type(string rest)

@@ -131,6 +131,16 @@ namespace UnityEngine
 			}
 		}
 
+		// A press and release of a key within one frame (down seen, as a tap of the back key).
+		public static void TapKey(KeyCode key)
+		{
+			lock (s_Lock)
+			{
+				s_KeyDownFrame[key] = EventFrame;
+				s_KeyUpFrame[key] = EventFrame;
+			}
+		}
+
 		// Forgets everything (held buttons and keys too).
 		public static void Clear()
 		{

@@ -59,7 +59,17 @@ public class UIProgressBar : UIWidgetContainer
 
 	protected bool isHorizontal { get { return mFill == FillDirection.LeftToRight || mFill == FillDirection.RightToLeft; } }
 
-	protected virtual void Start () { ForceUpdate(); }
+	/// <summary>Runs the onChange list once, so what it drives shows the starting value, as NGUI does.</summary>
+	protected virtual void Start ()
+	{
+		if (current == null && EventDelegate.IsValid(onChange))
+		{
+			current = this;
+			try { EventDelegate.Execute(onChange); }
+			finally { current = null; }
+		}
+		ForceUpdate();
+	}
 
 	/// <summary>Runs the drag-finished callback, as the end of a drag does.</summary>
 	public virtual void OnDragFinishedNotify ()
