@@ -130,6 +130,7 @@ public class ShopTests
 		Assert.Equal(0, SelectorData.MyData.StaminaCur);
 		SelectorData.MyData.UUID = SelectorData.MyData.firstData.UUID;
 		PlayerPrefs.SetInt("TermsAgree", 1);
+		PlayerPrefs.SetString("FirstInData", "[2,3]");
 		return PlayerTests.RunPlayer("wait 30\nclick BtnStart\nwait 8\nclick UIPopupMSReward(Clone)/BtnOK\n" +
 			"click UIPopupMission(Clone)/BtnClose\nclick BtnGet\nwait 3\nclick UIPopupMSReward(Clone)/BtnOK\nwait 3\nscreen\n" + script + "quit\n");
 	}

@@ -57,7 +57,7 @@ public class StartTests
 
 	// Creates a new account on the server stand-in, logs it in by UUID from the title to the
 	// lobby, then runs the script. The job tests start here.
-	public static string InLobby(string nickName, string script)
+	public static string InLobby(string nickName, string script, bool hintsSeen = true)
 	{
 		NetTests.StartServer();
 		EngineHost.Reset();
@@ -69,6 +69,9 @@ public class StartTests
 		Assert.Equal(0, NetTests.Send(eReq.StartLogin));
 		SelectorData.MyData.UUID = SelectorData.MyData.firstData.UUID;
 		PlayerPrefs.SetInt("TermsAgree", 1);
+		// The main-menu hints (TutorialFirstIn 2 and 3) count as answered unless a test asks for them.
+		if (hintsSeen)
+			PlayerPrefs.SetString("FirstInData", "[2,3]");
 		return Run("click BtnStart\nwait 8\n" + Lobby + script, true);
 	}
 

@@ -119,6 +119,11 @@ public class UILobby : UIScene {
 		// Requests the message box; the mail count is refreshed again only if the reply succeeds.
 		NetManager.Instance.Send(eReq.MessageBox, _ResMsgBox, -1);
 		UINotificationCenter.Instance.PostNotification(NOTIFICATION.LOCK_ESCAPE, new object[] { false });
+
+		// A tutorial replay chosen on another screen plays its script once the lobby is open.
+		if(TutorialMng.FirstInSheet != string.Empty) {
+			UIManager.Instance.GetPopupUI<UIPopUpFirstInScript>().StartFirstIn(TutorialMng.FirstInSheet);
+		}
 	}
 
 	void _OnShowNews()
