@@ -420,13 +420,12 @@ public class InputManager : Master
 					}
 				}
 			}
+		}
 
-			// A mouse-up also runs ArtsCardCancel for every arts card in the same frame, after the
-			// release handling.
-			if( iInput && Input.GetTouch(0).phase == TouchPhase.Canceled || iUpInput )
-			{
-				ArtsCardCancel();
-			}
+		// A mouse-up runs ArtsCardCancel once, after every arts card has handled the release.
+		if( iInput && Input.GetTouch(0).phase == TouchPhase.Canceled || iUpInput )
+		{
+			ArtsCardCancel();
 		}
 	}
 
