@@ -18,14 +18,15 @@ public class UIPopUpNews : UIPopUp {
 	}
 
 	/// <summary>
-	/// The action runs at most once; it is cleared after the call.
+	/// The action runs at most once; it is cleared before the call, which may set the next one.
 	/// </summary>
 	public void	Next()
 	{
 		if (m_action != null)
 		{
-			m_action();
+			System.Action action = m_action;
 			m_action = null;
+			action();
 		}
 	}
 }
