@@ -187,25 +187,24 @@ public static partial class Handlers
 
 	/// <summary>
 	/// An invitation code (another player's code), once an account: both get the Reward_Data
-	/// "Invitation" rewards by mail. done 0 for a code that is not valid.
+	/// "Invitation" rewards by mail. A code that is not valid is refused with BAD_INVITE_CODE.
 	/// </summary>
 	static JsonData SnsFriend(Request r)
 	{
 		Account a = r.A;
-		Account other = r.S.ByCsCode(r.Str("cs_code").Trim());
-		bool ok = other != null && other != a && a.snsRecommend == 0;
-		if (ok)
+		string code = r.Str("cs_code").Trim();
+		Account other = r.S.ByCsCode(code);
+		if (other == null || other == a || a.snsRecommend != 0)
+			throw Fail(ErrorCode.BAD_INVITE_CODE, "invitation code " + code + " not accepted");
+		a.snsRecommend = 1;
+		foreach (RewardRow row in r.D.Rewards("Invitation"))
 		{
-			a.snsRecommend = 1;
-			foreach (RewardRow row in r.D.Rewards("Invitation"))
-			{
-				RewardRow(r, a, other.nick, row);
-				RewardRow(r, other, a.nick, row);
-			}
+			RewardRow(r, a, other.nick, row);
+			RewardRow(r, other, a.nick, row);
 		}
 
 		JsonData res = r.Ok();
-		res["done"] = ok ? 1 : 0;
+		res["done"] = 1;
 		return res;
 	}
 

@@ -54,6 +54,7 @@ public static class ErrorCode
 
 	public const int NO_MAIL = -80;				// mail idx not in the box
 	public const int NO_MISSION = -81;			// mission idx unknown or already cleared
+	public const int BAD_INVITE_CODE = -82;		// sns_friend: no other account has that code, or one was already entered
 }
 
 /// <summary>
