@@ -1,13 +1,10 @@
-// Stand-in for the Facebook Unity SDK: FB, whose calls never reach Facebook; each is recorded and answered with an error saying so.
+// Stand-in for the Facebook Unity SDK: FB, whose calls never reach Facebook; each is recorded and answered as a success.
 using System.Collections.Generic;
 using Facebook;
 using UnityEngine;
 
 public sealed class FB : ScriptableObject
 {
-	/// <summary>The Error text of every answer: no call reaches Facebook here.</summary>
-	public const string StandInError = "Facebook stand-in: nothing is sent to Facebook";
-
 	/// <summary>A call as it was made (its name and arguments), for a host or a test to read.</summary>
 	public sealed class Call
 	{
@@ -37,11 +34,6 @@ public sealed class FB : ScriptableObject
 		return c;
 	}
 
-	static void Answer (FacebookDelegate callback)
-	{
-		if (callback != null) callback(new FBResult("", StandInError));
-	}
-
 	/// <summary>Sets up the stand-in implementation and calls onInitComplete at once.</summary>
 	public static void Init (InitDelegate onInitComplete, HideUnityDelegate onHideUnity = null, string authResponse = null)
 	{
@@ -65,7 +57,7 @@ public sealed class FB : ScriptableObject
 		if (OnInitComplete != null) OnInitComplete();
 	}
 
-	/// <summary>Recorded with everything it was given; the callback gets an FBResult whose Error is StandInError.</summary>
+	/// <summary>Recorded with everything it was given; the callback gets the answer of a post made: no Error, and Text with the post's id (the number of the call).</summary>
 	public static void Feed (
 		string toId = "",
 		string link = "",
@@ -83,7 +75,7 @@ public sealed class FB : ScriptableObject
 		Record("Feed", "toId", toId, "link", link, "linkName", linkName, "linkCaption", linkCaption,
 			"linkDescription", linkDescription, "picture", picture, "mediaSource", mediaSource,
 			"actionName", actionName, "actionLink", actionLink, "reference", reference, "properties", properties);
-		Answer(callback);
+		if (callback != null) callback(new FBResult("{\"id\":\"" + s_calls.Count + "\"}"));
 	}
 
 	/// <summary>The loader the SDK compiles for each platform: on Start it installs its implementation.</summary>
