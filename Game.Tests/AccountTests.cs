@@ -94,12 +94,20 @@ public class AccountTests
 		Assert.Contains("UIMyInfo(Clone)/BtnAccount  [button]", output);
 	}
 
+	// The first-card mission's reward (growth crystals) is taken from the mail after the
+	// announcement and the SP mails; the list then holds it beside the starting ticket.
 	[Fact]
 	public void ItemListShowsOwnedItemsWithCounts()
 	{
-		string output = Last(StartTests.InLobby("Owner", Menu + "click BtnItemList\nwait 1\nscreen\n"));
+		string take = "click BtnTake\nwait 2\nclick MessageBox/BtnOK\n";
+		string output = Last(StartTests.InLobby("Owner", SocialTests.FreePull + "waitfor UIPopupMSReward(Clone)/BtnOK 10\n" +
+			"click UIPopupMSReward(Clone)/BtnOK\nwait 3\nclick UIPopupMission(Clone)/BtnClose\nclick TitleBar/BtnBack\nwait 3\nclick TitleBar/BtnBack\nwait 4\n" +
+			"click BtnMail\nwait 1\nclick BtnTake\nwait 1\nclick UIPopupAncDetail(Clone)/BtnDelete\nwait 2\n" + take + take + take + take +
+			"click UIPopupMailBox(Clone)/BtnClose\nwait 1\n" + Menu + "click BtnItemList\nwait 1\nscreen\n"));
 		Assert.Contains("ItemListItem(Clone)/LabelName  label=\"本戦チケット\"", output);
+		Assert.Contains("ItemListItem(Clone)/LabelName  label=\"成長の結晶（小）\"", output);
 		Assert.Contains("ItemListItem(Clone)/LabelCount  label=\"x1\"", output);
+		Assert.Contains("ItemListItem(Clone)/LabelCount  label=\"x3\"", output);
 	}
 
 	[Fact]

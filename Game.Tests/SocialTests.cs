@@ -7,22 +7,31 @@ using Xunit;
 public class SocialTests
 {
 	const string Menu = "click MainMenu/BtnMenu\nwait 1\n";
+	// The shop's free SP pull: one card, then back to the booster shop.
+	public const string FreePull = "click BtnShop\nwait 3\nclick BtnBooster\nwait 2\nclick TabSP\nwait 1\nclick Booster/ListSP/Grid/002.Item/BtnBuy\nwait 1\n" +
+		"click MessageBox/BtnOK\nwait 4\nclick PackFirst\nwait 12\nclick BtnOK\n";
 
 	static string[] Screens(string output)
 	{
 		return output.Split("--- screen ---");
 	}
 
+	// The three news pages show on the way in, then again from the news button.
 	[Fact]
-	public void NewsPagesThenASlideBannerOpensItsScene()
+	public void NewsPagesThroughThreePagesThenASlideBannerOpensItsScene()
 	{
-		string output = StartTests.InLobby("News", "click UIPopUpNews(Clone)/BtnNext\nwait 1\nclick UIPopupMission(Clone)/BtnClose\nwait 1\n" +
-			"click BtnNews\nwait 1\nscreen\nclick UIPopUpNews(Clone)/BtnNext\nwait 1\n" +
+		string next = "click UIPopUpNews(Clone)/BtnNext\nwait 1\n";
+		string output = StartTests.InLobby("News", next + "screen\n" + next + "screen\n" + next + "screen\n" +
+			"click BtnNews\nwait 1\nscreen\n" + next + next + next +
 			"click SlideBanner/ScrollView/Grid/ItemBanner(Clone)/Image\nwait 4\nscreen\n");
 		string[] screens = Screens(output);
-		Assert.Contains("UIPopUpNews(Clone)/Banner/LabelTitle  label=\"ようこそ\"", screens[2]);
-		Assert.Contains("UIShop(Clone)", screens[3]);
-		Assert.DoesNotContain("UIPopUpNews(Clone)", screens[3]);
+		Assert.Contains("UIPopUpNews(Clone)/Banner/LabelTitle  label=\"ようこそ\"", screens[1]);
+		Assert.Contains("UIPopUpNews(Clone)/Banner/LabelTitle  label=\"新カード登場\"", screens[2]);
+		Assert.Contains("UIPopUpNews(Clone)/Banner/LabelTitle  label=\"メンテナンス\"", screens[3]);
+		Assert.DoesNotContain("UIPopUpNews(Clone)", screens[4]);
+		Assert.Contains("UIPopUpNews(Clone)/Banner/LabelTitle  label=\"ようこそ\"", screens[5]);
+		Assert.Contains("UIShop(Clone)", screens[6]);
+		Assert.DoesNotContain("UIPopUpNews(Clone)", screens[6]);
 	}
 
 	[Fact]
@@ -68,16 +77,28 @@ public class SocialTests
 		Assert.Contains(SelectorData.MyData.gatChaCards, c => c._idx == 1200002 && SelectorData.MyData.GetCard(c._dbIdx) != null);
 	}
 
+	// A new player's first beginner missions: the login bonus (on the way in), a card from the
+	// shop's free pull, then a signi upgrade; each clear shows its reward.
 	[Fact]
-	public void MissionButtonShowsTheNextBeginnerMission()
+	public void BeginnerMissionsAreClearedInPlayAndRewarded()
 	{
-		string output = StartTests.InLobby("Mission", "click BtnMission\nwait 2\nscreen\n");
+		string tapAll = string.Concat(Enumerable.Range(0, 25).Select(i => "click Select/ScrollView/List/" + i.ToString("D3") + "/Thumnail\n"));
+		string output = StartTests.InLobby("Mission", "click BtnMission\nwait 2\nscreen\nclick UIPopupMission(Clone)/BtnClose\n" + FreePull +
+			"waitfor UIPopupMSReward(Clone)/BtnOK 10\nscreen\nclick UIPopupMSReward(Clone)/BtnOK\nwait 3\nscreen\nclick UIPopupMission(Clone)/BtnClose\n" +
+			"click TitleBar/BtnBack\nwait 3\nclick TitleBar/BtnBack\nwait 4\nclick BtnDeck\nwait 2\nclick BtnSigniManage\nwait 2\n" +
+			"click BtnUpgrade\nclick Select/ScrollView/List/010/Thumnail\nwait 1\n" + tapAll + "click ShiguniUpgrade/BtnOK\nwait 1\nclick MessageBox/BtnOK\n" +
+			"waitfor UIPopupMSReward(Clone)/BtnOK 20\nscreen\nclick UIPopupMSReward(Clone)/BtnOK\nwait 3\nscreen\n");
 		string[] screens = Screens(output);
-		Assert.Contains("UIPopupMission(Clone)/LabelTitle  label=\"はじめてのデッキ\"", screens[2]);
-		Assert.Contains("BtnMission/LabelCur  label=\"02\"", screens[2]);
 		// The first mission (the login bonus) was cleared on the way in.
 		Assert.Contains("{\"idx\":1,\"cmd\":\"mission\"", output);
-		Assert.Equal(2, MissionManager.CurMissionIdx());
+		Assert.Contains("UIPopupMission(Clone)/LabelTitle  label=\"はじめてのカード\"", screens[2]);
+		Assert.Contains("BtnMission/LabelCur  label=\"02\"", screens[2]);
+		Assert.Contains("UIPopupMSReward(Clone)/LabelTitle  label=\"ミッションクリア！\"", screens[3]);
+		Assert.Contains("UIPopupMSReward(Clone)/Grid/ItemMSReward(Clone)/LabelName  label=\"成長の結晶（小）\"", screens[3]);
+		Assert.Contains("UIPopupMission(Clone)/LabelTitle  label=\"シグニ特訓\"", screens[4]);
+		Assert.Contains("UIPopupMSReward(Clone)/Grid/ItemMSReward(Clone)/LabelName  label=\"WM\"", screens[5]);
+		Assert.Contains("UIPopupMission(Clone)/LabelTitle  label=\"デイリーバトル\"", screens[6]);
+		Assert.Equal(4, MissionManager.CurMissionIdx());
 	}
 
 	[Fact]
@@ -93,8 +114,9 @@ public class SocialTests
 		Assert.Contains("UIPopupMSReward(Clone)/Grid/ItemMSReward(Clone)/LabelName  label=\"WM\"", screens[4]);
 	}
 
+	// A wrong code is refused with the server's error and leaves the row open for the right one.
 	[Fact]
-	public void InvitationCodeOfAnotherPlayerIsAcceptedOnce()
+	public void InvitationCodeOfAnotherPlayerIsAcceptedAfterAWrongOne()
 	{
 		NetTests.StartServer();
 		EngineHost.Reset();
@@ -106,27 +128,51 @@ public class SocialTests
 		string code = SelectorData.MyData.CSCode;
 
 		string output = StartTests.InLobby("Invitee", Menu + "click BtnSerial\nwait 3\n" +
+			"type Grid/1/Input WRONGCODE\nclick Grid/1/BtnSend\nwait 2\nscreen\nclick MessageBox/BtnOK\n" +
 			"type Grid/1/Input " + code + "\nclick Grid/1/BtnSend\nwait 2\nscreen\n");
 		string[] screens = Screens(output);
-		Assert.Contains("UIPopupMSReward(Clone)/LabelDesc  label=\"報酬をメールで送りました。\"", screens[2]);
+		Assert.Contains("招待コードが正しくないか、すでに入力済みです。(-82)", screens[2]);
+		Assert.Contains("UIPopupMSReward(Clone)/LabelDesc  label=\"報酬をメールで送りました。\"", screens[3]);
 		Assert.True(SelectorData.MyData.IsRecommend);
 	}
 
 	[Fact]
-	public void TwitterShareGivesTheDailyRewardAndFacebookFailsWithout()
+	public void TwitterShareGivesTheDailyReward()
 	{
 		int posts = TwitterCombo.PostedStatusUpdates.Count;
-		int feeds = FB.Calls.Count(c => c.Method == "Feed");
-		string output = StartTests.InLobby("Share", Menu + "click BtnSNS\nwait 3\nscreen\nclick Facebook/BtnFeed\nwait 1\n" +
+		string output = StartTests.InLobby("Share", Menu + "click BtnSNS\nwait 3\nscreen\n" +
 			"click Twitter/BtnFeed\nwait 2\nscreen\nclick UIPopupMSReward(Clone)/BtnOK\nwait 1\nscreen\n");
 		string[] screens = Screens(output);
 		Assert.Contains("UISNS(Clone)/Twitter/BtnFeed", screens[2]);
-		Assert.Equal(feeds + 1, FB.Calls.Count(c => c.Method == "Feed"));
 		Assert.Equal(posts + 1, TwitterCombo.PostedStatusUpdates.Count);
 		Assert.Contains("UIPopupMSReward(Clone)/LabelDesc  label=\"報酬をメールで送りました。\"", screens[3]);
 		Assert.Contains("UISNS(Clone)/Twitter/Taked", screens[4]);
 		Assert.DoesNotContain("UISNS(Clone)/Facebook/Taked", screens[4]);
 		Assert.False(SelectorData.MyData.IsTwitterRewardEnable);
+	}
+
+	// The feed post is rewarded once: the taken button sends nothing more.
+	[Fact]
+	public void FacebookShareGivesTheDailyRewardOnce()
+	{
+		int feeds = FB.Calls.Count(c => c.Method == "Feed");
+		string output = StartTests.InLobby("Sharer", Menu + "click BtnSNS\nwait 3\nclick Facebook/BtnFeed\nwait 2\nscreen\n" +
+			"click UIPopupMSReward(Clone)/BtnOK\nwait 1\nclick Facebook/BtnFeed\nwait 2\nscreen\n");
+		string[] screens = Screens(output);
+		Assert.Contains("UIPopupMSReward(Clone)/LabelDesc  label=\"報酬をメールで送りました。\"", screens[2]);
+		Assert.Contains("UISNS(Clone)/Facebook/Taked", screens[3]);
+		Assert.DoesNotContain("UIPopupMSReward(Clone)", screens[3]);
+		Assert.Equal(feeds + 1, FB.Calls.Count(c => c.Method == "Feed"));
+		Assert.Single(System.Text.RegularExpressions.Regex.Matches(output, "\"cmd\":\"sns_promote\",\"reward_item\""));
+		Assert.False(SelectorData.MyData.IsFacebookRewardEnable);
+	}
+
+	[Fact]
+	public void ContactMailIsAddressedToSupport()
+	{
+		string output = StartTests.InLobby("Contact", Menu + "click BtnContactUs\nwait 3\nscreen\nclick BtnMail\nwait 1\n");
+		Assert.Contains("UIContactUs(Clone)/LabelCSCode  label=\"" + SelectorData.MyData.CSCode + "\"", Screens(output)[2]);
+		Assert.Contains("[Application] OpenURL mailto:support@example.com?subject=", output);
 	}
 
 	[Fact]
