@@ -35,17 +35,22 @@ public class ShopTests
 	[Fact]
 	public void FreeDailyPullIsTakenOnceThenAPaidBoosterCostsMedals()
 	{
+		const string Buy = "click Booster/ListWM/Grid/001.Item/BtnBuy\nwait 1\nclick MessageBox/BtnOK\nwait 4\nclick PackFirst\n";
 		string output = StartTests.InLobby("Puller", Booster + "screen\n" +
-			"click Booster/ListWM/Grid/001.Item/BtnBuy\nwait 1\nclick MessageBox/BtnOK\nwait 4\n" +
-			"click PackFirst\nwait 3\nclick BtnSkipAll\nwait 6\nclick BtnOK\nwait 4\nscreen\n" +
-			"click Booster/ListWM/Grid/001.Item/BtnBuy\nwait 1\nclick MessageBox/BtnOK\nwait 4\n" +
-			"click PackFirst\nwait 3\nclick BtnSkipAll\nwait 14\nscreen\nclick BtnOK\nwait 4\n");
+			Buy + "waitfor UIGatCha(Clone)/BtnOK 30\nclick BtnOK\nwait 4\nscreen\n" +
+			Buy + "waitfor UIGatCha(Clone)/BtnOK 90\nscreen\nclick BtnOK\nwait 4\n" +
+			Buy + "wait 3\nclick BtnSkipAll\nwaitfor UIGatCha(Clone)/BtnOK 60\nscreen\nclick BtnOK\nwait 4\n");
 		string[] screens = output.Split("--- screen ---");
 		Assert.Contains("001.Item/FreeWM/LabelPrice  label=\"WMx0\"", screens[2]);
 		Assert.DoesNotContain("FreeWM", screens[3]);
 		Assert.Contains("001.Item/LabelPrice  label=\"WMx50\"", screens[3]);
-		Assert.Contains("UIGatCha(Clone)/Cards/Card6  [button]", screens[4]);
-		Assert.Equal(50, SelectorData.MyData.GetCurrency(CURRENCY.WM));
+		// Both 7-card packs, the one left alone and the one skipped, have every card turned: OK comes
+		// only then, after the new cards' showcases.
+		foreach (string screen in screens.Skip(4).Take(2)) {
+			Assert.Contains("UIGatCha(Clone)/Cards/Card6  [button]", screen);
+			Assert.Contains("UIGatCha(Clone)/BtnOK  [button]", screen);
+		}
+		Assert.Equal(0, SelectorData.MyData.GetCurrency(CURRENCY.WM));
 		Assert.False(SelectorData.MyData.EnableFreeGacha(CURRENCY.WM));
 	}
 
