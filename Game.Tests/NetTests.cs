@@ -7,6 +7,7 @@ using Xunit;
 public class NetTests
 {
 	static server::GameServer s_server;
+	static server::State s_state;
 
 	public static void StartServer()
 	{
@@ -19,12 +20,19 @@ public class NetTests
 		state.battleKind = settings.battleKind;
 		state.battleEnd = DateTime.Now.Date.AddDays(7);
 		s_server = new server::GameServer(settings, state, data);
+		s_state = state;
 		try {
 			s_server.Start();
 			new server::DownloadServer(settings, tables).Start();
 		} catch (System.Net.Sockets.SocketException) {
 			// A stand-in already runs on this machine: the client talks to that one.
 		}
+	}
+
+	// Sets the account's stamina clock back, as if that many seconds had passed since its last point.
+	public static void PassStaminaTime(long uid, int seconds)
+	{
+		s_state.ByUid(uid).staminaTick -= TimeSpan.FromSeconds(seconds);
 	}
 
 	// Sends one request and runs frames until its answer is handled.

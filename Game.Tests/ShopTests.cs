@@ -133,6 +133,8 @@ public class ShopTests
 		Assert.Equal(0, NetTests.Send(eReq.StartDunjeon, 12002001));
 		Assert.Equal(0, NetTests.Send(eReq.StartDunjeon, 12002001));
 		Assert.Equal(0, SelectorData.MyData.StaminaCur);
+		// The next point comes 65 s from now, so the bar's timer runs out soon after the refill.
+		NetTests.PassStaminaTime(SelectorData.MyData.UID, (int)SelectorData.GC.STAMINA_RECHARGE_TIME - 65);
 		SelectorData.MyData.UUID = SelectorData.MyData.firstData.UUID;
 		PlayerPrefs.SetInt("TermsAgree", 1);
 		return PlayerTests.RunPlayer("wait 30\nclick BtnStart\nwait 8\nclick UIPopupMSReward(Clone)/BtnOK\n" +
@@ -142,13 +144,21 @@ public class ShopTests
 	[Fact]
 	public void TooLittleStaminaForAStageOffersARefillForMedals()
 	{
-		string output = InLobbyTired("Tired", "click BtnQuest\nwait 3\nclick Parts/Episode_999999998\nwait 2\nscreen\n" +
-			"click DiffSelect/Easy\nwait 1\nscreen\nclick MessageBox/BtnOK\nwait 2\nscreen\nclick MessageBox/BtnOK\nwait 1\nscreen\n");
+		string output = InLobbyTired("Tired", "click BtnBattle\nwait 3\nclick BtnDaily\nwait 2\nscreen\n" +
+			"click Daily/Easy\nwait 1\nscreen\nclick MessageBox/BtnOK\nwait 2\nscreen\nclick MessageBox/BtnOK\nwait 1\nscreen\n" +
+			"wait 25\nscreen\n");
 		string[] screens = output.Split("--- screen ---");
 		Assert.Contains("Stp/Label  label=\"0\"", screens[1]);
+		Assert.Contains("Property/Stp/Label  label=\"0/30\"", screens[2]);
 		Assert.Contains("LabelMessage  label=\"スタミナが足りません。回復しますか？\"", screens[3]);
 		Assert.Contains("LabelMessage  label=\"スタミナを回復しました。\"", screens[4]);
-		Assert.Equal(30, SelectorData.MyData.StaminaCur);
+		// The refill adds a full bar (one more if the server's point came first). The bar shows it at
+		// once, and its timer, stopped at full, takes nothing back later.
+		Assert.InRange(SelectorData.MyData.StaminaCur, 30, 31);
+		foreach (string screen in screens.Skip(4)) {
+			Assert.Contains("Property/Stp/Label  label=\"" + SelectorData.MyData.StaminaCur + "/30\"", screen);
+			Assert.Contains("Property/WM/Label  label=\"95\"", screen);
+		}
 		Assert.Equal(95, SelectorData.MyData.GetCurrency(CURRENCY.WM));
 	}
 }
