@@ -67,7 +67,7 @@ public class AccountTests
 			"type InputNickName NewName\nclick UIPopUpNickChange(Clone)/BtnOK\nwait 2\nscreen\n");
 		string[] screens = output.Split("--- screen ---");
 		Assert.Contains("現在の名前と同じです。", screens[screens.Length - 2]);
-		Assert.Contains("名前を変更しました。", Last(output));
+		Assert.Contains("LabelMessage  label=\"名前を「NewName」に変更しました。\"", Last(output));
 		Assert.DoesNotContain("UIPopUpNickChange(Clone)", Last(output));
 		Assert.Equal("NewName", SelectorData.MyData.NickName);
 	}

@@ -104,14 +104,16 @@ public class ShopTests
 	public void BinderAndDeckSlotsAreExtended()
 	{
 		string output = StartTests.InLobby("Extender", "click BtnShop\nwait 3\nclick BtnSlotExtend\nwait 2\nscreen\n" +
-			"click Binder/BtnBuy\nwait 1\nclick MessageBox/BtnOK\nwait 2\nclick MessageBox/BtnOK\n" +
+			"click Binder/BtnBuy\nwait 1\nclick MessageBox/BtnOK\nwait 2\nscreen\nclick MessageBox/BtnOK\n" +
 			"click Deck/BtnBuy\nwait 1\nclick MessageBox/BtnOK\nwait 2\nscreen\nclick MessageBox/BtnOK\n");
 		string[] screens = output.Split("--- screen ---");
 		Assert.Contains("Binder/LabelSlot  label=\"80>85\"", screens[2]);
 		Assert.Contains("Deck/LabelSlot  label=\"3>4\"", screens[2]);
-		Assert.Contains("LabelMessage  label=\"デッキ枠が追加されました。\"", screens[3]);
+		// The binder notice takes no values; the new count shows under it.
+		Assert.Contains("LabelMessage  label=\"カードバインダーの枠を拡張しました。\"", screens[3]);
 		Assert.Contains("Binder/LabelSlot  label=\"85>90\"", screens[3]);
-		Assert.Contains("Deck/LabelSlot  label=\"4>5\"", screens[3]);
+		Assert.Contains("LabelMessage  label=\"デッキ枠が追加されました。\"", screens[4]);
+		Assert.Contains("Deck/LabelSlot  label=\"4>5\"", screens[4]);
 		Assert.Equal(85, SelectorData.MyData.CardSlotCount);
 		Assert.Equal(4, SelectorData.MyData.DeckCount);
 		Assert.Equal(80, SelectorData.MyData.GetCurrency(CURRENCY.WM));
