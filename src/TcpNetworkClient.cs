@@ -45,8 +45,12 @@ public class TcpNetworkClient
 		byte[] data = Encoding.UTF8.GetBytes(text ?? string.Empty);
 		try {
 			stream.Write(data, 0, data.Length);
-			if (!more)
-				tcp.Client.Shutdown(SocketShutdown.Send);
+			// The peer answers once the text is whole, so the reader thread may already have read
+			// the reply and closed tcp: under the lock it takes first, shut only an open one.
+			lock (m_lock) {
+				if (!more && m_tcp == tcp)
+					tcp.Client.Shutdown(SocketShutdown.Send);
+			}
 		}
 		catch (Exception e) {
 			Debug.LogError("TcpNetworkClient.Send: " + e.Message);
