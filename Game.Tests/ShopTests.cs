@@ -35,17 +35,22 @@ public class ShopTests
 	[Fact]
 	public void FreeDailyPullIsTakenOnceThenAPaidBoosterCostsMedals()
 	{
+		const string Buy = "click Booster/ListWM/Grid/001.Item/BtnBuy\nwait 1\nclick MessageBox/BtnOK\nwait 4\nclick PackFirst\n";
 		string output = StartTests.InLobby("Puller", Booster + "screen\n" +
-			"click Booster/ListWM/Grid/001.Item/BtnBuy\nwait 1\nclick MessageBox/BtnOK\nwait 4\n" +
-			"click PackFirst\nwait 3\nclick BtnSkipAll\nwait 6\nclick BtnOK\nwait 4\nscreen\n" +
-			"click Booster/ListWM/Grid/001.Item/BtnBuy\nwait 1\nclick MessageBox/BtnOK\nwait 4\n" +
-			"click PackFirst\nwait 3\nclick BtnSkipAll\nwait 14\nscreen\nclick BtnOK\nwait 4\n");
+			Buy + "waitfor UIGatCha(Clone)/BtnOK 30\nclick BtnOK\nwait 4\nscreen\n" +
+			Buy + "waitfor UIGatCha(Clone)/BtnOK 90\nscreen\nclick BtnOK\nwait 4\n" +
+			Buy + "wait 3\nclick BtnSkipAll\nwaitfor UIGatCha(Clone)/BtnOK 60\nscreen\nclick BtnOK\nwait 4\n");
 		string[] screens = output.Split("--- screen ---");
 		Assert.Contains("001.Item/FreeWM/LabelPrice  label=\"WMx0\"", screens[2]);
 		Assert.DoesNotContain("FreeWM", screens[3]);
 		Assert.Contains("001.Item/LabelPrice  label=\"WMx50\"", screens[3]);
-		Assert.Contains("UIGatCha(Clone)/Cards/Card6  [button]", screens[4]);
-		Assert.Equal(50, SelectorData.MyData.GetCurrency(CURRENCY.WM));
+		// Both 7-card packs, the one left alone and the one skipped, have every card turned: OK comes
+		// only then, after the new cards' showcases.
+		foreach (string screen in screens.Skip(4).Take(2)) {
+			Assert.Contains("UIGatCha(Clone)/Cards/Card6  [button]", screen);
+			Assert.Contains("UIGatCha(Clone)/BtnOK  [button]", screen);
+		}
+		Assert.Equal(0, SelectorData.MyData.GetCurrency(CURRENCY.WM));
 		Assert.False(SelectorData.MyData.EnableFreeGacha(CURRENCY.WM));
 	}
 
@@ -99,14 +104,16 @@ public class ShopTests
 	public void BinderAndDeckSlotsAreExtended()
 	{
 		string output = StartTests.InLobby("Extender", "click BtnShop\nwait 3\nclick BtnSlotExtend\nwait 2\nscreen\n" +
-			"click Binder/BtnBuy\nwait 1\nclick MessageBox/BtnOK\nwait 2\nclick MessageBox/BtnOK\n" +
+			"click Binder/BtnBuy\nwait 1\nclick MessageBox/BtnOK\nwait 2\nscreen\nclick MessageBox/BtnOK\n" +
 			"click Deck/BtnBuy\nwait 1\nclick MessageBox/BtnOK\nwait 2\nscreen\nclick MessageBox/BtnOK\n");
 		string[] screens = output.Split("--- screen ---");
 		Assert.Contains("Binder/LabelSlot  label=\"80>85\"", screens[2]);
 		Assert.Contains("Deck/LabelSlot  label=\"3>4\"", screens[2]);
-		Assert.Contains("LabelMessage  label=\"デッキ枠が追加されました。\"", screens[3]);
+		// The binder notice takes no values; the new count shows under it.
+		Assert.Contains("LabelMessage  label=\"カードバインダーの枠を拡張しました。\"", screens[3]);
 		Assert.Contains("Binder/LabelSlot  label=\"85>90\"", screens[3]);
-		Assert.Contains("Deck/LabelSlot  label=\"4>5\"", screens[3]);
+		Assert.Contains("LabelMessage  label=\"デッキ枠が追加されました。\"", screens[4]);
+		Assert.Contains("Deck/LabelSlot  label=\"4>5\"", screens[4]);
 		Assert.Equal(85, SelectorData.MyData.CardSlotCount);
 		Assert.Equal(4, SelectorData.MyData.DeckCount);
 		Assert.Equal(80, SelectorData.MyData.GetCurrency(CURRENCY.WM));
@@ -128,6 +135,8 @@ public class ShopTests
 		Assert.Equal(0, NetTests.Send(eReq.StartDunjeon, 12002001));
 		Assert.Equal(0, NetTests.Send(eReq.StartDunjeon, 12002001));
 		Assert.Equal(0, SelectorData.MyData.StaminaCur);
+		// The next point comes 65 s from now, so the bar's timer runs out soon after the refill.
+		NetTests.PassStaminaTime(SelectorData.MyData.UID, (int)SelectorData.GC.STAMINA_RECHARGE_TIME - 65);
 		SelectorData.MyData.UUID = SelectorData.MyData.firstData.UUID;
 		PlayerPrefs.SetInt("TermsAgree", 1);
 		PlayerPrefs.SetString("FirstInData", "[2,3]");
@@ -138,13 +147,21 @@ public class ShopTests
 	[Fact]
 	public void TooLittleStaminaForAStageOffersARefillForMedals()
 	{
-		string output = InLobbyTired("Tired", "click BtnQuest\nwait 3\nclick Parts/Episode_999999998\nwait 2\nscreen\n" +
-			"click DiffSelect/Easy\nwait 1\nscreen\nclick MessageBox/BtnOK\nwait 2\nscreen\nclick MessageBox/BtnOK\nwait 1\nscreen\n");
+		string output = InLobbyTired("Tired", "click BtnBattle\nwait 3\nclick BtnDaily\nwait 2\nscreen\n" +
+			"click Daily/Easy\nwait 1\nscreen\nclick MessageBox/BtnOK\nwait 2\nscreen\nclick MessageBox/BtnOK\nwait 1\nscreen\n" +
+			"wait 25\nscreen\n");
 		string[] screens = output.Split("--- screen ---");
 		Assert.Contains("Stp/Label  label=\"0\"", screens[1]);
+		Assert.Contains("Property/Stp/Label  label=\"0/30\"", screens[2]);
 		Assert.Contains("LabelMessage  label=\"スタミナが足りません。回復しますか？\"", screens[3]);
 		Assert.Contains("LabelMessage  label=\"スタミナを回復しました。\"", screens[4]);
-		Assert.Equal(30, SelectorData.MyData.StaminaCur);
+		// The refill adds a full bar (one more if the server's point came first). The bar shows it at
+		// once, and its timer, stopped at full, takes nothing back later.
+		Assert.InRange(SelectorData.MyData.StaminaCur, 30, 31);
+		foreach (string screen in screens.Skip(4)) {
+			Assert.Contains("Property/Stp/Label  label=\"" + SelectorData.MyData.StaminaCur + "/30\"", screen);
+			Assert.Contains("Property/WM/Label  label=\"95\"", screen);
+		}
 		Assert.Equal(95, SelectorData.MyData.GetCurrency(CURRENCY.WM));
 	}
 }
