@@ -162,10 +162,29 @@ namespace UnityEngine
 				// already (from [RequireComponent] or a copied view) takes the values.
 				c = hash < 0 ? go.GetComponent(type) : null;
 				if (c != null && c.GetType() != type) c = null;
-				if (c == null) c = EngineHost.AddComponent(go, type);
-				if (c == null) return;
+				if (c == null)
+				{
+					c = EngineHost.AddComponent(go, type);
+					if (c == null) return;
+					EmptySerializedArrays(c);
+				}
 			}
 			if (fields != null && fields.IsObject) fills.Add(new KeyValuePair<Component, JsonData>(c, fields));
+		}
+
+		// The engine leaves no serialized array or list of a view null: one the view doesn't set is empty.
+		static void EmptySerializedArrays(Component c)
+		{
+			for (Type t = c.GetType(); t != null && t.Assembly != typeof(Object).Assembly; t = t.BaseType)
+			{
+				foreach (FieldInfo f in t.GetFields(Members | BindingFlags.DeclaredOnly))
+				{
+					if (f.IsInitOnly || f.IsNotSerialized || (!f.IsPublic && !f.IsDefined(typeof(SerializeField), true))) continue;
+					if (f.GetValue(c) != null) continue;
+					if (f.FieldType.IsArray && f.FieldType.GetArrayRank() == 1) f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), 0));
+					else if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(f.FieldType));
+				}
+			}
 		}
 
 		static int LayerByName(string name)
