@@ -261,7 +261,7 @@ public static partial class Handlers
 	public static Card NewCard(Request r, int id)
 	{
 		CardDef d = r.D.Card(id);
-		return r.S.NewCard(r.A, id, d.kind == ProtocolValue.KIND_LRIG || d.kind == ProtocolValue.KIND_SIGN ? d.skill : 0, 1);
+		return r.S.NewCard(r.A, id, d.kind == ProtocolValue.KIND_LRIG || d.kind == ProtocolValue.KIND_SIGN ? d.skill : 0, 1, r.Now);
 	}
 	#endregion
 

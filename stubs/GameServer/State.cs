@@ -279,8 +279,13 @@ public sealed class State
 		m_byId[id] = a;
 	}
 
-	public Card NewCard(Account a, int idx, int skill, int skillLv)
+	/// <summary>
+	/// The card's uidx starts with its get time in 13 digits of Unix milliseconds, as the client
+	/// reads it (CardBase.SetInfo), then 3 digits that keep the cards of one moment apart.
+	/// </summary>
+	public Card NewCard(Account a, int idx, int skill, int skillLv, DateTime now)
 	{
+		m_nextCard = Math.Max(m_nextCard, new DateTimeOffset(now).ToUnixTimeMilliseconds() * 1000);
 		Card c = new Card { uidx = m_nextCard++, idx = idx, skill = skill, skillLv = Math.Max(1, skillLv) };
 		a.cards[c.uidx] = c;
 		a.book.Add(idx);
