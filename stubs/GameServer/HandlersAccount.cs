@@ -110,6 +110,10 @@ public static partial class Handlers
 		a.sp = 1000;
 		a.wm = 100;
 		a.ticket = 1;
+		// Enough ENA for a first lrig's level cap, and one evolution item (Item_Data 1500035,
+		// which hard story wins give too).
+		a.ena = 1000;
+		a.AddItem(1500035, 1);
 		a.stamina = r.D.StaminaMax(a.level);
 		a.slotMax = Math.Min(80, r.D.L.MAX_CARD_SLOT);
 
