@@ -14,6 +14,12 @@ public class CardTests
 	// The new account's spare signi (the tutorial pack card) is its newest card.
 	static long Spare { get { return SelectorData.MyData.GetCardLists(CARD_TYPE.SHIGUNI).Max(c => c._dbIdx); } }
 
+	// The free SP pull (one signi), then back to the lobby.
+	const string SpPull = "click BtnShop\nwait 3\nclick BtnBooster\nwait 2\nclick TabSP\nwait 1\nclick Booster/ListSP/Grid/002.Item/BtnBuy\nwait 1\n" +
+		"click MessageBox/BtnOK\nwait 4\nclick PackFirst\nwait 12\nclick BtnOK\nwait 4\nclick TitleBar/BtnBack\nwait 3\n";
+
+	const string Manage = "click BtnDeck\nwait 2\nclick BtnSigniManage\nwait 2\n";
+
 	[Fact]
 	public void DeckEditSwapsACardAndSavesTheDeck()
 	{
@@ -27,16 +33,16 @@ public class CardTests
 		Assert.Contains("SubMenu/BtnEdit", output.Substring(output.LastIndexOf("--- screen ---")));
 	}
 
+	// J21: the free SP pull gives the newest card; sorting by get order puts it first.
 	[Fact]
-	public void SortByGetOrderPutsTheSpellsAfterTheSigni()
+	public void SortByGetOrderPutsTheNewestCardFirst()
 	{
-		string output = StartTests.InLobby("Sorter", "click BtnDeck\nwait 2\nclick BtnEdit\nwait 2\nscreen\n" +
+		string output = StartTests.InLobby("Sorter", SpPull + "click BtnDeck\nwait 2\nclick BtnEdit\nwait 2\n" +
 			"click BtnSort\nwait 1\nclick Btn07\nclick BtnAccept\nwait 1\nscreen\n");
-		string[] screens = output.Split("--- screen ---");
-		string before = screens[screens.Length - 2], after = screens[screens.Length - 1];
-		Assert.Contains("List/001/Thumnail  texture=thum_spell", before);
-		Assert.DoesNotContain("List/001/Thumnail  texture=thum_spell", after);
-		Assert.Contains("List/024/Thumnail  texture=thum_spell", after);
+		CardBase newest = SelectorData.MyData.GetCardLists(CARD_TYPE.SHIGUNI).OrderBy(c => c._GetTime).Last();
+		Assert.True(newest._GetTime > SelectorData.MyData.GetCardLists(CARD_TYPE.SHIGUNI).Min(c => c._GetTime));
+		string img = SelectorDB.Instance.GetParam<CardUnit_Data_Param>(newest._idx).cardimg_id;
+		Assert.Contains("List/000/Thumnail  texture=thum_" + img, output.Substring(output.LastIndexOf("--- screen ---")));
 	}
 
 	[Fact]
@@ -49,16 +55,31 @@ public class CardTests
 		Assert.Contains("DetailShuguni/LabelMaxLevel  label=\"20\"", output);
 	}
 
+	// J23, J26: two materials (the spare card and the free pull) take a starter signi to its cap,
+	// the preview showing the level and SP first; four limit breaks, then it wakes. After each
+	// effect screen the manager takes taps again.
 	[Fact]
-	public void SigniUpgradeFeedsTheSpareCard()
+	public void SigniUpgradeToTheCapThenLimitBreaksAndWakes()
 	{
-		string output = StartTests.InLobby("Feeder", "click BtnDeck\nwait 2\nclick BtnSigniManage\nwait 2\n" +
-			"click BtnUpgrade\nclick Select/ScrollView/List/010/Thumnail\nwait 1\n" + TapAll("Select/ScrollView/List") +
-			"click ShiguniUpgrade/BtnOK\nwait 1\nclick MessageBox/BtnOK\nwait 8\nscreen\n");
-		Assert.Contains("ReceivePacket : BuildUpSign", output);
-		Assert.Contains("UIEFSigniUpgrade(Clone)/BtnOK", output.Substring(output.LastIndexOf("--- screen ---")));
+		// A rare pull asks a second confirm. Sorted by level the card is first; the list stays in
+		// rebirth mode on the way back from a limit break.
+		string rebirth = "click Select/ScrollView/List/000/Thumnail\nwait 2\nclick Rebirth/BtnRebirth\nwait 1\nclick MessageBox/BtnOK\nwait 2\n";
+		string breakLimit = rebirth + "click UICMPUpgradeResult(Clone)/BtnClose\nwait 1\nclick TitleBar/BtnBack\nwait 2\n";
+		string output = StartTests.InLobby("Feeder", SpPull + Manage +
+			"click BtnUpgrade\nclick Select/ScrollView/List/010/Thumnail\nwait 1\n" + TapAll("Select/ScrollView/List") + "wait 1\nscreen\n" +
+			"click ShiguniUpgrade/BtnOK\nwait 1\nclick MessageBox/BtnOK\nwait 1\nclick MessageBox/BtnOK\nwaitfor UIEFSigniUpgrade(Clone)/BtnOK 20\nclick UIEFSigniUpgrade(Clone)/BtnOK\nwait 3\n" +
+			"click BtnSort\nwait 1\nscreen\nclick Btn05\nclick BtnAccept\nwait 1\nclick BtnRebirth\n" +
+			breakLimit + breakLimit + breakLimit + breakLimit + rebirth + "screen\nwaitfor BtnContinue 20\nclick BtnContinue\nwait 3\nclick BtnSort\nwait 1\nscreen\n");
+		string[] screens = output.Split("--- screen ---");
+		Assert.Contains("ShiguniUpgrade/LabelNextLevel  label=\"20\"", screens[2]);
+		Assert.Contains("ShiguniUpgrade/LabelRequireSP  label=\"220\"", screens[2]);
+		Assert.Contains("UIDeckSortPopup(Clone)/BtnAccept", screens[3]);
+		Assert.Contains("ReceivePacket : WakeUpSign", output);
+		Assert.Contains("UIDeckSortPopup(Clone)/BtnAccept", screens[5]);
+		ShiguniCard card = (ShiguniCard)SelectorData.MyData.GetCardLists(CARD_TYPE.SHIGUNI).Single(c => c.Rebirth > 0);
+		Assert.Equal(20, card._level);
+		Assert.True(card.IsWakeUped);
 		Assert.Equal(20, SelectorData.MyData.GetCardLists(CARD_TYPE.SHIGUNI).Count);
-		Assert.True(SelectorData.MyData.GetCardLists(CARD_TYPE.SHIGUNI).Any(c => c.Exp > 0));
 	}
 
 	[Fact]
@@ -80,31 +101,45 @@ public class CardTests
 		Assert.Contains("ReceivePacket : CardLock", output);
 		Assert.Equal(1, SelectorData.MyData.GetCardLists(CARD_TYPE.SHIGUNI).Count(c => c._Lock));
 	}
+
+	// J27; after the effect screen the manager takes taps again.
 	[Fact]
 	public void SpellUpgradeRaisesItsLevel()
 	{
 		string output = StartTests.InLobby("Speller", "click BtnDeck\nwait 2\nclick BtnSpellManage\nwait 2\n" +
-			"click BtnUpgrade\nclick Select/ScrollView/List/000/Thumnail\nwait 1\nscreen\nclick UICMPSpellUpgrade(Clone)/BtnOK\nwait 6\nscreen\n");
-		Assert.Contains("UICMPSpellUpgrade(Clone)/LabelSuccess  label=\"100\"", output);
+			"click BtnUpgrade\nclick Select/ScrollView/List/000/Thumnail\nwait 1\nscreen\nclick UICMPSpellUpgrade(Clone)/BtnOK\nwait 6\nscreen\n" +
+			"click UICMPUpgradeResult(Clone)/BtnClose\nclick UIEFSpellArts(Clone)/BtnOK\nwait 3\nclick BtnSort\nwait 1\nscreen\n");
+		string[] screens = output.Split("--- screen ---");
+		Assert.Contains("UICMPSpellUpgrade(Clone)/LabelSuccess  label=\"100\"", screens[2]);
 		Assert.Contains("ReceivePacket : BuildUpArtsSpell", output);
-		string last = output.Substring(output.LastIndexOf("--- screen ---"));
-		Assert.Contains("UIEFSpellArts(Clone)/BtnOK", last);
-		Assert.Contains("UICMPUpgradeResult(Clone)/Results/LevelUp", last);
+		Assert.Contains("UIEFSpellArts(Clone)/BtnOK", screens[3]);
+		Assert.Contains("UICMPUpgradeResult(Clone)/Results/LevelUp", screens[3]);
+		Assert.Contains("UIDeckSortPopup(Clone)/BtnAccept", screens[4]);
 		Assert.Equal(1, SelectorData.MyData.GetCardLists(CARD_TYPE.SPELL).Count(c => c._level == 2));
 	}
 
-	// A new account has no ENA: holding the button pours nothing and releasing sends nothing.
+	// J24, J25: the new account's ENA takes its lrig to the cap; it evolves with the evolution item
+	// and the second of its two next skills, and the manager takes taps after the effect screen.
 	[Fact]
-	public void LrigUpgradeWithoutEnaSendsNothing()
+	public void LrigLevelsToTheCapThenEvolvesWithTheChosenSkill()
 	{
 		string output = StartTests.InLobby("Lrigger", "click BtnDeck\nwait 2\nclick BtnLrigManage\nwait 2\n" +
-			"click BtnUpgrade\nclick Select/ScrollView/List/000/Thumnail\nwait 2\npress BtnEna\nwait 1\nrelease BtnEna\nwait 1\nscreen\n");
-		string last = output.Substring(output.LastIndexOf("--- screen ---"));
-		Assert.Contains("TitleBar/LabelTitle  label=\"ルリグ強化\"", last);
-		Assert.Contains("LrigUpgrade/LabelRemainedEna  label=\"0\"", last);
-		Assert.Contains("LrigUpgrade/Card/LabelLevel  label=\"1\"", last);
-		Assert.DoesNotContain("SendPacket : BuildUpLrig", output);
+			"click BtnUpgrade\nclick Select/ScrollView/List/000/Thumnail\nwait 2\npress BtnEna\nwait 12\nrelease BtnEna\nwait 2\nscreen\n" +
+			"click UICMPUpgradeResult(Clone)/BtnClose\nwait 1\nclick TitleBar/BtnBack\nwait 2\n" +
+			"click BtnEvolution\nclick Select/ScrollView/List/000/Thumnail\nwait 2\nclick LrigEvolution/BtnEvolution\nwait 1\nclick MessageBox/BtnOK\nwait 2\nscreen\n" +
+			"click SkillSelect/Skill1\nwait 1\nclick Confirm/BtnOK\nwaitfor BtnContinue 20\nscreen\nclick BtnContinue\nwait 3\nclick BtnSort\nwait 1\nscreen\n");
+		string[] screens = output.Split("--- screen ---");
+		Assert.Contains("LrigUpgrade/Card/LabelLevel  label=\"20\"", screens[2]);
+		Assert.Contains("SkillSelect/Skill1/LabelName", screens[3]);
+		Assert.Contains("ReceivePacket : EvolveLrig", output);
+		Assert.Contains("UIEFEvolution(Clone)/NextChr  texture=illust_lw_002", screens[4]);
+		Assert.Contains("UIDeckSortPopup(Clone)/BtnAccept", screens[5]);
+		CardBase lrig = SelectorData.MyData.GetCardLists(CARD_TYPE.RULIGU).Single();
+		Assert.Equal(1110001, lrig._idx);
+		Assert.Equal(1700016, lrig.SkillIdx);
+		Assert.Equal(0, SelectorData.MyData.GetItemCount(1500035));
 	}
+
 	// A new account's lrig is below its level cap: the evolution screen shows both forms and refuses.
 	[Fact]
 	public void LrigEvolutionBelowTheLevelCapIsRefused()
