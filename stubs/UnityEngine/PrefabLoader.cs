@@ -132,6 +132,8 @@ namespace UnityEngine
 			}
 			foreach (KeyValuePair<Component, JsonData> f in fills)
 				Fill(f.Key, f.Value, ctx, go.name + "/" + f.Key.GetType().Name);
+			foreach (Component c in go.GetComponents<Component>())
+				EmptySerializedArrays(c);
 
 			if (TryGet(data, "children", out v) && v != null && v.IsArray)
 			{
@@ -162,12 +164,8 @@ namespace UnityEngine
 				// already (from [RequireComponent] or a copied view) takes the values.
 				c = hash < 0 ? go.GetComponent(type) : null;
 				if (c != null && c.GetType() != type) c = null;
-				if (c == null)
-				{
-					c = EngineHost.AddComponent(go, type);
-					if (c == null) return;
-					EmptySerializedArrays(c);
-				}
+				if (c == null) c = EngineHost.AddComponent(go, type);
+				if (c == null) return;
 			}
 			if (fields != null && fields.IsObject) fills.Add(new KeyValuePair<Component, JsonData>(c, fields));
 		}
