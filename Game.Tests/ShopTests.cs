@@ -109,8 +109,7 @@ public class ShopTests
 		string[] screens = output.Split("--- screen ---");
 		Assert.Contains("Binder/LabelSlot  label=\"80>85\"", screens[2]);
 		Assert.Contains("Deck/LabelSlot  label=\"3>4\"", screens[2]);
-		// The binder notice takes no values; the new count shows under it.
-		Assert.Contains("LabelMessage  label=\"カードバインダーの枠を拡張しました。\"", screens[3]);
+		Assert.Contains("LabelMessage  label=\"カードバインダーが85枠になりました（+5）。\"", screens[3]);
 		Assert.Contains("Binder/LabelSlot  label=\"85>90\"", screens[3]);
 		Assert.Contains("LabelMessage  label=\"デッキ枠が追加されました。\"", screens[4]);
 		Assert.Contains("Deck/LabelSlot  label=\"4>5\"", screens[4]);

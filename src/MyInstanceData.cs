@@ -1506,10 +1506,9 @@ public class MyInstanceData
                 break;
             case 1500021:    // 카드 슬롯 확장
             case 1500022:    // 카드 슬롯 확장
-                // The message is built before the slot count changes, so it shows the old count
-                // and the increase.
-                msg = string.Format(UIUtil.GetText(SYSTEM_STRING.EXTENDED_CARD_SLOT), CardSlotCount, paramData.amount);
+                // The message shows the new count and the increase.
                 CardSlotCount += paramData.amount;
+                msg = string.Format(UIUtil.GetText(SYSTEM_STRING.EXTENDED_CARD_SLOT), CardSlotCount, paramData.amount);
                 break;
             case 1500023:        // 덱 확장
                 msg = UIUtil.GetText(SYSTEM_STRING.ADDED_NEW_DECK);

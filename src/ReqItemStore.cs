@@ -46,7 +46,7 @@ public class ReqItemStore : NetBase
             switch (m_itemType)
             {
                 case 0:
-                    UIManager.Instance.Message(SYSTEM_STRING.NOTICE, SYSTEM_STRING.EXTENDED_CARD_SLOT, MSG_BOX_TYPE.OK);
+                    UIManager.Instance.Message(UIUtil.GetText(SYSTEM_STRING.NOTICE), UIUtil.GetText(SYSTEM_STRING.EXTENDED_CARD_SLOT, res.result, res.result - SelectorData.MyData.CardSlotCount), MSG_BOX_TYPE.OK);
                     // For type 0 res.result is the new total slot count, not an increment.
                     SelectorData.MyData.CardSlotCount = res.result;
                     SelectorData.MyData.AddBuyCount(LIMIT_TYPE.SLOT, 1);                    
