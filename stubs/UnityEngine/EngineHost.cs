@@ -140,6 +140,7 @@ namespace UnityEngine
 			Coroutines.Clear();
 			Invokes.Clear();
 			Resources.ClearCache();
+			Input.Clear();
 			Time.Reset();
 		}
 
