@@ -38,9 +38,15 @@ public class StartTests
 			"wait 2\nclick BtnRight\nwait 1\nclick BtnSelect\nwait 1\nclick MessageBox/BtnOK\nwait 3\n" + taps +
 			"click BtnBooster\nwait 2\nclick Booster/ListWM/Grid/001.Item/BtnBuy\nwait 4\nscreen\nclick PackFirst\nwait 3\n" +
 			"click BtnSkipAll\nwait 6\nclick BtnOK\nwait 3\n" + taps +
-			"waitfor UITutorialEnd(Clone)/GameStart(Clone)/BtnStart 600\nscreen\nclick BtnStart\nwait 10\n" + Lobby, false);
+			"waitfor UITutorialEnd(Clone)/GameStart(Clone)/BtnStart 600\nscreen\nclick BtnStart\nwait 10\n" + Lobby +
+			// The same session is out of tutorial mode: Escape offers to quit, and the SP booster is
+			// bought from the store, first the free daily pull, then the paid pack.
+			"key Escape\nwait 1\nscreen\nclick MessageBox/BtnCancel\nclick BtnShop\nwait 3\nclick BtnBooster\nwait 2\nclick TabSP\nwait 1\n" +
+			"click Booster/ListSP/Grid/002.Item/BtnBuy\nwait 1\nclick MessageBox/BtnOK\nwait 4\nclick PackFirst\nwaitfor UIGatCha(Clone)/BtnOK 30\nclick BtnOK\nwait 4\n" +
+			"click UIPopupMSReward(Clone)/BtnOK\nclick UIPopupMission(Clone)/BtnClose\nclick TabSP\nwait 1\n" +
+			"click Booster/ListSP/Grid/002.Item/BtnBuy\nwait 1\nclick MessageBox/BtnOK\nwait 4\nscreen\n", false);
 		string[] screens = output.Split("--- screen ---");
-		Assert.Equal(7, screens.Length);
+		Assert.Equal(9, screens.Length);
 		Assert.Contains("名前は2～8文字で入力してください。", screens[1]);
 		Assert.Contains("使用できない言葉が含まれています。", screens[2]);
 		// The tutorial's speaker introduces herself by name.
@@ -53,7 +59,12 @@ public class StartTests
 		// The second starting lrig (red) was picked: the lobby shows its illustration.
 		Assert.Contains("label=\"Tester\"", screens[6]);
 		Assert.Contains("texture=illust_lr_001", screens[6]);
-		Assert.Matches("Status/LabelSP  label=\"[0-9,]+\"", screens[6]);
+		int sp = int.Parse(System.Text.RegularExpressions.Regex.Match(screens[6], "Status/LabelSP  label=\"([0-9,]+)\"").Groups[1].Value.Replace(",", ""));
+		Assert.Contains("MessageBox/LabelMessage  label=\"ゲームを終了しますか？\"", screens[7]);
+		// Only the tutorial's pull was start_gacha; the SP pack is paid for.
+		Assert.Single(System.Text.RegularExpressions.Regex.Matches(output, "\\{\"cmd\":\"start_gacha\"\\}"));
+		Assert.Contains("UIGatCha(Clone)/PackFirst", screens[8]);
+		Assert.Equal(sp - 1000, SelectorData.MyData.GetCurrency(CURRENCY.SP));
 	}
 
 	// Creates a new account on the server stand-in, logs it in by UUID from the title to the

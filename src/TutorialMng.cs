@@ -137,10 +137,11 @@ public class TutorialMng : MonoBehaviour
         if( result != 0 )
             return;
 
-        // Resetting and saving the first data marks the tutorial as finished before moving to the
-        // lobby.
+        // Resetting and saving the first data and leaving tutorial mode mark the tutorial as finished
+        // before moving to the lobby.
         SelectorData.MyData.firstData = new FirstData();
         SelectorData.MyData.SaveFirstData();
+        End();
 
         UINotificationCenter.Instance.PostNotification( NOTIFICATION.LOAD_UNITY_SCENE, UNITY_SCENE.LobbyScene );
     }
