@@ -57,7 +57,7 @@ public class CardTests
 
 	// J23, J26: two materials (the spare card and the free pull) take a starter signi to its cap,
 	// the preview showing the level and SP first; four limit breaks, then it wakes. After each
-	// effect screen the manager takes taps again.
+	// effect screen the manager takes taps again; the woken card can't wake twice.
 	[Fact]
 	public void SigniUpgradeToTheCapThenLimitBreaksAndWakes()
 	{
@@ -69,14 +69,19 @@ public class CardTests
 			"click BtnUpgrade\nclick Select/ScrollView/List/010/Thumnail\nwait 1\n" + TapAll("Select/ScrollView/List") + "wait 1\nscreen\n" +
 			"click ShiguniUpgrade/BtnOK\nwait 1\nclick MessageBox/BtnOK\nwait 1\nclick MessageBox/BtnOK\nwaitfor UIEFSigniUpgrade(Clone)/BtnOK 20\nclick UIEFSigniUpgrade(Clone)/BtnOK\nwait 3\n" +
 			"click BtnSort\nwait 1\nscreen\nclick Btn05\nclick BtnAccept\nwait 1\nclick BtnRebirth\n" +
-			breakLimit + breakLimit + breakLimit + breakLimit + rebirth + "screen\nwaitfor BtnContinue 20\nclick BtnContinue\nwait 3\nclick BtnSort\nwait 1\nscreen\n");
+			breakLimit + breakLimit + breakLimit + breakLimit + rebirth + "screen\nwaitfor BtnContinue 20\nclick BtnContinue\nwait 3\n" +
+			"click BtnRebirth\nclick Select/ScrollView/List/000/Thumnail\nwait 1\nscreen\n");
 		string[] screens = output.Split("--- screen ---");
 		Assert.Contains("ShiguniUpgrade/LabelNextLevel  label=\"20\"", screens[2]);
 		Assert.Contains("ShiguniUpgrade/LabelRequireSP  label=\"220\"", screens[2]);
 		Assert.Contains("UIDeckSortPopup(Clone)/BtnAccept", screens[3]);
 		Assert.Contains("ReceivePacket : WakeUpSign", output);
-		Assert.Contains("UIDeckSortPopup(Clone)/BtnAccept", screens[5]);
 		ShiguniCard card = (ShiguniCard)SelectorData.MyData.GetCardLists(CARD_TYPE.SHIGUNI).Single(c => c.Rebirth > 0);
+		// The woken card shows its own art, and a second tap in rebirth mode says it is woken.
+		string img = SelectorDB.Instance.GetParam<CardUnit_Data_Param>(card._idx).cardimg_id;
+		Assert.Contains("List/000/Thumnail  texture=thum_" + img + "_2", screens[5]);
+		Assert.Contains("MessageBox/LabelMessage  label=\"このシグニはすでに覚醒しています。\"", screens[5]);
+		Assert.DoesNotContain("no bundle file", output);
 		Assert.Equal(20, card._level);
 		Assert.True(card.IsWakeUped);
 		Assert.Equal(20, SelectorData.MyData.GetCardLists(CARD_TYPE.SHIGUNI).Count);
@@ -102,12 +107,12 @@ public class CardTests
 		Assert.Equal(1, SelectorData.MyData.GetCardLists(CARD_TYPE.SHIGUNI).Count(c => c._Lock));
 	}
 
-	// J27; after the effect screen the manager takes taps again.
+	// J27; the effect is skipped to its result, and after it the manager takes taps again.
 	[Fact]
 	public void SpellUpgradeRaisesItsLevel()
 	{
 		string output = StartTests.InLobby("Speller", "click BtnDeck\nwait 2\nclick BtnSpellManage\nwait 2\n" +
-			"click BtnUpgrade\nclick Select/ScrollView/List/000/Thumnail\nwait 1\nscreen\nclick UICMPSpellUpgrade(Clone)/BtnOK\nwait 6\nscreen\n" +
+			"click BtnUpgrade\nclick Select/ScrollView/List/000/Thumnail\nwait 1\nscreen\nclick UICMPSpellUpgrade(Clone)/BtnOK\nwait 1\nclick UIEFSpellArts(Clone)/BtnSkip\nwait 3\nscreen\n" +
 			"click UICMPUpgradeResult(Clone)/BtnClose\nclick UIEFSpellArts(Clone)/BtnOK\nwait 3\nclick BtnSort\nwait 1\nscreen\n");
 		string[] screens = output.Split("--- screen ---");
 		Assert.Contains("UICMPSpellUpgrade(Clone)/LabelSuccess  label=\"100\"", screens[2]);
@@ -118,8 +123,9 @@ public class CardTests
 		Assert.Equal(1, SelectorData.MyData.GetCardLists(CARD_TYPE.SPELL).Count(c => c._level == 2));
 	}
 
-	// J24, J25: the new account's ENA takes its lrig to the cap; it evolves with the evolution item
-	// and the second of its two next skills, and the manager takes taps after the effect screen.
+	// J24, J25: the new account's ENA takes its lrig (the red one) to the cap; it evolves with the
+	// evolution item and the second of its two next skills, the manager takes taps after the effect
+	// screen, and the lobby's speech bubble speaks for the evolved form.
 	[Fact]
 	public void LrigLevelsToTheCapThenEvolvesWithTheChosenSkill()
 	{
@@ -127,25 +133,29 @@ public class CardTests
 			"click BtnUpgrade\nclick Select/ScrollView/List/000/Thumnail\nwait 2\npress BtnEna\nwait 12\nrelease BtnEna\nwait 2\nscreen\n" +
 			"click UICMPUpgradeResult(Clone)/BtnClose\nwait 1\nclick TitleBar/BtnBack\nwait 2\n" +
 			"click BtnEvolution\nclick Select/ScrollView/List/000/Thumnail\nwait 2\nclick LrigEvolution/BtnEvolution\nwait 1\nclick MessageBox/BtnOK\nwait 2\nscreen\n" +
-			"click SkillSelect/Skill1\nwait 1\nclick Confirm/BtnOK\nwaitfor BtnContinue 20\nscreen\nclick BtnContinue\nwait 3\nclick BtnSort\nwait 1\nscreen\n");
+			"click SkillSelect/Skill1\nwait 1\nclick Confirm/BtnOK\nwaitfor BtnContinue 20\nscreen\nclick BtnContinue\nwait 3\nclick BtnSort\nwait 1\nscreen\n" +
+			"click BtnAccept\nclick TitleBar/BtnBack\nwait 2\nclick BtnHome\nwait 4\nscreen\n", lrigAtt: 1);
 		string[] screens = output.Split("--- screen ---");
 		Assert.Contains("LrigUpgrade/Card/LabelLevel  label=\"20\"", screens[2]);
 		Assert.Contains("SkillSelect/Skill1/LabelName", screens[3]);
 		Assert.Contains("ReceivePacket : EvolveLrig", output);
-		Assert.Contains("UIEFEvolution(Clone)/NextChr  texture=illust_lw_002", screens[4]);
+		Assert.Contains("UIEFEvolution(Clone)/NextChr  texture=illust_lr_002", screens[4]);
 		Assert.Contains("UIDeckSortPopup(Clone)/BtnAccept", screens[5]);
+		Assert.Matches("UILobby\\(Clone\\)/Lrig/SpeechBubble/Script/Label  label=\"[^\"]+\"", screens[6]);
+		Assert.DoesNotContain("Exception", output);
 		CardBase lrig = SelectorData.MyData.GetCardLists(CARD_TYPE.RULIGU).Single();
-		Assert.Equal(1110001, lrig._idx);
-		Assert.Equal(1700016, lrig.SkillIdx);
+		Assert.Equal(1110002, lrig._idx);
+		Assert.Equal(1700017, lrig.SkillIdx);
 		Assert.Equal(0, SelectorData.MyData.GetItemCount(1500035));
 	}
 
-	// A new account's lrig is below its level cap: the evolution screen shows both forms and refuses.
+	// A new account's lrig is below its level cap: the evolution screen, chosen again from the side
+	// menu after the upgrade, shows both forms and refuses.
 	[Fact]
 	public void LrigEvolutionBelowTheLevelCapIsRefused()
 	{
 		string output = StartTests.InLobby("Evolver", "click BtnDeck\nwait 2\nclick BtnLrigManage\nwait 2\n" +
-			"click BtnEvolution\nclick Select/ScrollView/List/000/Thumnail\nwait 2\nclick LrigEvolution/BtnEvolution\nwait 1\nscreen\n");
+			"click BtnEvolution\nclick BtnUpgrade\nclick BtnEvolution\nclick Select/ScrollView/List/000/Thumnail\nwait 2\nclick LrigEvolution/BtnEvolution\nwait 1\nscreen\n");
 		string last = output.Substring(output.LastIndexOf("--- screen ---"));
 		Assert.Contains("TitleBar/LabelTitle  label=\"ルリグ進化\"", last);
 		Assert.Contains("LrigEvolution/CardNext/LabelName", last);

@@ -14,17 +14,19 @@ public class ShopTests
 	{
 		string output = StartTests.InLobby("Opener", Booster + "click TabSP\nwait 1\n" +
 			"click Booster/ListSP/Grid/002.Item/BtnBuy\nwait 1\nclick MessageBox/BtnOK\nwait 4\nscreen\n" +
-			"click PackFirst\nwait 12\nscreen\nclick Cards/Card0\nwait 1\nscreen\nclick BtnOK\nwait 4\nscreen\n");
+			"click PackFirst\nwaitfor UIGatCha(Clone)/Cards/Card0 10\nwait 0.3\nclick Cards/Card0\nwait 12\nscreen\nclick Cards/Card0\nwait 1\nscreen\nclick BtnOK\nwait 4\nscreen\n");
 		// screens[1] is the lobby InLobby ends on.
 		string[] screens = output.Split("--- screen ---");
 		// The free SP pull is one card. Before opening only the sealed pack shows; once the card has
-		// flipped (and had its new-card showcase if new), OK appears.
+		// been flipped by hand (and had its new-card showcase if new), OK appears, and its own timer
+		// doesn't flip it again into a detail.
 		Assert.Contains("UIGatCha(Clone)/PackFirst  [button]", screens[2]);
-		Assert.DoesNotContain("Cards/Card0", screens[2]);
+		Assert.DoesNotContain("Cards/Card0  [button]", screens[2]);
 		Assert.DoesNotContain("PackFirst", screens[3]);
 		Assert.Contains("UIGatCha(Clone)/Cards/Card0  [button]", screens[3]);
 		Assert.DoesNotContain("Cards/Card1", screens[3]);
 		Assert.Contains("UIGatCha(Clone)/BtnOK  [button]", screens[3]);
+		Assert.DoesNotContain("UIPopupCardDetail", screens[3]);
 		Assert.Matches("UIPopupCardDetail\\(Clone\\)/Card/LabelName  label=\"[^\"]+\"", screens[4]);
 		// OK goes back to the booster shop, where the SP free pull is gone.
 		Assert.Contains("UIShop(Clone)/Booster/TabSP  [button]", screens[5]);

@@ -67,9 +67,10 @@ public class StartTests
 		Assert.Equal(sp - 1000, SelectorData.MyData.GetCurrency(CURRENCY.SP));
 	}
 
-	// Creates a new account on the server stand-in, logs it in by UUID from the title to the
-	// lobby, then runs the script. The job tests start here.
-	public static string InLobby(string nickName, string script, bool hintsSeen = true)
+	// Creates a new account on the server stand-in, with the starting lrig at lrigAtt in their
+	// list, logs it in by UUID from the title to the lobby, then runs the script. The job tests
+	// start here.
+	public static string InLobby(string nickName, string script, bool hintsSeen = true, int lrigAtt = 0)
 	{
 		NetTests.StartServer();
 		EngineHost.Reset();
@@ -78,6 +79,7 @@ public class StartTests
 		SelectorData.MyData = new MyInstanceData();
 		SelectorData.MyData.LoadFirstData();
 		SelectorData.MyData.NickName = nickName;
+		SelectorData.MyData.firstData.lrigAtt = lrigAtt;
 		Assert.Equal(0, NetTests.Send(eReq.StartLogin));
 		SelectorData.MyData.UUID = SelectorData.MyData.firstData.UUID;
 		PlayerPrefs.SetInt("TermsAgree", 1);

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Counts up to waitTime and then flips its card once on its own; it only counts while the screen
-/// is not paused.
+/// is not paused and its card has not been flipped by hand.
 /// </summary>
 public class GaChaAutoPlay : MonoBehaviour {
 	public UIGatCha uiGetCha;
@@ -24,7 +24,7 @@ public class GaChaAutoPlay : MonoBehaviour {
 	
 	void Update() {
 		// 카드팩을 사용할 수 없는 상황이 아닐 경우
-		if (uiGetCha.isPause == false && isPlay == false) {
+		if (uiGetCha.isPause == false && isPlay == false && !GetComponent<GatChaCard>().isDraw) {
 			// 카드 클릭 이벤트를 가져옴.
 			GetEventParam();
 			// 자동으로 카드를 뒤집는 시간 체크

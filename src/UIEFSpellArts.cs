@@ -65,13 +65,12 @@ public class UIEFSpellArts : UIScene
 		// The handle is kept so a skip can stop this sequence partway.
 		m_Effect = StartCoroutine(EffectStart(0.5f));
 
-		// Escape stays locked until EffectStart finishes; the skip path never posts the unlock.
+		// Escape stays locked until the effect, played or skipped, finishes.
 		UINotificationCenter.Instance.PostNotification (NOTIFICATION.LOCK_ESCAPE, true);
     }
 
     /// <summary>
-    /// Jumps straight to the success result even when no level was gained, because SkipEffect
-    /// always plays tpResults[0].
+    /// Jumps straight to the result that m_isLeveluped chooses.
     /// </summary>
     private void _OnSkip()
     {
@@ -92,11 +91,8 @@ public class UIEFSpellArts : UIScene
         // hidden.
         StopCoroutine(m_Effect);
         NGUITools.SetActive(tpResultCard.gameObject, true);
-        NGUITools.SetActive(tpResults[0].gameObject, true);
-        tpResults[0].Play(10101, true);
-
-        yield return new WaitForSeconds(tpResults[0].GetDuration(10101));
-        NGUITools.SetActive(tpResults[0].gameObject, false);
+        NGUITools.SetActive (goSuccess, m_isLeveluped);
+        yield return StartCoroutine(EffectEnd());
     }
 
     /// <summary>
@@ -125,6 +121,15 @@ public class UIEFSpellArts : UIScene
         yield return new WaitForSeconds(tpResultCard.GetDuration(10201));
         // Skipping no longer makes sense once the result card is fully shown.
         NGUITools.SetActive(goSkip, false);
+        yield return StartCoroutine(EffectEnd());
+    }
+
+    /// <summary>
+    /// Plays the result that m_isLeveluped chooses, then shows the result popup and OK; the played
+    /// effect and the skip both end here.
+    /// </summary>
+    private IEnumerator EffectEnd ()
+    {
         int resultIdx = m_isLeveluped ? 0 : 1;
 
         NGUITools.SetActive(tpResults[resultIdx].gameObject, true);
