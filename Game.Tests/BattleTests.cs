@@ -44,15 +44,15 @@ public class BattleTests
 		Assert.Contains("UIStoryMenu(Clone)/Parts/Episode_999999998/Label  label=\"第1話\"", screens[8]);
 	}
 
-	// J40, J47, J48, J49: today's easy daily battle; the lrig falls, one medal continues it, the
-	// lower of two arts cards is fired, then the pause button gives it up and the result leads back
-	// to the battle menu.
+	// J40, J47, J48, J49: today's easy daily battle; within its first minute the lower of two arts
+	// cards is fired; the lrig falls, one medal continues it, then the pause button gives it up and
+	// the result leads back to the battle menu.
 	[Fact]
 	public void DailyBattleIsContinuedWithAMedalThenGivenUp()
 	{
 		string output = StartTests.InLobby("Daily",
-			"click BtnBattle\nwait 3\nclick BtnDaily\nwait 2\nscreen\nclick Daily/Easy\nwait 2\nclick ItemDeck(Clone)/BtnSelect\nwaitfor PopupRetry/Agree 600\nscreen\n" +
-			"click PopupRetry/Agree\nwait 30\nhand\narts 0\nhand\nwait 3\nclick PauseBtn\nwait 1\nclick PopupGiveUp/Agree\nwait 6\nscreen\nclick FailObj/Back\nwait 15\nscreen\n");
+			"click BtnBattle\nwait 3\nclick BtnDaily\nwait 2\nscreen\nclick Daily/Easy\nwait 2\nclick ItemDeck(Clone)/BtnSelect\nwait 45\nhand\narts 0\nhand\n" +
+			"waitfor PopupRetry/Agree 600\nscreen\nclick PopupRetry/Agree\nwait 3\nhand\nclick PauseBtn\nwait 1\nclick PopupGiveUp/Agree\nwait 6\nscreen\nclick FailObj/Back\nwait 15\nscreen\n");
 		string[] screens = output.Split("--- screen ---");
 		Assert.Equal(6, screens.Length);
 		string day = SelectorData.MyData.ServerTime.DayOfWeek.ToString();
@@ -63,9 +63,10 @@ public class BattleTests
 		Assert.Equal(99, SelectorData.MyData.GetCurrency(CURRENCY.WM));
 		Assert.Contains("DAILY _BATTLE", screens[3]);
 		Assert.Matches("main   lw_001 hp [1-9][0-9]+ ", screens[3]);
-		// The hits filled the arts gauge; with both arts cards in their slots, the lower one fires
+		// The hits filled the arts gauge; while the arts cards still slide in, the lower one fires
 		// and leaves the other.
-		string[] hands = screens[3].Split("--- battle ---");
+		string[] hands = screens[2].Split("--- battle ---");
+		Assert.Matches("_BATTLE time [1-5][0-9]\\.", hands[1]);
 		Assert.Contains("arts 1: ", hands[1]);
 		Assert.Contains("> arts 0 arts_b001 -> field", hands[1]);
 		Assert.DoesNotContain("arts 1: ", hands[2]);

@@ -125,27 +125,36 @@ public class InfiniteBattleTests
 	}
 
 	// J44, J47, J49: time attack easy from its banner; round 1 is won and round 2 starts in place;
-	// given up, it ends on the table of the run's times.
+	// with rounds 2 and 3 won it ends on the table of the run's times, and the battle menu shows
+	// easy cleared.
 	[Fact]
-	public void TimeAttackWinsRoundOneThenEndsRoundTwoOnTheTimeTable()
+	public void TimeAttackIsWonInThreeRoundsThenEndsOnTheTimeTable()
 	{
+		const string Round = "waitfor TACClear/Ena/Score 150\n";
+		const string Next = "click BtnBlind\nwait 1\nclick BtnBlind\nwait 8\n";
 		string output = InLobby("Racer", 2, MenuThenMugen + "screen\nclick TAC/Easy\nwait 2\n" + FirstDeck +
-			"click UIBattleStart(Clone)/BtnStart\nwait 15\n" + PlayCards(60) + "waitfor TACClear/Ena/Score 150\nscreen\n" +
-			"click BtnBlind\nwait 1\nclick BtnBlind\nwait 8\nscreen\nclick PauseBtn\nwait 1\nclick PopupGiveUp/Agree\n" +
-			"waitfor TACFail/End 30\nclick TACFail/End\nwait 3\nscreen\n");
+			"click UIBattleStart(Clone)/BtnStart\nwait 15\n" + PlayCards(60) + Round + "screen\n" + Next + "screen\n" +
+			PlayCards(60) + Round + Next + PlayCards(60) + Round + Next +
+			"waitfor Result/TACResult/OK 30\nscreen\nclick Result/TACResult/OK\nwait 8\nscreen\n");
 		string[] screens = Screens(output);
 		Assert.Contains("Menu/BtnBattle/Image  texture=banner_battle_tac", screens[0]);
 		Assert.Contains("TAC/Normal/LabelSTP  label=\"10\"", screens[1]);
+		Assert.DoesNotContain("TAC/Easy/Clear", screens[1]);
 		Assert.Contains("UIBattleStart(Clone)/LabelNPCName  label=\"タイムアタックA\"", screens[2]);
 		Assert.Contains("UIBattleStart(Clone)/TitleTAC", screens[2]);
 		Assert.Equal(14000001, SelectorData.InGameData._StageIdx);
 		Assert.Contains("Result/TACClear/Label  label=\"ROUND CLEAR\"", screens[3]);
 		// Round 2 runs in the same scene.
 		Assert.Contains("IngameManager/Hud/State  label=\"BATTLE\"", screens[4]);
-		Assert.Equal(2, SelectorData.InGameData._TimeAttackRound);
 		Assert.DoesNotContain("no bundle file", output);
-		Assert.Matches("Result/TACResult/Reward0/Record  label=\"[0-9:]+\"", screens[5]);
+		// Each record's reward shows its count.
+		for (int i = 0; i < 3; i++) {
+			Assert.Matches("Result/TACResult/Reward" + i + "/Record  label=\"[0-9:]+\"", screens[5]);
+			Assert.Contains("Result/TACResult/Reward" + i + "/Item0/Count  label=\"" + (i + 1) * 100 + "\"", screens[5]);
+		}
 		Assert.Contains("Result/TACResult/OK  [button]", screens[5]);
+		Assert.True(SelectorData.MyData.IsCleared(14000001));
+		Assert.Contains("TAC/Easy/Clear  sprite=clear", screens[6]);
 	}
 
 	[Fact]

@@ -57,8 +57,12 @@ public static class BattleCommands
 			Console.WriteLine("? no card " + index + " (" + cards.Count + " in " + (arts ? "arts" : "hand") + ")");
 			return;
 		}
-		if (arts)
+		// A user taps the arts panel and only then drags: one frame with no input lays the arts
+		// cards into their slots.
+		if (arts) {
 			SwitchPanel(2);
+			Step();
+		}
 
 		object card = cards[index];
 		Vector3 from = ((Collider2D)Call(card, "getCollider2D")).bounds.center;

@@ -55,6 +55,7 @@ public class TACItemIcon : MonoBehaviour
 			_Item.spriteName = nItem.ToString();
 		}
 		
+		_Count.gameObject.SetActive(true);
 		_Count.text = nCount.ToString();
 	}
 }
