@@ -7,7 +7,9 @@ public class StartTests
 {
 	// One data folder for these runs: the first one downloads the patch, the rest reuse it.
 	static readonly string s_data = Path.Combine(Path.GetTempPath(), "game-start-tests-" + System.Environment.ProcessId);
-	const string Patch = "wait 2\nclick BtnAgree\nwait 30\n";
+	// The title's buttons show once the patch is in and the tables are loaded.
+	const string Ready = "waitfor UITitle(Clone)/GrpBtns/BtnStart 120\n";
+	const string Patch = "wait 2\nclick BtnAgree\n" + Ready;
 	static bool s_patched;
 	// From the first login of the day through the daily bonus to the lobby.
 	const string Lobby = "click UIPopupMSReward(Clone)/BtnOK\nclick UIPopupMission(Clone)/BtnClose\nclick BtnGet\nwait 3\nclick UIPopupMSReward(Clone)/BtnOK\nwait 3\nscreen\n";
@@ -22,7 +24,7 @@ public class StartTests
 		SelectorData.MyData = new MyInstanceData();
 		SelectorData.InGameData = new InGameData();
 		// The first run downloads the patch; later ones find it in the data folder.
-		string title = s_patched ? "wait 5\n" : "wait 30\n";
+		string title = s_patched ? "wait 5\n" : Ready;
 		s_patched = true;
 		return PlayerTests.RunPlayer((agreed ? title : Patch) + script + "quit\n");
 	}

@@ -20,8 +20,9 @@
 //                                     bundle holding one blank asset <name> of that type
 //                                     (default Texture2D; AudioClip for folders bgm/sound/audio);
 //                                     and lines "@<cards|lrigs|signi|units|spells> <folder>
-//                                     [prefix] [suffix]": one such blank Texture2D bundle named
-//                                     prefix + cardimg_id + suffix for every card of that kind in
+//                                     [prefix] [suffix]" (prefix "-" for none): one such blank
+//                                     Texture2D bundle named prefix + cardimg_id + suffix for
+//                                     every card of that kind in
 //                                     the client's CardUnit/CardSpell tables; type UnitObj
 //                                     or CommonEffect gives instead a GameObject view <name>:
 //                                     a unit (UnitObj with child Skeleton: SkeletonAnimation on
@@ -202,7 +203,7 @@ public sealed class DownloadServer
 			yield break;
 		string kind = parts[0].Substring(1).ToLowerInvariant();
 		string folder = parts[1];
-		string prefix = parts.Length > 2 ? parts[2] : string.Empty;
+		string prefix = parts.Length > 2 && parts[2] != "-" ? parts[2] : string.Empty;
 		string suffix = parts.Length > 3 ? parts[3] : string.Empty;
 		HashSet<string> done = new HashSet<string>();
 		List<JsonData> rows = new List<JsonData>(m_tables.AllRows("CardUnit"));
