@@ -17,14 +17,16 @@ public class GaChaAutoPlay : MonoBehaviour {
 	public bool m_sendPressEvent = false;	// 즉시 이벤트를 보낸다
 	
 	bool isPlay = false;
+	GatChaCard m_card;
 	
 	void Start() {
 		m_EventName = NOTIFICATION.SELECT_CARD;
+		m_card = GetComponent<GatChaCard>();
 	}
 	
 	void Update() {
 		// 카드팩을 사용할 수 없는 상황이 아닐 경우
-		if (uiGetCha.isPause == false && isPlay == false && !GetComponent<GatChaCard>().isDraw) {
+		if (uiGetCha.isPause == false && isPlay == false && !m_card.isDraw) {
 			// 카드 클릭 이벤트를 가져옴.
 			GetEventParam();
 			// 자동으로 카드를 뒤집는 시간 체크
