@@ -125,7 +125,7 @@ public class CardTests
 
 	// J24, J25: the new account's ENA takes its lrig (the red one) to the cap; it evolves with the
 	// evolution item and the second of its two next skills, the manager takes taps after the effect
-	// screen, and the lobby's speech bubble speaks for the evolved form.
+	// screen, the lobby's speech bubble speaks for the evolved form, and it fights in that form.
 	[Fact]
 	public void LrigLevelsToTheCapThenEvolvesWithTheChosenSkill()
 	{
@@ -134,7 +134,8 @@ public class CardTests
 			"click UICMPUpgradeResult(Clone)/BtnClose\nwait 1\nclick TitleBar/BtnBack\nwait 2\n" +
 			"click BtnEvolution\nclick Select/ScrollView/List/000/Thumnail\nwait 2\nclick LrigEvolution/BtnEvolution\nwait 1\nclick MessageBox/BtnOK\nwait 2\nscreen\n" +
 			"click SkillSelect/Skill1\nwait 1\nclick Confirm/BtnOK\nwaitfor BtnContinue 20\nscreen\nclick BtnContinue\nwait 3\nclick BtnSort\nwait 1\nscreen\n" +
-			"click BtnAccept\nclick TitleBar/BtnBack\nwait 2\nclick BtnHome\nwait 4\nscreen\n", lrigAtt: 1);
+			"click BtnAccept\nclick TitleBar/BtnBack\nwait 2\nclick BtnHome\nwait 4\nscreen\n" +
+			"click BtnBattle\nwait 3\nclick BtnDaily\nwait 2\nclick Daily/Easy\nwait 2\nclick ItemDeck(Clone)/BtnSelect\nwaitfor PauseBtn 60\nwait 2\nhand\n", lrigAtt: 1);
 		string[] screens = output.Split("--- screen ---");
 		Assert.Contains("LrigUpgrade/Card/LabelLevel  label=\"20\"", screens[2]);
 		Assert.Contains("SkillSelect/Skill1/LabelName", screens[3]);
@@ -143,6 +144,8 @@ public class CardTests
 		Assert.Contains("UIDeckSortPopup(Clone)/BtnAccept", screens[5]);
 		Assert.Matches("UILobby\\(Clone\\)/Lrig/SpeechBubble/Script/Label  label=\"[^\"]+\"", screens[6]);
 		Assert.DoesNotContain("Exception", output);
+		// A daily battle with the starting deck deals its first hand; the lrig fights in its new form.
+		Assert.Contains("main   lr_002 hp ", output.Substring(output.LastIndexOf("--- battle ---")));
 		CardBase lrig = SelectorData.MyData.GetCardLists(CARD_TYPE.RULIGU).Single();
 		Assert.Equal(1110002, lrig._idx);
 		Assert.Equal(1700017, lrig.SkillIdx);
