@@ -263,6 +263,7 @@ public class AssetBundleManager : MonoBehaviour
       {
         OnDownloadBundleInfoFileError();
         Debug.LogError("Download "+bundleInfoFileName+ " Error!");
+        yield break;
       }
       else if(www.isDone)
       {
@@ -325,7 +326,11 @@ public class AssetBundleManager : MonoBehaviour
     }
     //客戶端下載任務錯誤時傳遞任務
     if (www.error != null)
+    {
       OnDownloadAssetBundleError ();
+      www.Dispose ();
+      yield break;
+    }
     //成功下載任務
     else if (www.isDone)
     {
@@ -479,6 +484,8 @@ public class AssetBundleManager : MonoBehaviour
     {
       OnDownloadFirstPatchABError();
       Debug.Log("Download error:"+www.url+"\n"+www.error);
+      www.Dispose();
+      yield break;
     }
     else if(www.isDone)
     {
@@ -782,8 +789,8 @@ public class AssetBundleManager : MonoBehaviour
             obj = assetBundle.Load(fileInfo.FileName);
           else
             obj = assetBundle.Load(fileInfo.FileName, type);
+          assetBundle.Unload(false);
         }
-        assetBundle.Unload(false);
       }
 
       /*
@@ -839,12 +846,15 @@ public class AssetBundleManager : MonoBehaviour
       }
       IOTools.DirectoryExists(savePath);
       WebClient wc = new WebClient();
+      wc.DownloadFileCompleted += delegate(object sender, AsyncCompletedEventArgs e)
+      {
+        //成功下載檔案後會寫一份log檔案
+        if(e.Error == null && !e.Cancelled)
+          WritePatchLog(SavePath+PatchLogFileName,fileInfo.BundleName, fileInfo.BundleExtension, fileInfo.DirectoryName, fileInfo.MD5);
+      };
       wc.DownloadFileCompleted += new AsyncCompletedEventHandler(callback.Invoke);
       Debug.Log("DownloadAssetBundleAsync!!!!!!!!!!!");
       wc.DownloadFileAsync(new Uri(srcPath), savePath);
-
-      //成功下載檔案後會寫一份log檔案
-      WritePatchLog(SavePath+PatchLogFileName,fileInfo.BundleName, fileInfo.BundleExtension, fileInfo.DirectoryName, fileInfo.MD5);
     }
   }
 

@@ -69,20 +69,16 @@ public class UIPatch : MonoBehaviour
 	}
 
 	/// <summary>
-	/// After an error the manager goes on by itself: with no list it would compare against nothing
-	/// (deleting the saved bundles) and report the patch done, and a failed bundle is retried at
-	/// once without end. Switching its object off stops it until the player retries.
+	/// After an error the manager stops until the player retries.
 	/// </summary>
 	void _Stop(fnMessageBoxReturn fnRetry)
 	{
-		AssetBundleManager.Instance.gameObject.SetActive(false);
 		UIManager.Instance.Message(error, errorDesc, MSG_BOX_TYPE.OK, fnRetry);
 	}
 
 	void _FnRetryList(MSG_BOX_RETURN ret)
 	{
 		_SetState(checkMessage, 0f);
-		AssetBundleManager.Instance.gameObject.SetActive(true);
 		AssetBundleManager.Instance.StartDownloadBundleInfoFile(true);
 	}
 
@@ -91,7 +87,6 @@ public class UIPatch : MonoBehaviour
 	/// </summary>
 	void _FnRetryDownload(MSG_BOX_RETURN ret)
 	{
-		AssetBundleManager.Instance.gameObject.SetActive(true);
 		AssetBundleManager.Instance.StartDownloadAssetBundleFile();
 	}
 }
