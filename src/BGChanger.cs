@@ -11,6 +11,7 @@ public class BGChanger:MonoBehaviour
 
 	Dictionary<System.Type, BgEffectBase> m_effects = new Dictionary<System.Type, BgEffectBase>();
 	List<System.Type> m_removed = new List<System.Type>();
+	List<BgEffectBase> m_finished = new List<BgEffectBase>();
 
 	void Awake()
 	{
@@ -26,16 +27,22 @@ public class BGChanger:MonoBehaviour
 		{
 			if( false == effect.Value.DoUpdate( Time.deltaTime ) )
 			{
-				effect.Value.DoExit();
 				m_removed.Add( effect.Key );
-				Destroy( effect.Value );
 			}
 		}
+		m_finished.Clear();
 		foreach( var remove in m_removed )
 		{
+			m_finished.Add( m_effects[remove] );
 			m_effects.Remove( remove );
 		}
 		m_removed.Clear();
+		foreach( var finished in m_finished )
+		{
+			finished.DoExit();
+			Destroy( finished );
+		}
+		m_finished.Clear();
 	}
 
 	public void ChangeBGTexture( Texture2D targetTex, float fadeTime = 0f, System.Action action = null )
