@@ -470,8 +470,9 @@ public class CardObj
 			{
 				_CardObj.transform.Rotate(0,10.0f,0.0f);
 
-				// Euler angles are read back in 0..360, so this test may never pass.
-				if( _CardObj.transform.localEulerAngles.y < 0  )
+				// Euler angles are read back in 0..360, so -90 reads as 270 and the turn ends
+				// once the angle wraps past 360 back below 90.
+				if( _CardObj.transform.localEulerAngles.y < 90  )
 				{
 					_bIsReady = false;
 

@@ -66,7 +66,6 @@ public class IngameManager : Master
 
 	private BattleAI	_EnemyAI;
 	private BattleAI	_PlayerAI;
-	private Dictionary<CardObj, int> _CardReadyFrame = new Dictionary<CardObj, int>();
 	#endregion
 
 	void Start ()
@@ -270,7 +269,6 @@ public class IngameManager : Master
 			card.Destroy();
 		pData._Card.Clear();
 		pData._ArtsCard.Clear();
-		_CardReadyFrame.Clear();
 
 		pData._AIFieldList.Clear();
 		pData._Buff.ClearBuff();
@@ -637,40 +635,16 @@ public class IngameManager : Master
 
 		foreach( CardObj card in pData._Card )
 		{
-			ReadyCard(card);
+			card.CardReady();
 			card.Move();
 			card.CheckActive();
 			card.CheckFortune();
 		}
 		foreach( CardObj card in pData._ArtsCard )
 		{
-			ReadyCard(card);
+			card.CardReady();
 			card.Move();
 			card.CheckActive();
-		}
-	}
-
-	/// <summary>
-	/// CardReady turns the card a step each frame and never marks itself done, so the turn ends
-	/// here once the card faces front again.
-	/// </summary>
-	void ReadyCard(CardObj card)
-	{
-		if( !card.CheckReady() )
-			return;
-		card.CardReady();
-
-		int nFrame;
-		_CardReadyFrame.TryGetValue(card, out nFrame);
-		_CardReadyFrame[card] = ++nFrame;
-
-		Transform pCard = card.getCollider2D().transform;
-		float fAngle = pCard.localEulerAngles.y;
-		if( nFrame > 12 && (fAngle < 10.0f || fAngle > 350.0f) )
-		{
-			pCard.localEulerAngles = Vector3.zero;
-			card.setCardReady(false);
-			_CardReadyFrame.Remove(card);
 		}
 	}
 
