@@ -82,7 +82,7 @@ public abstract class CardUnits : CardBase
             _elemental = (ELEMENTAL)System.Enum.Parse(typeof(ELEMENTAL), _unitParam.elemental.ToUpper());
 
         // Only SHIGUNI cards get an attack class, parsed the same way from the unit row.
-        if (_cardType == CARD_TYPE.SHIGUNI)
+        if (_cardType == CARD_TYPE.SHIGUNI && _unitParam != null)
             _Class = (UNIT_CLASS)System.Enum.Parse(typeof(UNIT_CLASS), _unitParam.attack_type.ToUpper());
     }
 
