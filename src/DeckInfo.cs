@@ -170,8 +170,8 @@ public class DeckInfo
 			// is shown.
 			if (TotalArtCost + card.Cost > MaxArtCost)
 				resultStr = UIUtil.GetText (SYSTEM_STRING.SAVE_DECK_ERROR_ARTS_0);
-			// Uses > on the current count, so one card past DECK_MAX_ARTS can still be added.
-			if (_cardList [CARD_TYPE.ARTS].Count > MaxArtCount)
+			// Uses >= on the current count, so no card past DECK_MAX_ARTS can be added.
+			if (_cardList [CARD_TYPE.ARTS].Count >= MaxArtCount)
 				resultStr = UIUtil.GetText (SYSTEM_STRING.SAVE_DECK_ERROR_ARTS_0);
 			if (card.LimitElement != ELEMENTAL.NONE && card.LimitElement != ruligu._elemental)
 				resultStr = UIUtil.GetText (SYSTEM_STRING.SAVE_DECK_ERROR_ARTS_1);
