@@ -16,10 +16,14 @@ public class DrawLine : Master
 		
 	}
 	
+	private Texture2D quadTexture;
+	
 	void DrawQuad( Rect position, Color color )
 	{ 
-		// A new texture is made on every call, and each OnGUI call draws many boxes.
-		Texture2D texture = new Texture2D(1, 1);
+		// One texture is made once and reused, since each OnGUI call draws many boxes.
+		if( quadTexture == null )
+			quadTexture = new Texture2D(1, 1);
+		Texture2D texture = quadTexture;
 		texture.SetPixel( 0, 0, color );
 		texture.Apply();
 		GUI.skin.box.normal.background = texture;
