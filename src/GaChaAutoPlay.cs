@@ -33,7 +33,7 @@ public class GaChaAutoPlay : MonoBehaviour {
 			if(countTime < waitTime) {
 				countTime += Time.deltaTime;
 			}
-			else {
+			else if (UIButtonClick.s_locked == false) {
 				OpenCard();
 				isPlay = true;
 			}
