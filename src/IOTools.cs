@@ -26,7 +26,7 @@ public class IOTools{
     bool isSuccess = false; 
     try
     { 
-      if(Directory.Exists(path)&&(Directory.GetFiles(path).Length==0))
+      if(Directory.Exists(path)&&(Directory.GetFiles(path, "*", SearchOption.AllDirectories).Length==0))
       { 
         Directory.Delete(path,true); 
       }
