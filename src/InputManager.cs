@@ -6,7 +6,7 @@ using System.Collections.Generic;
 public class InputManager : Master
 {
 	/// <summary>
-	/// This flag survives across frames and is cleared only after a successful summon.
+	/// This flag is reset before each lane search and cleared after a successful summon.
 	/// </summary>
 	private bool _bSelectedLine = false;
 
@@ -796,6 +796,7 @@ public class InputManager : Master
 							summonObj.setIconOverlaped(false);
 						}
 
+						_bSelectedLine = false;
 						for( int j = 0; j < 7; j++ )
 						{
 							if( _LineZone[j].OverlapPoint(vPosition) )
@@ -803,8 +804,7 @@ public class InputManager : Master
 								if( !SelectorData.InGameData._LineArray[j] )
 								{
 									// The dropped line is free, so it is taken as it is;
-									// _bSelectedLine stays set until a summon completes and clears
-									// it.
+									// _bSelectedLine stays set for the summon check below.
 									_bSelectedLine = true;
 									lineNum = j;
 								}
@@ -996,6 +996,7 @@ public class InputManager : Master
 								// ends the loop with the mana untouched.
 								if(card.getIndex() == 1400028)
 								{	//소환 팔계
+									_bSelectedLine = false;
 									for( int j = 0; j < 7; j++ )
 									{
 										if( _LineZone[j].OverlapPoint(vPosition) )
