@@ -252,7 +252,7 @@ public class MyInstanceData
 
     /// <summary>
     /// Uses the leader card of the current deck when a deck exists. GetCard returns null for an
-    /// unknown id, so a deck with no leader (-1) makes this throw.
+    /// unknown id, so a deck with no leader (-1) falls back to the first-run data.
     /// </summary>
     public string LrigName
     {
@@ -262,7 +262,8 @@ public class MyInstanceData
             if (null != curDeck)
             {
                 CardBase cardBase = GetCard(curDeck._ruliguIdx);
-                return cardBase.Name;
+                if (null != cardBase)
+                    return cardBase.Name;
             }
 
             if (null == firstData)
@@ -281,10 +282,11 @@ public class MyInstanceData
             if (null != curDeck)
             {
                 CardBase cardBase = GetCard(curDeck._ruliguIdx);
-                return cardBase._idx;
+                if (null != cardBase)
+                    return cardBase._idx;
             }
 
-            // Default card index used when there is neither a deck nor local first-run data.
+            // Default card index used when there is neither a deck leader nor local first-run data.
             if (null == firstData)
                 return 1100001;
 
@@ -1301,11 +1303,11 @@ public class MyInstanceData
             {
                 ClrearReward.Add(3000 + chapter * 10 + episode);
 
-                // Reward id 2000 plus the chapter that was current before this clear, e.g. 2003.
+                // Reward id 2000 plus the chapter of the stage just cleared, e.g. 2003.
                 // It is only checked after the episode check passes, so a chapter counts as fully
                 // cleared only when the episode just finished was its last missing one.
                 if (IsAllDiffClearChapter(chapter))
-                    ClrearReward.Add(2000 + old);
+                    ClrearReward.Add(2000 + chapter);
             }
 
             // Difficulty 0 of the new frontier stage is what CLEAR_STORY_CLEARED is given as its
