@@ -58,9 +58,9 @@ public class ReqStartInfiniteBattle : NetBase
 			SelectorData.InGameData._AILrigName = string.Empty;
 			SelectorData.InGameData._AILrig = null;
 			SelectorData.InGameData._AIDeckList.Clear();
-			// Stamina is only charged on round 1 of a time attack, so later rounds keep the local
+			// In a time attack, stamina is only charged on round 1, so later rounds keep the local
 			// stamina as is.
-			if(SelectorData.InGameData._BattleType == BATTLE_TYPE.TIMEATTACK && SelectorData.InGameData._TimeAttackRound == 1)
+			if(SelectorData.InGameData._BattleType != BATTLE_TYPE.TIMEATTACK || SelectorData.InGameData._TimeAttackRound == 1)
 			{
 				// 스테미너 갱신
 				SelectorData.MyData.StaminaCur = (SC.remain_stamina);
