@@ -27,8 +27,8 @@ public class SpellCard : CardBase
     public override void LoadTable()
     {        
         _param = SelectorDB.Instance.GetParam<CardSpell_Data_Param>(_idx);        
-        // Without a table row only the card type is set. Rarity, Cost, ResPath and Price then fall
-        // back to defaults, while Name and DeckCardLimit still read the row.
+        // Without a table row only the card type is set. Rarity, Cost, ResPath, Price, Name and
+        // DeckCardLimit then fall back to defaults.
         if (_param == null)
         {
             _cardType = UIUtil.GetCardType(_idx);
@@ -62,10 +62,10 @@ public class SpellCard : CardBase
     }
 
     public override string ResPath { get { return _param != null ? _param.cardimg_id : string.Empty; } }
-    public override string Name { get { return _param.name_jp; } }
+    public override string Name { get { return _param != null ? _param.name_jp : string.Empty; } }
 
     public override int Price { get { return _param != null ? (int)_param.sell : 0; } }
     public override ELEMENTAL LimitElement { get { return _limitElemental; } }
 
-    public override int DeckCardLimit { get { return _param.deck_card_limit; } }
+    public override int DeckCardLimit { get { return _param != null ? _param.deck_card_limit : 0; } }
 }
