@@ -32,7 +32,7 @@ public class SpringRotation : MonoBehaviour {
 
 		// Once within a small margin of the target, it snaps to it and disables itself, so the
 		// callback fires once.
-		if ((after.eulerAngles - target.eulerAngles).sqrMagnitude < 0.01f) {
+		if (Quaternion.Angle(after, target) < 0.1f) {
 			after = target;
 			enabled = false;
 			trigger = true;
