@@ -27,6 +27,7 @@ public class StartEffect : Master
     {
         _IsEndOpen = false;
         _IsOpen = true;
+        _fStartTime = 0.0f;
 
         _OpenAni.gameObject.SetActive( true );
         _OpenAni.loop = false;
@@ -37,6 +38,7 @@ public class StartEffect : Master
     {
         _IsEndOpen = false;
         _IsOpen = false;
+        _fStartTime = 0.0f;
         _StartAni.gameObject.SetActive( true );
         _StartAni.loop = false;
         _StartAni.AnimationName = "start";        
@@ -47,8 +49,8 @@ public class StartEffect : Master
     //================================
     void Update()
     {
-        // The timer runs even when nothing is showing, so it is not reset by ShowOpen or
-        // ShowStart. The first hide can come earlier than 2 seconds.
+        // The timer runs even when nothing is showing; ShowOpen and ShowStart reset it,
+        // so the hide comes 2 seconds after the last Show call.
         _fStartTime += Time.deltaTime;
 
         if( _fStartTime > 2.0f )
