@@ -16,7 +16,7 @@ public class StoryInstance : MonoBehaviour
         tmpGo.transform.parent = this.transform;
         
         tmpGo = Resources.Load("Scene/UIStory") as GameObject;
-        NGUITools.AddChild(m_uiCameraGO, tmpGo);
+        tmpGo = NGUITools.AddChild(m_uiCameraGO, tmpGo);
         m_uiStory = tmpGo.GetComponent<UIStory>();
         StartCoroutine(m_uiStory.CR_LoadRes());
     }
