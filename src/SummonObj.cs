@@ -1173,6 +1173,7 @@ public class SummonObj
                     if (AttackArray.Count > 0)
                     {
                         fBattlePoint = SelectorData.InGameData._Enemy[AttackArray[0]].getBTPoint();
+                        nTarget = AttackArray[0];
                         for (int j = 1; j < AttackArray.Count; j++)
                         {
                             // Within attack range, later entries win ties on battle point (<=),
@@ -1259,6 +1260,7 @@ public class SummonObj
                     if (AttackArray.Count > 0)
                     {
                         fBattlePoint = SelectorData.InGameData._Summon[AttackArray[0]].getBTPoint();
+                        nTarget = AttackArray[0];
                         for (int j = 1; j < AttackArray.Count; j++)
                         {
                             if (fBattlePoint <= SelectorData.InGameData._Summon[AttackArray[j]].getBTPoint())
@@ -2312,8 +2314,6 @@ public class SummonObj
                                         Damage(Summon._Buff.getRebelliousValue(), 0, false);
                                     }
 
-                                    Summon.Damage(_Buff.getAttack(getAtt()), _SummonType, _nOwnIdx, getDmgEff(), false);
-
                                     if (_Buff.getCritical(getCriChance()))
                                     {
                                         float fDmg = _Buff.getCriDamage(_Buff.getAttack(getAtt()));
@@ -2604,8 +2604,7 @@ public class SummonObj
     }
 
     /// <summary>
-    /// _nOwnIdx is used here as a list position, so this removes whatever unit currently sits at
-    /// that index.
+    /// This removes this unit itself from its side's list, wherever it currently sits.
     /// </summary>
     public void SpellDied(bool bDied)
     {
@@ -2615,9 +2614,9 @@ public class SummonObj
         {
             Die();
             if (_SummonType == eSummonType._SUMMON_L)
-                SelectorData.InGameData._Summon.RemoveAt(_nOwnIdx);
+                SelectorData.InGameData._Summon.Remove(this);
             else if (_SummonType == eSummonType._SUMMON_R)
-                SelectorData.InGameData._Enemy.RemoveAt(_nOwnIdx);
+                SelectorData.InGameData._Enemy.Remove(this);
         }
     }
 }
