@@ -123,9 +123,8 @@ public class TACResultCard : Master
                 CardUnit_Data_Param _CardUnitData = (CardUnit_Data_Param)SelectorDB.Instance.GetParam<CardUnit_Data_Param>( SelectorData.InGameData._TimeAttackResultData._GetCardList[i], 0 );
 	            if( _CardUnitData != null )
 	            {
-                    // This path prefixes "thum_" to the image id; the animated path passes the id
-                    // unchanged.
-                    pCardObj.setCard( "thum_" + _CardUnitData.cardimg_id );
+                    // setCard adds the "thum_" prefix itself, as on the animated path.
+                    pCardObj.setCard( _CardUnitData.cardimg_id );
                    
                 }
             }
@@ -134,7 +133,7 @@ public class TACResultCard : Master
                 CardSpell_Data_Param _CardUnitData = (CardSpell_Data_Param)SelectorDB.Instance.GetParam<CardSpell_Data_Param>( SelectorData.InGameData._TimeAttackResultData._GetCardList[i], 0 );
 	            if( _CardUnitData != null )
 	            {
-                    pCardObj.setCard( "thum_" + _CardUnitData.cardimg_id );
+                    pCardObj.setCard( _CardUnitData.cardimg_id );
                     
                 }
             }
