@@ -165,14 +165,19 @@ public class TACResultEXP : Master
 
         float fExpRatio = Mathf.Abs(SelectorData.MyData.ExpRatio);
 
-        // The loop only ends once ExpRatio drops to 1 or less; if LevelUp does not lower it, this
-        // loop does not end.
+        // The loop ends once ExpRatio drops to 1 or less, or when no level-up is pending; if
+        // LevelUp does not lower it, this loop does not end.
         while (true)
         {
             if (fExpRatio > 1.0f)
             {
                 if (SelectorData.InGameData._NormalResultData._nLvelUp > 0)
                     SelectorData.MyData.LevelUp(SelectorData.InGameData._NormalResultData._nLvelUp, SelectorData.InGameData._NormalResultData._nMaxStamina, SelectorData.InGameData._NormalResultData._nCardSlot);
+                else
+                {
+                    sprGage.fillAmount = fExpRatio;
+                    break;
+                }
 
                 fExpRatio = Mathf.Abs(SelectorData.MyData.ExpRatio);
             }
