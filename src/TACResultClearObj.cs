@@ -69,8 +69,8 @@ public class TACResultClearObj : Master
 	}
 	
 	/// <summary>
-	/// Activating each sub-panel before calling its setEnd is required: the EXP and point panels
-	/// reset to _INIT in OnEnable, which would undo the final values if they were activated
+	/// Activating each sub-panel before calling its setEnd is required: the EXP, point and currency
+	/// panels reset to _INIT in OnEnable, which would undo the final values if they were activated
 	/// afterwards.
 	/// </summary>
 	public void setEndClearObj()

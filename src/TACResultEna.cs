@@ -24,6 +24,11 @@ public class TACResultEna : Master
 	private float _fScore;	
 	private float _fFill;
 	
+	void OnEnable ()
+	{
+		_nState = (int)eState._INIT;
+	}
+	
 	// Use this for initialization
 	void Start () 
 	{
@@ -52,6 +57,7 @@ public class TACResultEna : Master
 	private void Init()
 	{
 		_fFill = 0.0f;
+		_fScore = 0.0f;
 		
         _Text.text = "獲得エナ";
 		sprLine.fillAmount = 0;
@@ -78,8 +84,8 @@ public class TACResultEna : Master
 	
 	private void Score()
 	{
-        // Counts at 500 per second; for example 1200 takes about 2.4 s. _fScore is never reset, so
-        // showing the panel again continues from the last value.
+        // Counts at 500 per second; for example 1200 takes about 2.4 s. _fScore is reset in Init, so
+        // showing the panel again counts up from zero.
         _fScore += 500.0f * Time.deltaTime;
 		
 		// The value is clamped to the target on the last frame, so the final text always equals
