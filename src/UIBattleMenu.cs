@@ -29,6 +29,8 @@ public class UIBattleMenu : UIBase {
 		// With no active battle the banner is hidden, and no case below sets it.
 		if(SelectorData.MyData.NowBattle == BATTLE_TYPE.UNKNOWN) {
 			NGUITools.SetActive(battleBtn.gameObject, false);
+		} else {
+			NGUITools.SetActive(battleBtn.gameObject, true);
 		}
 
 		switch(SelectorData.MyData.NowBattle) {
