@@ -105,9 +105,11 @@ public class UIDeckSubMenu : UIBase
     {
         UINotificationCenter.Instance.PostNotification(NOTIFICATION.FIRSTIN_EVENT, UIPopUpFirstInScript.WAIT_EVENT.DECK_CHANGE);
         int movement = int.Parse(obj.ToString());
-        // Wraps at both ends. This assumes keys run from 0 to Count - 1, which holds only when no
-        // deck was skipped.
-        int nextDeck = m_selectedDeckNum + movement;
+        // Wraps at both ends. Moves by position among the sorted keys, since skipped decks leave
+        // gaps in the keys.
+        List<int> deckKeys = new List<int>(m_listDeckNames.Keys);
+        deckKeys.Sort();
+        int nextDeck = deckKeys.IndexOf(m_selectedDeckNum) + movement;
 
         if (nextDeck < 0)
         {
@@ -118,7 +120,7 @@ public class UIDeckSubMenu : UIBase
             nextDeck = 0;
         }
 
-        m_centerOnChild.CenterOn(m_listDeckNames[nextDeck].transform);
+        m_centerOnChild.CenterOn(m_listDeckNames[deckKeys[nextDeck]].transform);
     }
 
     private void _OnCenterObj(GameObject centerObj)
