@@ -21,15 +21,16 @@ public class UIFadeSprite : MonoBehaviour
 
     void _OnFinish()
     {
-        // The callback is cleared after it runs, so a second tween finish without a new
+        // The callback is cleared as it runs, so a second tween finish without a new
         // StartAlphaFade does nothing.
         if (m_callBack != null)
         {
             // Die runs before the callback, so the collection and unload happen before the caller
             // continues.
             Die();
-            m_callBack();
+            System.Action callBack = m_callBack;
             m_callBack = null;
+            callBack();
         }
     }
 
