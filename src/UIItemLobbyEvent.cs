@@ -20,8 +20,8 @@ public class UIItemLobbyEvent : UIBase {
 	public void SetInfo(int idx, DateTime date, Texture2D tex)
 	{
 		m_idx = idx;
-		// The day slot is filled with idx rather than date.Day; tex is not used.
-		labelDate.text = string.Format(UIUtil.GetText(SYSTEM_STRING.LOBBY_EVENT_DATE), date.Month, idx);
+		// The day slot is filled with date.Day; tex is not used.
+		labelDate.text = string.Format(UIUtil.GetText(SYSTEM_STRING.LOBBY_EVENT_DATE), date.Month, date.Day);
 	}
 
 	public override void UpdateUI()
