@@ -157,7 +157,7 @@ public class UILoading : UIScene {
 					}
 				}
 
-				if(UnitLoaded)
+				if(UnitLoaded && loader.allowSceneActivation == false)
 				{
 					loader.allowSceneActivation = true;
 
