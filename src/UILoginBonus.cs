@@ -65,9 +65,9 @@ public class UILoginBonus : UIScene {
 			m_rewardList.Add(item);
 		}
 
-		// Integer division: 16 items at 8 per page gives 2, so the last page index 2 would be
-		// empty. 17 items also gives 2, and page 2 holds the 17th.
-		m_maxPage = rewardSheet.list.Count / pagePerItemCount;
+		// Integer division: 16 items at 8 per page gives last page index 1. 17 items gives 2,
+		// and page 2 holds the 17th.
+		m_maxPage = (rewardSheet.list.Count - 1) / pagePerItemCount;
 		m_currentPage = (SelectorData.MyData.AccAttendance - 1) / pagePerItemCount;
 
 		// Find returns null when no row matches AccAttendance, and param.item_0_id then throws.
