@@ -13,13 +13,14 @@ public class UIPopUpItemList : UIPopUp {
 		base.UpdateUI();
 		
 		List<Repo.ItemInven_SC.ItemData> itemList = SelectorData.MyData.GetItemList();
-		// Adds a new child for every item on each open; these children are never added to
+		// Adds a new child for every item on each open; these children are added to
 		// m_itemList.
 		foreach (Repo.ItemInven_SC.ItemData item in itemList)
 		{
 			GameObject go = NGUITools.AddChild(grid.gameObject, prefabItemList);
 			UIItemListItem	IL = go.GetComponent<UIItemListItem>();
 			IL.SetItem(item);
+			m_itemList.Add(m_itemList.Count, IL);
 		}
 		grid.Reposition();
 		scrollView.ResetPosition();
