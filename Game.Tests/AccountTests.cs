@@ -24,10 +24,12 @@ public class AccountTests
 	{
 		string id = NewId();
 		string output = StartTests.InLobby("Joiner", Menu + "click BtnAccount\nwait 1\ntype InputID ab\nscreen\nclick MessageBox/BtnOK\n" +
-			"type InputID " + id + "\ntype InputPassword1 secret1\nclick UIPopUpJoin(Clone)/BtnOK\nwait 2\nscreen\n" +
+			"type InputID " + id + "\ntype InputPassword1 secret1\ntype InputPassword2 secret2\nclick UIPopUpJoin(Clone)/BtnOK\nscreen\nclick MessageBox/BtnOK\n" +
+			"type InputPassword2 secret1\nclick UIPopUpJoin(Clone)/BtnOK\nwait 2\nscreen\n" +
 			"click MessageBox/BtnOK\nwait 30\nclick BtnStart\nwait 8\nscreen\n");
 		string[] screens = output.Split("--- screen ---");
-		Assert.Contains("IDは4～20文字で入力してください。", screens[screens.Length - 3]);
+		Assert.Contains("IDは4～20文字で入力してください。", screens[screens.Length - 4]);
+		Assert.Contains("パスワードが一致しません。", screens[screens.Length - 3]);
 		Assert.Contains("機種変更用パスワードの設定が完了しました。", screens[screens.Length - 2]);
 		Assert.Equal(id, SelectorData.MyData.AccountID);
 		Assert.Contains("\"cmd\":\"idlogin\"", output);

@@ -74,6 +74,12 @@ public class UIPopUpJoin : UIPopUp {
 			UIManager.Instance.Message(SYSTEM_STRING.ERROR, SYSTEM_STRING.PASS_LENGTH_ERROR, MSG_BOX_TYPE.OK);
 			return false;
 		}
+		if (inputPassword1.value != inputPassword2.value)
+		{
+			inputPassword2.label.color = Color.red;
+			UIManager.Instance.Message(SYSTEM_STRING.ERROR, SYSTEM_STRING.PW_NOT_MATCH, MSG_BOX_TYPE.OK);
+			return false;
+		}
 		return true;
 	}
 }
