@@ -10,6 +10,9 @@ public class UIPopUpQA : UIPopUp {
 	{
 		base.UpdateUI();
 
+		for (int i = table.transform.childCount - 1; i >= 0; --i)
+			NGUITools.Destroy(table.transform.GetChild(i).gameObject);
+
 		QA_Data_Sheet sheet = SelectorDB.Instance.GetSheet<QA_Data_Sheet>(0);
 		foreach (QA_Data_Param param in sheet.list)
 		{

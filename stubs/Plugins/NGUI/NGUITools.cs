@@ -63,6 +63,14 @@ public static class NGUITools
 		return go != null ? Attach(go, parent) : null;
 	}
 
+	/// <summary>Takes a game object out of its parent at once, then destroys it.</summary>
+	public static void Destroy (Object obj)
+	{
+		GameObject go = obj as GameObject;
+		if (go != null) go.transform.parent = null;
+		if (obj != null) Object.Destroy(obj);
+	}
+
 	// Puts go under the parent at its origin, with the parent's layer.
 	static GameObject Attach (GameObject go, GameObject parent)
 	{
