@@ -99,8 +99,13 @@ public class UIPopupMSReward : UIPopUp {
         labelTitle.text = title;
         labelDesc.text = desc;
 
-        // Entries are only added and never removed here, so calling this again on the same popup
-        // stacks rows onto the previous ones.
+        // Rows from a previous call are detached and destroyed before the new entries are added.
+        for (int i = grid.transform.childCount - 1; i >= 0; --i)
+        {
+            Transform old = grid.transform.GetChild(i);
+            old.parent = null;
+            GameObject.Destroy(old.gameObject);
+        }
         foreach(int k in kinds)
         {
             GameObject go = NGUITools.AddChild(grid.gameObject, prefab);
