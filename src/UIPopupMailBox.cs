@@ -65,16 +65,17 @@ public class UIPopupMailBox : UIPopUp {
 
 	void _OnTakeMail(object obj)
 	{
-		// m_idx tells _ResTakeMessage which mail to remove. Only one pending take is tracked, and
-		// a new one overwrites it.
+		// m_idx tells _ResTakeMessage which mail to remove. Each reply sets it back to the mail
+		// its own request named.
 		m_idx = long.Parse(obj.ToString());
+		long idx = m_idx;
 
 		if(!SelectorData.MyData.IsTakeEnable(m_idx, true))
 		{
 			return;
 		}
 
-		NetManager.Instance.Send(eReq.MessageBox, _ResTakeMessage, m_idx);
+		NetManager.Instance.Send(eReq.MessageBox, result => { m_idx = idx; _ResTakeMessage(result); }, m_idx);
 	}
 
 	void _ResTakeMessage(int result)
