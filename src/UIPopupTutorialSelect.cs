@@ -16,7 +16,13 @@ public class UIPopupTutorialSelect : UIPopUp
         TutorialFirstIn_Data_Sheet sheet 
             = SelectorDB.Instance.GetSheet<TutorialFirstIn_Data_Sheet>(0);
 
-        // Buttons are added on every UpdateUI without removing earlier ones.
+        // Earlier buttons are removed before the list is rebuilt on each UpdateUI.
+        for (int i = grid.transform.childCount - 1; i >= 0; --i)
+        {
+            Transform child = grid.transform.GetChild(i);
+            child.parent = null;
+            Destroy(child.gameObject);
+        }
         foreach(TutorialFirstIn_Data_Param p in sheet.list)
         {
             GameObject go = NGUITools.AddChild(grid.gameObject, prefabs);
