@@ -46,8 +46,8 @@ public class UIRectBlinder : MonoBehaviour
 
     public void SetMaxSize( int width, int height )
     {
-        m_maxHalfHeight = width;
-        m_maxHalfWidth = height;
+        m_maxHalfHeight = height;
+        m_maxHalfWidth = width;
     }
 
     /// <summary>
