@@ -18,8 +18,11 @@ public class UISerial : UIScene {
 		int count = 0;
 		EventCode_Data_Sheet sheet = SelectorDB.Instance.GetSheet<EventCode_Data_Sheet>("sns");
 		foreach(EventCode_Data_Param param in sheet.list) {
-			GameObject goItem = listCtrl.AddChildGrid();
-			UIItemSerial item = goItem.GetComponent<UIItemSerial>();
+			UIItemSerial item;
+			if(!m_lists.TryGetValue(count, out item)) {
+				GameObject goItem = listCtrl.AddChildGrid();
+				item = goItem.GetComponent<UIItemSerial>();
+			}
 
 			bool isCompleted = false;
 			// Only the friend code entry can show as completed, and only once the recommend flag
@@ -32,11 +35,12 @@ public class UISerial : UIScene {
 			// The GameObject name carries the list index, which _OnCenter parses back, so it must
 			// stay a plain integer string.
 			item.name = count.ToString();
-			m_lists.Add(count, item);
+			m_lists[count] = item;
 			count++;
 		}
 
-		// The handler is added on every UpdateUI call, so repeated updates add it again.
+		// The handler is removed before it is added, so repeated updates keep a single subscription.
+		centerOnChild.onCenter -= _OnCenter;
 		centerOnChild.onCenter += _OnCenter;
 	}
 
