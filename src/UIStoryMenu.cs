@@ -41,6 +41,12 @@ public class UIStoryMenu : UIScene {
         UINotificationCenter.Instance.PostNotification(NOTIFICATION.CHANGE_BACKGROUND, 3);
         UINotificationCenter.Instance.PostNotification(NOTIFICATION.SHOW_MAINMENU, true);
 
+        m_sortedDatas.Clear();
+        foreach (var btn in m_chapterBtns) {
+            NGUITools.Destroy(btn.gameObject);
+        }
+        m_chapterBtns.Clear();
+
         Dialogue_Data dialogTable = SelectorDB.Instance.GetTable<Dialogue_Data>();
         // Sheet names are expected as "chapter_episode..." with numeric leading parts; a name
         // without them throws in int.Parse.
