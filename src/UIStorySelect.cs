@@ -80,7 +80,7 @@ public class UIStorySelect : UIBase {
 
         // Clamps the remembered chapter to the button count so the index below stays in range;
         // this assumes chapters are numbered from 1 without gaps.
-        if(SelectorData.MyData.CurChapter >= m_chapterBtns.Count)
+        if(m_lastSelectedChapter >= m_chapterBtns.Count)
         {
             m_lastSelectedChapter = m_chapterBtns.Count;
         }
