@@ -39,4 +39,15 @@ public class DataTests
 		Assert.Equal(SYSTEM_STRING.CURRENCY_WIXOSS_MEDAL, (SYSTEM_STRING)((int)SYSTEM_STRING.CURRENCY_SP + (int)CURRENCY.WM));
 		Assert.Equal((int)CURRENCY.WM, (int)INVENTORY_CASH.WIXOS_MEDAL);
 	}
+
+	[Fact]
+	public void UnitStatusGoesOnFromEachBandItStartsAt()
+	{
+		// One stat at level 1 and one at each of five caps, on the linear curve.
+		float[] values = { 0f, 10f, 20f, 30f, 40f, 50f };
+		int[] caps = { 10, 20, 30, 40, 50 };
+		Assert.Equal(31f, UIUtil.CalUnitStatus(values, caps, (int)GROWTH_TYPE.NORMAL + (int)GROWTH_TYPE.SUB_5, 31), 3);
+		Assert.Equal(41f, UIUtil.CalUnitStatus(values, caps, (int)GROWTH_TYPE.NORMAL + (int)GROWTH_TYPE.SUB_6, 41), 3);
+		Assert.Equal(11f, UIUtil.CalUnitStatus(values, caps, (int)GROWTH_TYPE.NORMAL + (int)GROWTH_TYPE.SUB_7, 11), 3);
+	}
 }

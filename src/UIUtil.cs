@@ -951,8 +951,8 @@ public static class UIUtil
                 {
                     value0 = values[3];
                     value1 = values[5];
-                    maxValue = maxLvels[4] - maxLvels[1] + 1;
-                    curValue = curValue - maxLvels[1] + 1;
+                    maxValue = maxLvels[4] - maxLvels[2] + 1;
+                    curValue = curValue - maxLvels[2] + 1;
                 }     
                 break;
                 
@@ -972,10 +972,10 @@ public static class UIUtil
                 }
                 else
                 {
-                    value0 = values[3];
+                    value0 = values[4];
                     value1 = values[5];
-                    maxValue = maxLvels[4] - maxLvels[1] + 1;
-                    curValue = curValue - maxLvels[1] + 1;
+                    maxValue = maxLvels[4] - maxLvels[3] + 1;
+                    curValue = curValue - maxLvels[3] + 1;
                 }     
                 break;
                 
@@ -990,8 +990,8 @@ public static class UIUtil
                 {
                     value0 = values[1];
                     value1 = values[5];
-                    maxValue = maxLvels[4] - maxLvels[1] + 1;
-                    curValue = curValue - maxLvels[1] + 1;
+                    maxValue = maxLvels[4] - maxLvels[0] + 1;
+                    curValue = curValue - maxLvels[0] + 1;
                     // Past the first band SUB_7 always grows linearly, whatever main curve kind
                     // asked for.
                     mainGrowth = GROWTH_TYPE.NORMAL;
