@@ -867,8 +867,9 @@ public class UnitLoader : Master {
 		using (WWW www = new WWW(docPath)) {
 			yield return www;
 			if (www.error != null) {
-				// A failed read ends this coroutine with an exception. The state's counter then
-				// never reaches the list size, and that state is never flagged done.
+				// A failed read sets the error flag and ends this coroutine with an exception.
+				// Update then opens the retry box, and the state is not flagged done.
+				IsError = true;
 				throw new System.Exception("AssetUnit Object - WWW download:" + www.error + TYPE.ToString() );
 			}
 			if(www.isDone)
@@ -884,11 +885,13 @@ public class UnitLoader : Master {
 					}
 					// The instance is parented under the loader so that it survives scene loads
 					// along with it. It starts inactive until LoadUnit hands it out.
-					UnitObj pUnit = Instantiate(units) as UnitObj;
+					UnitObj pUnit = (units != null) ? Instantiate(units) as UnitObj : null;
 					units = null;
-					pUnit.transform.parent = gameObject.transform;
-					pUnit.gameObject.SetActive(false);
-					_Unitobj.Enqueue(pUnit);
+					if( pUnit != null ) {
+						pUnit.transform.parent = gameObject.transform;
+						pUnit.gameObject.SetActive(false);
+						_Unitobj.Enqueue(pUnit);
+					}
 
 					_nLoadCnt++;
 					// _nLoadCnt is shared by every state. It is safe only because one state loads
@@ -905,7 +908,8 @@ public class UnitLoader : Master {
 					if( cardimg == null ) {
 						SelectorLog.Instance.DebugLog("Load AssetBundle Failed - " + TYPE.ToString() + " :" + bundleName );
 					}
-					_Cardobj.Add( (Sprite)cardimg );
+					if( cardimg != null )
+						_Cardobj.Add( (Sprite)cardimg );
 
 					cardimg = null;
 					_nLoadCnt++;
@@ -921,7 +925,8 @@ public class UnitLoader : Master {
 					if( texIcon == null ) {
 						SelectorLog.Instance.DebugErrorLog("Load AssetBundle Failed - " + TYPE.ToString() + " :" + bundleName );
 					}
-					_LurigIconobj.Add( (Texture2D)texIcon );
+					if( texIcon != null )
+						_LurigIconobj.Add( (Texture2D)texIcon );
 					texIcon = null;
 					_nLoadCnt++;
 					if( _nLoadCnt >= LrigIconlist.Count ) {
@@ -936,7 +941,8 @@ public class UnitLoader : Master {
 					if( backgroundimg == null ) {
 						SelectorLog.Instance.DebugErrorLog("Load AssetBundle Failed - " + TYPE.ToString() + " :" + bundleName );
 					}
-					_Backgroundobj.Add((Texture2D)backgroundimg );
+					if( backgroundimg != null )
+						_Backgroundobj.Add((Texture2D)backgroundimg );
 					backgroundimg = null;
 					_nLoadCnt++;
 					if( _nLoadCnt >= Backgroundlist.Count ) {
@@ -951,7 +957,8 @@ public class UnitLoader : Master {
 					if( chariconimg == null ) {
 						SelectorLog.Instance.DebugErrorLog("Load AssetBundle Failed - " + TYPE.ToString() + " :" + bundleName );
 					}
-					_CharIconobj.Add( (Sprite)chariconimg );
+					if( chariconimg != null )
+						_CharIconobj.Add( (Sprite)chariconimg );
 					chariconimg = null;
 					_nLoadCnt++;
 					if( _nLoadCnt >= UnitSignilist.Count ) {
@@ -995,6 +1002,8 @@ public class UnitLoader : Master {
 			yield return www;
 
 			if (www.error != null) {
+				IsError = true;
+				_bEffLoading = false;
 				throw new System.Exception("AssetUnit Object - WWW download:" + www.error);
 			}
 			if(www.isDone)
