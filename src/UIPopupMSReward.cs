@@ -101,11 +101,7 @@ public class UIPopupMSReward : UIPopUp {
 
         // Rows from a previous call are detached and destroyed before the new entries are added.
         for (int i = grid.transform.childCount - 1; i >= 0; --i)
-        {
-            Transform old = grid.transform.GetChild(i);
-            old.parent = null;
-            GameObject.Destroy(old.gameObject);
-        }
+            NGUITools.Destroy(grid.transform.GetChild(i).gameObject);
         foreach(int k in kinds)
         {
             GameObject go = NGUITools.AddChild(grid.gameObject, prefab);

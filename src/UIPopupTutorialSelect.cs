@@ -18,11 +18,7 @@ public class UIPopupTutorialSelect : UIPopUp
 
         // Earlier buttons are removed before the list is rebuilt on each UpdateUI.
         for (int i = grid.transform.childCount - 1; i >= 0; --i)
-        {
-            Transform child = grid.transform.GetChild(i);
-            child.parent = null;
-            Destroy(child.gameObject);
-        }
+            NGUITools.Destroy(grid.transform.GetChild(i).gameObject);
         foreach(TutorialFirstIn_Data_Param p in sheet.list)
         {
             GameObject go = NGUITools.AddChild(grid.gameObject, prefabs);
