@@ -27,9 +27,9 @@ public sealed class BannerManager : MonoBehaviour
                 {
                     GameObject go = new GameObject( "[Banner_Manager]" );
                     s_instance = go.AddComponent( typeof( BannerManager ) ) as BannerManager;
-
-                    s_instance._Init();
                 }
+
+                s_instance._Init();
             }
 
             return s_instance;

@@ -86,9 +86,6 @@ public class EffectLabel : MonoBehaviour
         NGUIText.tint = Color.white;
         NGUIText.Print(m_text, m_verts, m_uvs, m_cols);
 
-        // NGUIText settings are static and shared, so the font is cleared once printing is done.
-        NGUIText.bitmapFont = null;
-
         // Create the triangle indices
         int[] ind = new int[m_verts.size / 4 * 6];
 
@@ -133,6 +130,10 @@ public class EffectLabel : MonoBehaviour
             // This shifts the vertex buffer in place, so it must run after Print and before the
             // vertices are copied into the mesh.
             ApplyOffset(m_verts);
+
+            // NGUIText settings are static and shared, so the font is cleared once the printed size
+            // is measured.
+            NGUIText.bitmapFont = null;
 
             mesh.vertices = m_verts.ToArray();
             mesh.normals = mNorms;

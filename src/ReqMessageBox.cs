@@ -52,12 +52,10 @@ public class ReqMessageBox : NetBase
                 // A claim with no card_list only succeeds; nothing is added.
                 if(res.card_list != null)
                 {
+                    SelectorData.MyData.gatChaCards.Clear();
                     foreach( var card in res.card_list)
                     {                        
                         CardBase ownCard = null;
-                        // The gacha card list is cleared inside the loop, so after several cards
-                        // it holds only the last one added.
-                        SelectorData.MyData.gatChaCards.Clear();
 
                         // The type comes from card_kind; unknown kinds are skipped without
                         // logging.

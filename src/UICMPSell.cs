@@ -103,8 +103,7 @@ public class UICMPSell : UIPopUp
 		foreach(long dbIndex in m_sellList)
 		{
 			CardBase card = SelectorData.MyData.GetCard(dbIndex);
-			// Unlike SetSellList, this does not check for a null card.
-			if(card.Rarity >= RARITY.RARE)
+			if(card != null && card.Rarity >= RARITY.RARE)
 			{
 				return true;
 			}			
